@@ -1,0 +1,37 @@
+using UnityEngine;
+
+/// <summary>
+/// Callback codes for the notifier run from 0 to 6. Cancel and load each have a success code and a
+/// failure code.
+/// </summary>
+public abstract class C2SChartboostPluginInterface
+{		
+	public const int CB_REQUEST = 0;
+	public const int CB_CANCEL_SUCCESS =1;
+	public const int CB_CANCEL_FAILED = 2;
+
+	public const int CB_LOAD_SUCCESS = 3;
+	public const int CB_LOAD_FAILED = 4;
+
+	public const int CB_CLOSE = 5;
+	public const int CB_CLICK = 6;
+
+	
+	public abstract int getVersion();
+
+	public abstract void setLog(bool isLog);
+
+	public abstract void setEnable(bool isEnable);
+
+	public abstract void setNotifier(string unityObjName, string unityFuncName);
+
+	public abstract void install(string appID, string appSignature);
+
+	public abstract void loadInterstitial();
+	
+	public abstract void showInterstitial();	
+
+	public abstract void pause();
+	
+	public abstract void resume();
+}

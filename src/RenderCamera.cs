@@ -1,0 +1,32 @@
+using UnityEngine;
+
+/// <summary>
+/// Picks the background texture: the render camera target at shader LOD 300, otherwise the static
+/// themeBackground texture with the camera turned off.
+/// </summary>
+public class RenderCamera : MonoBehaviour 
+{
+	public	Texture	image;
+	// Use this for initialization
+	
+	void Awake()
+	{
+		Camera sumtestCamera = GetComponent<Camera>();		
+		if(Shader.globalMaximumLOD == 300)
+		{
+			// On large screens the render target is set to 1024x1024.
+			if(Screen.width >= 1280 || Screen.height > 800)
+			{
+				sumtestCamera.targetTexture.width = 1024;
+				sumtestCamera.targetTexture.height = 1024;
+				Debug.Log("Screen Size width:" + Screen.width + " height: " + Screen.height);
+			}
+			image = sumtestCamera.targetTexture;
+		}
+		else
+		{			
+			sumtestCamera.enabled = false;
+			image = transform.Find("themeBackground").renderer.material.mainTexture;
+		}
+	}
+}
