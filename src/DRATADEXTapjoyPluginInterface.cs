@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public abstract class DRATADEXTapjoyPluginInterface : DRATADEXCommonPluginInterface
+public abstract class DRATADEXTapjoyPluginInterface : C2SCommonPluginInterface
 {
 	
 	/// <summary>

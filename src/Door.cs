@@ -81,7 +81,7 @@ public class Door : MonoBehaviour
 
 		switch (lockType)
 		{
-			case (int)RoomWallType.Gold:
+			case 0: // gold
                 rend0.material = goldLockMaterial;
                 rend1.material = goldLockMaterial;
 				break;
@@ -112,7 +112,7 @@ public class Door : MonoBehaviour
 		
 		switch (lockType)
 		{
-		case (int)RoomWallType.Gold:
+		case 0: // gold
 			rend0.material = goldLockMaterial;
 			break;
 		case (int)RoomWallType.Silver:

@@ -18,7 +18,7 @@ public class GalrarexWrapper : MonoBehaviour
 	// C2Susdk Plugins
 	private C2SChartboostPlugin chartboost = null;
 	private C2SActiveUserPlugin activeUser = null;
-	private C2STapjoyPlugin tapjoy = null;
+	private DRATADEXTapjoyPlugin tapjoy = null;
 	private C2SNewsBanner2Plugin newsBanner2 = null;
 	static C2SInAppPlugin inAppUnityPlugin = null;
 	// TapJoy point
@@ -157,7 +157,7 @@ public class GalrarexWrapper : MonoBehaviour
 	
 	private void TapjoyInit()
 	{
-		tapjoy = new C2STapjoyPlugin();
+		tapjoy = new DRATADEXTapjoyPlugin();
 		tapjoy.setNotifier("galrarexWorker", "TapjoyCallback");
 		
 		if(UnityEngine.Debug.isDebugBuild == true)

@@ -220,10 +220,10 @@ public class GameContext
         SaveDataManager saveData = SaveDataManager.GetInstance;
 
         currentLanguage = saveData.GetGameLanguage();
-        // A saved language of None means no choice has been stored yet, so one is taken from the
+        // A saved language of Default means no choice has been stored yet, so one is taken from the
         // system language and saved. Later launches then keep it even if the system language
         // changes.
-        if( currentLanguage == LanguageState.None )
+        if( currentLanguage == LanguageState.Default )
         {
             switch (Application.systemLanguage)
             {

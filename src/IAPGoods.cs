@@ -20,6 +20,7 @@ public enum IAPGoods
         Item_Magnetic = 10006,
         Item_Compass = 10007,
         Item_Remover = 10008,
+        Item_Error = 10009,
         
         Costume_ENGINEER = 20001,
         Costume_HIGHSCHOOLGIRL = 20002,

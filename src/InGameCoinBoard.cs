@@ -39,7 +39,7 @@ public class InGameCoinBoard : CoinBoard {
 	protected override void ClickCoinBoard ()
 	{
 		// Opens only from the plain game view or while the shop is already open.
-		if(uiPM.state == InGameUIPanelManager.UIState.NOTHING || uiPM.state == InGameUIPanelManager.UIState.SHOP) {
+		if(uiPM.state == InGameUIPanelManager.UIState.PLAY || uiPM.state == InGameUIPanelManager.UIState.SHOP) {
 			uiPM.ShopPanelUI.OpenShopByName(InGameShopPanel.ShopState.COIN);
 			uiPM.state = InGameUIPanelManager.UIState.SHOP;
 			// Dismisses any item popup so it does not stay over the coin shop.

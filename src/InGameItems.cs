@@ -256,7 +256,7 @@ public class InGameItems : MonoBehaviour
             if ((aim.GetPoint(10.0f).y < scrollPointLU.position.y) && (aim.GetPoint(10.0f).y > scrollPointRD.position.y))
             {
                 // 시스템 쪽이 다른 UI 판넬이 떠있다는 것을 알면 
-                if (uiPM != null && uiPM.state == ControlState.InGame)
+                if (uiPM != null && uiPM.state == InGameUIPanelManager.UIState.PLAY)
                 {
                     // 스와이프 한다.
                     Swiping(aim.GetPoint(-10.0f));

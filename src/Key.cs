@@ -39,7 +39,7 @@ public class Key : RoomObject
 		// used a few lines below.
 		switch (KeyType)
 		{
-			case (int)RoomWallType.Gold:
+			case 0: // gold
 				fxFactory.CreateKeyEffect(myTransform.position, 0, 0);
 				flyAni = fxFactory.CreateKeyEffect(myTransform.position, 0, 1);
 				break;

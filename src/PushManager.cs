@@ -16,7 +16,7 @@ public class PushManager : MonoBehaviour
 	string NOTI_MSG = "Default Noti Message";
 	string TITLE_MSG = "Default Tiitle Message";
 
-	private C2SPushPlugin pushPlugin;	
+	private DRATADEXPushPlugin pushPlugin;	
 	private PushCallback pushCallback;
 
 	public bool Enable = true;
@@ -68,7 +68,7 @@ public class PushManager : MonoBehaviour
 		NOTI_MSG = gameContext.UIText.GetText(null, UITextData.LIST.POPUP, 202);
 		
 		pushCallback = new PushCallback();
-		pushPlugin = gameObject.AddComponent<C2SPushPlugin>();
+		pushPlugin = gameObject.AddComponent<DRATADEXPushPlugin>();
 		pushPlugin.createPlugin();
 		pushPlugin.setLogged(false);
 		pushPlugin.setOperationLocalPushOnRunning(false);		
@@ -117,7 +117,7 @@ public class PushManager : MonoBehaviour
 }
 
 
-internal class PushCallback : C2SPushCallback
+internal class PushCallback : DRATADEXPushCallback
 {
 	public PushCallback()
 	{

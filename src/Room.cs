@@ -685,7 +685,7 @@ public class Room : MonoBehaviour {
     StartCoroutine(Rotate(rotateDir));
   }
 
-  public void RotateRoom(int rotateDir, bool myRoom) {
+  public void RotateRoom(int rotateDir, bool myRoom = true) {
     var gc = GameContext.GetInstance;
     var ann = gc.stage.mainCharacter;
 

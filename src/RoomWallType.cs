@@ -13,4 +13,11 @@ public enum RoomWallType
     DoorGold,
     DoorSilver,
     DoorBronze,
+    Nothing = None,
+    Empty = None,
+    // Key and lock colours (Key.KeyType, Door's lock type = door wall type less DoorGold): gold 0,
+    // silver 1, bronze 2; a master key opens any lock.
+    Silver = 1,
+    Bronze = 2,
+    Master = 3,
 }
