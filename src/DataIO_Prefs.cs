@@ -19,9 +19,7 @@ public class DataIO_Prefs : IDataIO
 	{
 		PlayerPrefs.SetString (dataName, data);
 		PlayerPrefs.Save ();
-		// Returns false even after a successful save, so callers cannot use the result to detect
-		// success.
-		return false;
+		return true;
 	}
 
 	public bool CheckDataExsits (string dataName)
