@@ -33,7 +33,7 @@ public static class GameHost
 		Directory.CreateDirectory(saveFolder);
 		Application.persistentDataPath = saveFolder;
 
-		foreach (Type type in typeof(GameContext).Assembly.GetTypes())
+		foreach (Type type in typeof(Singleton<>).Assembly.GetTypes())
 		{
 			if (type.IsGenericTypeDefinition)
 				continue;
@@ -56,13 +56,14 @@ public static class GameHost
 
 	/// <summary>
 	/// The game's start: the first scene, "Start", holds a GameObject with StartScene; frames run
-	/// until Intro is loaded.
+	/// until Intro is loaded. (StartScene is found by name, so that this helper builds while the
+	/// start path is still listed out of src/Game.csproj.)
 	/// </summary>
 	public static void Boot()
 	{
 		Application.LoadLevel("Start");
 		EngineHost.Frame();
-		new GameObject("StartScene").AddComponent<StartScene>();
+		new GameObject("StartScene").AddComponent(typeof(Singleton<>).Assembly.GetType("StartScene", true));
 		if (!EngineHost.RunUntil(() => Application.loadedLevelName == "Intro", 1000))
 			throw new InvalidOperationException("Intro was not reached: " + Application.loadedLevelName);
 	}
