@@ -30,9 +30,9 @@ public class BubbleLineTest : MonoBehaviour
 	public void ResizeBubble()
 	{
 		label.text = transform.root.name == "Lamp_bubble" ? handle.stringToLamp : handle.stringToAnne;
-		label.maxLineCount = Mathf.Min(label.text.Split(new string[] { "\\n" }, System.StringSplitOptions.None).Length, 4);
+		label.maxLineCount = System.Math.Min(label.text.Split(new string[] { "\\n" }, System.StringSplitOptions.None).Length, 4);
 
-		float width = Mathf.Min(label.relativeSize.x * label.font.size / 140.0f, 2.6f);
+		float width = System.Math.Min(label.relativeSize.x * label.font.size / 140.0f, 2.6f);
 		float height = lineHeights[label.maxLineCount - 1];
 		float moveX = OFFSET_BASIC * width - OFFSET_BASIC;
 		float moveY = OFFSET_BASIC * height - OFFSET_BASIC;
