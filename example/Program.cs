@@ -17,6 +17,8 @@ public static class Program
 		Application.persistentDataPath = Path.GetFullPath(saves);
 		Console.WriteLine("data folder: " + EngineHost.DataFolder);
 		Console.WriteLine("save folder: " + Application.persistentDataPath);
+		// The native sides of the ad, offer-wall, push and analytics plugins (stubs/Natives).
+		Natives.Install();
 
 		Application.LoadLevel("Start");
 		EngineHost.Frame();
