@@ -35,7 +35,7 @@ public class MapTemplate
 		SetMapFilepath(themeLevel, stageLevel, mapType);
 	}
 	
-	public string FileName { get { return mFilepath.Remove(1,4);} }
+	public string FileName { get { return mFilepath.Remove(0,4);} }
 	
 	#region Path
 	public void SetMapFilepath(int themeLevel,int stageLevel, int mapType = 1)
