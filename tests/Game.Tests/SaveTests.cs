@@ -1,0 +1,221 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The start, the saved game and its reset, through StartScene, GameContext and SaveDataManager.
+public class SaveTests
+{
+	static GamePlayData SavedPlayData()
+	{
+		var data = new GamePlayData();
+		data.Load();
+		return data;
+	}
+
+	[Fact]
+	public void StartReachesIntroWithTheLanguageChosenOnceAndItsTexts()
+	{
+		string saves = GameHost.NewGame();
+		Application.systemLanguage = SystemLanguage.German;
+		GameHost.Boot();
+
+		GameContext gc = GameContext.GetInstance;
+		Assert.Equal("Intro", Application.loadedLevelName);
+		Assert.NotNull(GameObject.Find("GameContextWorker"));
+		Assert.NotNull(GameObject.Find("AudioPlayer").GetComponent<AudioManager>());
+		Assert.Equal(LanguageState.German, gc.currentLanguage);
+		Assert.Equal("OK", gc.UIText.GetText(UITextData.LIST.COMMON, 1));
+		Assert.Equal("Spring Room 1", gc.stageName.GetName(1, 1));
+		Assert.Empty(EngineHost.Errors);
+		EngineHost.ApplicationQuit();
+
+		// The saved choice wins over a changed system language.
+		GameHost.NewGame(saves);
+		Application.systemLanguage = SystemLanguage.Korean;
+		GameHost.Boot();
+		Assert.Equal(LanguageState.German, GameContext.GetInstance.currentLanguage);
+	}
+
+	[Fact]
+	public void PauseOutsideTheBootScenesAndQuitSaveProgressThatANewStartReadsBack()
+	{
+		string saves = GameHost.NewGame();
+		GameHost.Boot();
+		SaveDataManager sdm = SaveDataManager.GetInstance;
+		sdm.AddRoomMoveCount(7);
+		EngineHost.ApplicationPause(true);
+		Assert.False(File.Exists(Path.Combine(saves, "Rooms.SAV")));	// no save in Intro
+
+		Application.LoadLevel("MainMenu_working");
+		EngineHost.Frame();
+		GameContext gc = GameContext.GetInstance;
+		gc.ThemeLevel = 1;
+		gc.stageLevel = 5;
+		sdm.AddCoindNumber(150);
+		sdm.SetStageScore(1, 5, 420);
+		sdm.SetGoldenPuzzle(2);
+		sdm.SetUnLockStage(0);
+		sdm.AddRoomMoveCount(5);
+		EngineHost.ApplicationPause(true);
+
+		GameHost.NewGame(saves);
+		GameHost.Boot();
+		sdm = SaveDataManager.GetInstance;
+		Assert.Equal(150, sdm.GetCoinNumber());
+		Assert.Equal(420, sdm.GetStageScore(1, 5));
+		Assert.Equal(2, sdm.GetGoldenPuzzle(1, 5));
+		Assert.Equal(12, sdm.GetRoomMoveCount());
+		Assert.Equal("-1", SavedPlayData().GetData(GamePlayData.DATATYPE.STAGE_UNLOCK, 105));
+		Assert.Equal("1", SavedPlayData().GetData(GamePlayData.DATATYPE.STAGE_UNLOCK, 121));
+
+		sdm.AddRoomMoveCount(1);
+		EngineHost.ApplicationQuit();	// quit saves from any scene
+		GameHost.NewGame(saves);
+		GameHost.Boot();
+		Assert.Equal(13, SaveDataManager.GetInstance.GetRoomMoveCount());
+	}
+
+	[Fact]
+	public void DamagedOrMissingSavesStartANewGame()
+	{
+		string saves = GameHost.NewGame();
+		GameHost.Boot();
+		SaveDataManager.GetInstance.AddCoindNumber(90);
+		SaveDataManager.GetInstance.UserName = "ann";
+		EngineHost.ApplicationQuit();
+		string rooms = Path.Combine(saves, "Rooms.SAV");
+		string text = File.ReadAllText(rooms);
+		File.WriteAllText(rooms, text.Substring(0, 20) + (text[20] == 'A' ? 'B' : 'A') + text.Substring(21));
+		File.Delete(Path.Combine(saves, "SYSTEM.SAV"));
+
+		GameHost.NewGame(saves);
+		GameHost.Boot();
+		SaveDataManager sdm = SaveDataManager.GetInstance;
+		Assert.Equal(0, sdm.GetCoinNumber());
+		Assert.Equal("GUEST", sdm.UserName);
+		Assert.Equal(1, sdm.GetThemeOpen(1));
+		Assert.Equal(0, sdm.GetThemeOpen(2));
+		Assert.Equal(LanguageState.English, GameContext.GetInstance.currentLanguage);
+		Assert.Equal("Intro", Application.loadedLevelName);
+	}
+
+	static GameObject Child(string name, Transform parent, bool label = false)
+	{
+		var go = new GameObject(name);
+		if (parent != null) go.transform.parent = parent;
+		if (label)
+		{
+			go.AddComponent<UILabel>();
+			go.AddComponent<SelectFont>();
+		}
+		return go;
+	}
+
+	[Fact]
+	public void ResetProgressConfirmClearsStagesAndKeepsCoinsAndSettings()
+	{
+		GameHost.NewGame();
+		GameHost.Boot();
+		SaveDataManager sdm = SaveDataManager.GetInstance;
+		GameContext gc = GameContext.GetInstance;
+		gc.ThemeLevel = 1;
+		gc.stageLevel = 1;
+		sdm.AddCoindNumber(70);
+		sdm.SetStageScore(1, 1, 300);
+		sdm.SetGoldenPuzzle(3);
+		sdm.SetUnLockStage(0);
+		sdm.SetPushState(false);
+		sdm.UserName = "ann";
+
+		// The settings screen of the main menu, as far as the reset notice uses it. ControlUIPanel's
+		// own Awake and Start need the rest of the menu (themes, title, shops) and fail here; the
+		// notice only sets its scene state.
+		Child("FontFactory", null).AddComponent<LocalizeStringData>();
+		Child("ControlUIPanels", null).AddComponent<ControlUIPanel>();
+		foreach (string button in new[] { "CreditButton", "PushButton", "MusicButton", "SEButton", "LanguageButton", "SaveButton",
+			"LoadButton", "InitializeButton", "LogoutButton", "QAButton", "TermsButton" })
+		{
+			GameObject b = Child(button, null);
+			b.AddComponent<UIAnimation>();
+			b.AddComponent<BoxCollider>();
+			GameObject sprite = Child("Sprite", b.transform);
+			sprite.AddComponent<UISprite>();
+			sprite.AddComponent<BoxCollider>();
+			Child("Label", b.transform, true);
+		}
+		Child("SettingPanel", null).AddComponent<SettingPanel>();
+		Child("Stages", null).AddComponent<StageSelectNew>();
+		Child("Label", Child("PuzzleBoard", null).transform, true);
+		GameObject.Find("PuzzleBoard").AddComponent<PuzzleBoard>();
+
+		GameObject notice = Child("InitNotice", null);
+		notice.SetActive(false);
+		Child("DialogBox", notice.transform, true);
+		Child("Title", notice.transform, true);
+		GameObject confirm = Child("Confirm", notice.transform);
+		Child("DialogBox", confirm.transform, true);
+		Child("DialogBox", Child("Cancel", notice.transform).transform, true);
+		notice.AddComponent<InitNotice>();
+		notice.SetActive(true);	// ControlUIPanel.OpenInitNotice
+		EngineHost.Frame();
+
+		notice.SendMessage("ClickButton", confirm);
+
+		Assert.All(EngineHost.Errors, e => Assert.Contains("ControlUIPanel.", e.StackTrace));
+		Assert.Equal(ControlUIPanel.SceneState.SETTING, GameObject.Find("ControlUIPanels").GetComponent<ControlUIPanel>().GetSceneState());
+		Assert.False(notice.activeSelf);
+		Assert.Equal("00/72", GameObject.Find("PuzzleBoard").GetComponentInChildren<UILabel>().text);
+		Assert.Equal(0, sdm.GetStageScore(1, 1));
+		Assert.Equal(0, sdm.GetTotalStageClearCount());
+		Assert.Equal(70, sdm.GetCoinNumber());
+		GamePlayData saved = SavedPlayData();
+		Assert.Equal("1", saved.GetData(GamePlayData.DATATYPE.STAGE_UNLOCK, 101));
+		Assert.Equal("0", saved.GetData(GamePlayData.DATATYPE.STAGE_UNLOCK, 102));
+		Assert.False(sdm.GetPushState());
+		Assert.Equal("ann", sdm.UserName);
+	}
+
+	[Fact]
+	public void StageResultsOpenTheNextDoorAndKeepTheBestScore()
+	{
+		GameHost.NewGame();
+		GameHost.Boot();
+		SaveDataManager sdm = SaveDataManager.GetInstance;
+		GameContext gc = GameContext.GetInstance;
+		GamePlayData saved = null;
+		foreach (int stage in new[] { 105, 121, 424 })
+		{
+			gc.ThemeLevel = stage / 100;
+			gc.stageLevel = stage % 100;
+			sdm.SetGoldenPuzzle(stage == 105 ? 3 : 1);
+			sdm.SetUnLockStage(0);
+			saved = SavedPlayData();
+			if (stage == 105)
+				Assert.Equal("1", saved.GetData(GamePlayData.DATATYPE.STAGE_UNLOCK, 121));	// 5 opens bonus door 21
+		}
+		Assert.Equal("-1", saved.GetData(GamePlayData.DATATYPE.STAGE_UNLOCK, 121));
+		Assert.Equal("1", saved.GetData(GamePlayData.DATATYPE.STAGE_UNLOCK, 106));	// 21 opens 6
+		Assert.Equal("0", saved.GetData(GamePlayData.DATATYPE.STAGE_UNLOCK, 122));
+		Assert.Null(saved.GetData(GamePlayData.DATATYPE.STAGE_UNLOCK, 501));	// no theme after 4
+		Assert.True(sdm.SetStageScore(1, 5, 300));
+		Assert.False(sdm.SetStageScore(1, 5, 200));
+		Assert.Equal(300, sdm.GetStageScore(1, 5));
+		Assert.Equal(3, sdm.GetTotalStageClearCount());
+		Assert.Equal(1, sdm.GetFirstClass());
+		Assert.Equal(5, sdm.GetTotalGoldPuzzle());
+		Assert.Equal(4, sdm.GetPuzzlesInTheme(1));
+	}
+
+	[Fact]
+	public void TutorialBonusGivesItsItemOnlyOnce()
+	{
+		GameHost.NewGame();
+		GameHost.Boot();
+		SaveDataManager sdm = SaveDataManager.GetInstance;
+		Assert.True(sdm.SetTutorialBonusItem(IAPItem.Bomb));
+		Assert.False(sdm.SetTutorialBonusItem(IAPItem.Bomb));
+		Assert.Equal(1, sdm.GetIapItemCount(IAPItem.Bomb));
+		Assert.True(sdm.GetTutorialBonusClear(IAPItem.Bomb));
+		Assert.False(sdm.GetTutorialBonusClear(IAPItem.Bless));
+	}
+}
