@@ -10,11 +10,10 @@ public class AudioManager : MonoBehaviour
 	private bool muteBGM;
 	private bool muteSE;
 
-	private string bgmName = string.Empty;	// 재생중인 BGM
+	private string bgmName = string.Empty;	// the BGM playing
 	private bool bgmLoop;
 	private float bgmVolume = 1.0f;
 	private float bgmTime;
-	private string lastSound = string.Empty;
 
 	void Awake()
 	{
@@ -48,13 +47,10 @@ public class AudioManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A muted sound effect is skipped.
+	/// Sound effects are the engine's to play (none while MuteSoundEffect is set).
 	/// </summary>
 	public void PlaySound(string soundName)
 	{
-		if (muteSE)
-			return;
-		lastSound = soundName;
 	}
 
 	/// <summary>

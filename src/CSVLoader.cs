@@ -12,8 +12,8 @@ using UnityEngine;
 public class CSVLoader
 {
 	private List<string[]> lines = new List<string[]>();
-	private int line;	// 현재 행 (0부터)
-	private int value;	// 현재 행에서 다음에 읽을 값
+	private int line;	// current row, from 0
+	private int value;	// next value to read in the row
 
 	public CSVLoader(string path)
 	{

@@ -34,7 +34,7 @@ public class SaveDataManager
 		get { return Singleton<SaveDataManager>.GetInstance; }
 	}
 
-	#region 내부 도구
+	#region Helpers
 	private int GetInt(GamePlayData.DATATYPE type, int index = 1)
 	{
 		int value = 0;
@@ -87,7 +87,7 @@ public class SaveDataManager
 	}
 	#endregion
 
-	#region 시스템 데이터
+	#region System data
 	public string UserName
 	{
 		get { return systemData.GetData(SystemData.DATATYPE.USER_NAME); }
@@ -168,7 +168,7 @@ public class SaveDataManager
 	}
 	#endregion
 
-	#region 코인, 아이템, 코스튬
+	#region Coins, items, costumes
 	public int GetCoinNumber()
 	{
 		return GetInt(GamePlayData.DATATYPE.COIN);
@@ -259,7 +259,7 @@ public class SaveDataManager
 	}
 	#endregion
 
-	#region 테마, 스테이지
+	#region Themes, stages
 	public int GetThemeOpen(int theme)
 	{
 		return GetInt(GamePlayData.DATATYPE.THEME_OPEN, theme);
@@ -379,7 +379,7 @@ public class SaveDataManager
 	}
 	#endregion
 
-	#region 트로피, 조건 카운트
+	#region Trophies and their counters
 	public bool GetEarnedTrophy(string trophyName)
 	{
 		return GetInt(GamePlayData.DATATYPE.ACHIVEMENT_TROPHY, TrophyIndex(trophyName)) == 1;
@@ -456,7 +456,7 @@ public class SaveDataManager
 	public void InviteToFriendCounting() { AddInt(GamePlayData.DATATYPE.CONDITION_INVITTE_TO_FRIEND, 1); }
 	#endregion
 
-	#region 리뷰, 실행 날짜
+	#region Review offer, run date
 	public int GetReviewOffer()
 	{
 		return GetInt(GamePlayData.DATATYPE.REVIEW_OFFER);
@@ -482,7 +482,7 @@ public class SaveDataManager
 	}
 	#endregion
 
-	#region 저장, 초기화
+	#region Save and reset
 	public void Save()
 	{
 		SaveGameData();
@@ -564,7 +564,7 @@ public class SaveDataManager
 	}
 	#endregion
 
-	#region 클라우드 저장
+	#region Cloud save
 	/// <summary>
 	/// The game-play data as its encrypted save text, and the SHA-256 of that text.
 	/// </summary>

@@ -56,6 +56,7 @@ public class SaveTests
 		sdm.SetGoldenPuzzle(2);
 		sdm.SetUnLockStage(0);
 		sdm.AddRoomMoveCount(5);
+		gc.Audio.MuteBGM = true;
 		EngineHost.ApplicationPause(true);
 
 		GameHost.NewGame(saves);
@@ -65,6 +66,7 @@ public class SaveTests
 		Assert.Equal(420, sdm.GetStageScore(1, 5));
 		Assert.Equal(2, sdm.GetGoldenPuzzle(1, 5));
 		Assert.Equal(12, sdm.GetRoomMoveCount());
+		Assert.True(GameContext.GetInstance.Audio.MuteBGM);
 		Assert.Equal("-1", SavedPlayData().GetData(GamePlayData.DATATYPE.STAGE_UNLOCK, 105));
 		Assert.Equal("1", SavedPlayData().GetData(GamePlayData.DATATYPE.STAGE_UNLOCK, 121));
 
