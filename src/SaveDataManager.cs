@@ -521,11 +521,14 @@ public class SaveDataManager
 	}
 
 	/// <summary>
-	/// Drops the logged-out user's game-play data and user details; sound and push stay.
+	/// Drops the logged-out user's game-play data and user details; sound, push and the language
+	/// stay.
 	/// </summary>
 	public void LogoutData()
 	{
+		LanguageState language = GetGameLanguage();
 		gamePlayData.InitData();
+		SetGameLanguage(language);
 		systemData.SetData<string>(SystemData.DATATYPE.USER_NUMBER, "0");
 		systemData.SetData<string>(SystemData.DATATYPE.USER_NAME, "GUEST");
 		systemData.SetData<string>(SystemData.DATATYPE.USER_PICTURE_URL, string.Empty);
