@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// 주인공(Ann)의 상태
+/// None is 0, the state before the heroine is placed. Plane, Browse, Stop and LadderMiss are the
+/// standing states in which rooms may be moved; Clear and Dead end the stage (GameField).
+/// </summary>
+public enum CharacterState
+{
+    None,
+    Plane,          // 서있음
+    Idle,           // 대기 애니메이션
+    Browse,         // 둘러보기
+    Move,           // 걷기
+    Stop,           // 멈춤
+    FeelAha,        // 길이 없음을 알아챔
+    UseLamp,        // 램프 들기
+    Ladder,         // 사다리 오르내림
+    LadderMiss,     // 사다리가 없음
+    ClosetEnter,    // 옷장 들어감
+    ClosetLeave,    // 옷장 나옴
+    CallPutUp,      // 전화 받음
+    CallPutDown,    // 전화 끊음
+    CompassJump,    // 나침반 밟음
+    Magnetic,       // 자성체 작동
+    Ventilation,    // 배기기 스위치 작동
+    Exit,           // 출구로 나감
+    Clear,          // 스테이지 클리어
+    Die,            // 죽는 중
+    Dead,           // 죽음
+}
