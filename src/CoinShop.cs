@@ -698,7 +698,7 @@ public class CoinShop : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Only selections 6-8 set two bonus items with count 2 each; other rows clear both to NoItem
+	/// Only selections 5-7, the rows with promotion badges, set two bonus items with count 2 each; other rows clear both to NoItem
 	/// with count 0. Called on every focus change, so the bonus always matches the focused row.
 	/// </summary>
 	void SetEventItems(int selected)
@@ -707,15 +707,15 @@ public class CoinShop : MonoBehaviour
 		{
 			switch(selected)
 			{
-				case 6 : 
+				case 5 : 
 					bonusItem1.SetIapItems(IAPItem.RemoteGear,2);
 					bonusItem2.SetIapItems(IAPItem.Phone,2);
 					break;
-				case 7 : 
+				case 6 : 
 					bonusItem1.SetIapItems(IAPItem.Bless,2);
 					bonusItem2.SetIapItems(IAPItem.Masterkey,2);
 					break;
-				case 8 :  
+				case 7 :  
 					bonusItem1.SetIapItems(IAPItem.Remover,2);
 					bonusItem2.SetIapItems(IAPItem.Compass,2);
 					break;

@@ -550,6 +550,7 @@ public void Tapjoy_GetPoints()
 		marketProductListLoader.NextLine();
 		int pid;
 		string pidString = null;
+		var coinPriceData = new CoinPriceData();
 		for(int lineCount = 2; lineCount <= marketProductListLoader.LineMaxNum; lineCount++)
 		{
 			pid = marketProductListLoader.GetInt();
@@ -557,6 +558,8 @@ public void Tapjoy_GetPoints()
 			string storeProductID = marketProductListLoader.GetString();
 			storeProductID = storeProductID.Trim();
 			productID.Add(pid, storeProductID);
+			if(pid <= (int)PID_LIST.COIN_4200)
+				productCoin.Add(storeProductID, coinPriceData.GetCoinNumber(pid));
 			marketProductListLoader.NextLine();
 		}
 		

@@ -120,8 +120,6 @@ public class IAPManager
         }
 
         var coinPrice = itemData.GetIAPGoodsPrice((IAPGoods)itemType);
-        // The total cost scales with quantity, but the log below records only the single-unit
-        // price. For example, 3 units at 100 each cost 300, yet the log shows 100 spent.
         var buyCost = coinPrice * (int)buyNumber;
 
         if (coinCount < buyCost) {
@@ -135,7 +133,7 @@ public class IAPManager
 
         //GMS
         GMSItemID gmsitemid = (GMSItemID)itemType;
-        ssd.GMS_AddData(GMSMessage.Item_Get, gmsitemid, coinCount, coinPrice, coinCount - coinPrice);
+        ssd.GMS_AddData(GMSMessage.Item_Get, gmsitemid, coinCount, buyCost, coinCount - buyCost);
 
         if (context.IsNetWorkReachable()) {
             GameObject.Find("GMSManager").GetComponent<GMSManager>().TryUpdateItemBuy();
@@ -199,7 +197,7 @@ public class IAPManager
         //GMS
 
         GMSItemID gmsitemid = (GMSItemID)itemType;
-        ssd.GMS_AddData(GMSMessage.Item_Get, gmsitemid, coinCount, coinPrice, coinCount - coinPrice);
+        ssd.GMS_AddData(GMSMessage.Item_Get, gmsitemid, coinCount, buyCost, coinCount - buyCost);
 
         if (context.IsNetWorkReachable()) {
             GameObject.Find("GMSManager").GetComponent<GMSManager>().TryUpdateItemBuy();
