@@ -27,7 +27,7 @@ public class BuyCoinNotice : MonoBehaviour {
 			shopPanel = cUIPanel.transform.GetComponentInChildren<ShopPanel>();
 		}
 		GameContext gc = GameContext.GetInstance;
-		dialogBox.text = gc.UIText.GetText(dialogBox.gameObject, UITextData.LIST.POPUP, 9);
+		dialogBox.text = gc.UIText.GetText(dialogBox.gameObject, UITextData.LIST.POPUP, 11);
 		yesBox.text = gc.UIText.GetText(yesBox.gameObject, UITextData.LIST.COMMON, 1);
 		noBox.text = gc.UIText.GetText(noBox.gameObject, UITextData.LIST.COMMON, 2);
 		
