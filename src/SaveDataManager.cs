@@ -208,6 +208,11 @@ public class SaveDataManager
 		SaveGameData();
 	}
 
+	public bool GetBuyCostume(HeroCostume costume)
+	{
+		return GetInt(GamePlayData.DATATYPE.IAP_COSTUME, costume - HeroCostume.DEFAULT) == 1;
+	}
+
 	public int GetCostumeCount()
 	{
 		int count = 0;
@@ -308,6 +313,14 @@ public class SaveDataManager
 			SetInt(GamePlayData.DATATYPE.STAGE_UNLOCK, 1, nextIndex);
 		}
 		SaveGameData();
+	}
+
+	/// <summary>
+	/// A stage door's lock: 0 locked, 1 open, -1 cleared.
+	/// </summary>
+	public int GetUnLockStage(int theme, int stage)
+	{
+		return GetInt(GamePlayData.DATATYPE.STAGE_UNLOCK, theme * 100 + stage);
 	}
 
 	public int GetStageScore(int theme, int stage)

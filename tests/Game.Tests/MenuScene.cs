@@ -42,7 +42,11 @@ public static class MenuScene
 		}
 		if (pc.Length > 1)
 			foreach (string c in pc[1].Split(','))
+			{
 				if (go.GetComponent(TypeOf(c)) == null) go.AddComponent(TypeOf(c));
+				// Every label of the game carries SelectFont, which UITextData.GetText reaches.
+				if (c == "UILabel" && go.GetComponent<SelectFont>() == null) go.AddComponent<SelectFont>();
+			}
 		if (inactive) go.SetActive(false);
 		return go;
 	}
@@ -78,10 +82,12 @@ public static class MenuScene
 	/// <summary>
 	/// The boot objects the menu relies on (kept across scenes in the game): ObjectFactory with the
 	/// shop costume prefabs, FXFactory with the menu effects, TrophyFactory with 27 trophy prefabs
-	/// (one more than TrophyPanel shows), FontFactory.
+	/// (one more than TrophyPanel shows), FontFactory, PushManager; and GameContext initialised as StartScene does.
 	/// </summary>
 	public static void Factories()
 	{
+		GameContext.GetInstance.InitGameContext();
+		Named("FontFactory").AddComponent<LocalizeStringData>();
 		foreach (string c in new[] { "pajamas", "engineer", "student", "thief", "angel", "army", "scientist", "sailor", "spy" })
 		{
 			var body = Named(c);
@@ -92,6 +98,7 @@ public static class MenuScene
 		fx.MainMenuUIEffects = new[] { Named("vanish"), Named("appear") };
 		foreach (var e in fx.MainMenuUIEffects) EngineHost.RegisterPrefab("fx/" + e.name, e);
 		Named("ObjectFactory").AddComponent<ObjectFactory>();
+		Named("PushManager").AddComponent<PushManager>();
 		var tf = Named("TrophyFactory").AddComponent<TrophyFactory>();
 		tf.trophy = Enumerable.Range(0, 27).Select(i =>
 		{
@@ -100,6 +107,7 @@ public static class MenuScene
 			EngineHost.RegisterPrefab("trophy/" + i, t);
 			return t;
 		}).ToArray();
+		EngineHost.RunFrames(1);
 	}
 
 	/// <summary>Loads MainMenu_working and builds it as it loads; runs frames until its Start calls ran.</summary>
@@ -109,6 +117,11 @@ public static class MenuScene
 		EngineHost.SceneLoaded += OnLoaded;
 		Application.LoadLevel("MainMenu_working");
 		EngineHost.RunFrames(3);
+		// ControlUIPanel's Awake starts GeneralPanel's bar fade, which needs GeneralPanel awake. The
+		// stand-in engine wakes a parent before its children, so that one fade finds no bar; it is
+		// the only error the load may give.
+		Xunit.Assert.All(EngineHost.Errors, e => Xunit.Assert.Contains("GeneralPanel.FadeBar", e.StackTrace));
+		EngineHost.Errors.Clear();
 	}
 
 	static void OnLoaded(string name) { if (name == "MainMenu_working") Build(); }
@@ -145,7 +158,7 @@ public static class MenuScene
 			"ControlUIPanels/ThemePanel/Mansions:ThemeSelect,UIAnimation", "ControlUIPanels/StageSelectPanel:StageSelectPanel",
 			"ControlUIPanels/GeneralPanel:GeneralPanel", "ControlUIPanels/ShopPanel:ShopPanel",
 			"BackButton:UIAnimation", "BackButton/Label:UILabel", "ShopButton:UIAnimation,BoxCollider", "ShopButton/GlowSprite",
-			"CoinBoard:UIAnimation,MainMenuCoinBoard,BoxCollider", "CoinBoard/Label:UILabel", "MainUI_bar:UIAnimation",
+			"CoinBoard:UIAnimation,MainMenuCoinBoard,BoxCollider", "CoinBoard/Label:UILabel", "MainUI_bar:UIAnimation,MeshRenderer",
 			"PuzzleBoard:UIAnimation,PuzzleBoard", "PuzzleBoard/Label:UILabel", "NextButton:UIAnimation", "PrevButton:UIAnimation",
 			"NextLayer:UIAnimation", "PrevLayer:UIAnimation", "SettingButton:UIAnimation", "TrophyButton:UIAnimation",
 			"LeaderBoardButton:UIAnimation", "StartSprite:UISprite",
@@ -178,17 +191,17 @@ public static class MenuScene
 		string d = "ItemShop/ItemDescription";
 		Make(shop, "!CoinShop:UIAnimation,CoinShop", "!CostumeShop:UIAnimation,CostumeShop", "!SpecialShop:UIAnimation,SpecialShop",
 			"!ItemShop:UIAnimation,ItemShop");
-		Make(shop, "ItemShop/ItemList:UIAnimation", "ItemShop/ItemAnchorLU", "ItemShop/ItemAnchorRD", "ItemShop/ItemTextAnchorLU",
+		Make(shop, "ItemShop/ItemDetails/ItemList:UIAnimation", "ItemShop/ItemAnchorLU", "ItemShop/ItemAnchorRD", "ItemShop/ItemTextAnchorLU",
 			"ItemShop/ItemTextAnchorRD", "ItemShop/ItemShopTitle/Label:UILabel", d + ":UILabel,UIAnimation", d + "/ItemPrice/Label:UILabel",
 			d + "/ItemQuantity/DialogBox:UILabel", d + "/ItemQuantity/QuantityPlus", d + "/ItemQuantity/QuantityMinus",
 			d + "/ItemBuy:UIImageButton,BoxCollider", d + "/ItemBuy/DialogBox:UILabel,UISprite");
 		var item = shop.transform.Find("ItemShop").gameObject;
 		foreach (string card in new[] { "BlessingPowder", "CellPhone", "Granede", "Magnetic", "MasterKey", "Remote", "Compass", "Remover" })
-			Make(item, "ItemList/" + card + ":UIImageButton", "ItemList/" + card + "/Sprite:UISprite", "ItemList/" + card + "/ItemCount:UILabel",
-				"ItemList/" + card + "/SelectedSprite", "ItemList/" + card + "/TutorialButton:UIImageButton",
-				"ItemList/" + card + "/TutorialButton/DialogBox:UILabel", "ItemList/" + card + "/TutorialButton/TutorialSprite:UISprite");
+			Make(item, "ItemDetails/ItemList/" + card + ":UIImageButton", "ItemDetails/ItemList/" + card + "/Sprite:UISprite", "ItemDetails/ItemList/" + card + "/ItemCount:UILabel",
+				"ItemDetails/ItemList/" + card + "/SelectedSprite", "ItemDetails/ItemList/" + card + "/TutorialButton:UIImageButton",
+				"ItemDetails/ItemList/" + card + "/TutorialButton/DialogBox:UILabel", "ItemDetails/ItemList/" + card + "/TutorialButton/TutorialSprite:UISprite");
 		for (int p = 1; p <= 4; p++)
-			Make(item, "ItemList/Package" + p, "ItemList/Package" + p + "/SelectedSprite", "ItemList/Package" + p + "/DiscountBox:UILabel");
+			Make(item, "ItemDetails/ItemList/Package" + p, "ItemDetails/ItemList/Package" + p + "/SelectedSprite", "ItemDetails/ItemList/Package" + p + "/DiscountBox:UILabel");
 		WireAll(item.GetComponent<ItemShop>());
 
 		string c = "CoinShop/";

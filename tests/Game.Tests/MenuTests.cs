@@ -124,7 +124,7 @@ public class MenuTests
 		Assert.Equal(State.SHOP, cp.GetSceneState());
 		var shop = Find("ItemShop").transform;
 		string card = CardOf(recommended);
-		Assert.True(shop.Find("ItemList/" + card + "/SelectedSprite").gameObject.activeSelf);
+		Assert.True(shop.Find("ItemDetails/ItemList/" + card + "/SelectedSprite").gameObject.activeSelf);
 		Assert.Empty(EngineHost.Errors);
 	}
 
