@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// One bonus-item badge of the coin shop's promotion (CoinShop.coinEvent1/coinEvent2): the item's
-/// picture in "ItemSprite" and its count in "ItemCount". A badge with no item is hidden.
+/// picture in "Sprite" and its count in "DialogBox" (the children CoinShop looks up). A badge with no item is hidden.
 /// </summary>
 public class CoinEvent : MonoBehaviour {
 	private UISprite itemSprite;
@@ -10,8 +10,8 @@ public class CoinEvent : MonoBehaviour {
 	
 	public void SetUI(IAPItem item, int count) {
 		if(itemSprite == null) {
-			itemSprite = transform.Find("ItemSprite").GetComponent<UISprite>();
-			itemCount = transform.Find("ItemCount").GetComponent<UILabel>();
+			itemSprite = transform.Find("Sprite").GetComponent<UISprite>();
+			itemCount = transform.Find("DialogBox").GetComponent<UILabel>();
 		}
 		if(item == IAPItem.NoItem || count <= 0) {
 			gameObject.SetActive(false);

@@ -82,7 +82,7 @@ public static class MenuScene
 	/// <summary>
 	/// The boot objects the menu relies on (kept across scenes in the game): ObjectFactory with the
 	/// shop costume prefabs, FXFactory with the menu effects, TrophyFactory with 27 trophy prefabs
-	/// (one more than TrophyPanel shows), FontFactory, PushManager; and GameContext initialised as StartScene does.
+	/// (one more than TrophyPanel shows), FontFactory, PushManager, GMSManager; and GameContext initialised as StartScene does.
 	/// </summary>
 	public static void Factories()
 	{
@@ -99,6 +99,7 @@ public static class MenuScene
 		foreach (var e in fx.MainMenuUIEffects) EngineHost.RegisterPrefab("fx/" + e.name, e);
 		Named("ObjectFactory").AddComponent<ObjectFactory>();
 		Named("PushManager").AddComponent<PushManager>();
+		Named("GMSManager").AddComponent<GMSManager>();
 		var tf = Named("TrophyFactory").AddComponent<TrophyFactory>();
 		tf.trophy = Enumerable.Range(0, 27).Select(i =>
 		{
@@ -205,7 +206,7 @@ public static class MenuScene
 		WireAll(item.GetComponent<ItemShop>());
 
 		string c = "CoinShop/";
-		Make(shop, c + "CoinShopTitle/Label:UILabel", c + "CoinDescription/CoinPrice/DialogBox:UILabel",
+		Make(shop, c + "CoinShopTitle/Label:UILabel", c + "CoinDescription/CoinPrice/DialogBox:UILabel", c + "CoinDescription/CoinBuy/DialogBox:UILabel",
 			c + "CoinDescription/DescriptionLabel/DialogBox:UILabel,UIAnimation", c + "CoinDescription/DescriptionLabel/CoinTextAnchorLU",
 			c + "CoinDescription/DescriptionLabel/CoinTextAnchorRD", c + "CoinAnchorLU", c + "CoinAnchorRD", c + "CoinDetails/CoinList:UIAnimation");
 		var coin = shop.transform.Find("CoinShop").GetComponent<CoinShop>();
@@ -213,12 +214,12 @@ public static class MenuScene
 		{
 			var row = Make(shop, c + "CoinDetails/CoinList/Coin" + i);
 			Make(row, "CoinNumber:UILabel");
-			typeof(CoinShop).GetField("light_Coin" + i).SetValue(coin, Make(row, "SelectedSprite"));
+			typeof(CoinShop).GetField("light_Coin" + i).SetValue(coin, Make(row, "!SelectedSprite"));
 		}
 		coin.coinEvent1 = Make(shop, c + "CoinEvent1:CoinEvent");
 		coin.coinEvent2 = Make(shop, c + "CoinEvent2:CoinEvent");
-		Make(coin.coinEvent1, "ItemSprite:UISprite", "ItemCount:UILabel");
-		Make(coin.coinEvent2, "ItemSprite:UISprite", "ItemCount:UILabel");
+		Make(coin.coinEvent1, "Sprite:UISprite", "DialogBox:UILabel");
+		Make(coin.coinEvent2, "Sprite:UISprite", "DialogBox:UILabel");
 		WireAll(coin);
 
 		string s = "SpecialShop/";
