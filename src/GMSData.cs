@@ -7,7 +7,8 @@ using C2SHub2Plugin;
 
 public class GMSData
 {
-    static string ServerUrl = "http://game-hub.example/entryway.php";
+    // GMS_SERVER_URL, when set, points the game at another server (e.g. the stand-in on 127.0.0.1).
+    static string ServerUrl { get { return Environment.GetEnvironmentVariable("GMS_SERVER_URL") ?? "http://game-hub.example/entryway.php"; } }
 
     public enum ProtocolName
     {
