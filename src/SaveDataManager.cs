@@ -615,6 +615,7 @@ public class SaveDataManager
 	public void GMS_SendUserRankNotTransmittedData() { gmsData.SendRankRecord_faillist(); }
 	public void GMS_AddUserRankData() { gmsData.AddRankRecord(); }
 	public bool GMS_SendFailExist() { return gmsData.IsSendFailListExits(); }
+	public bool GMS_GiftReceiveConfirm(int giftNo) { return gmsData.GiftReceiveConfirm(giftNo); }
 
 	/// <summary>
 	/// With notSent true the queue of logs not yet sent is read back from its file; false means
