@@ -4,14 +4,13 @@ using System.Collections.Generic;
 /// <summary>
 /// Shows the gifts the server holds for the player; each one is confirmed with the server before its coins are
 /// credited, so a gift is never given twice. Closing it sets gc.CSNotice so the caller knows the gifts were
-/// handled.
+/// handled. It opens right after the GMS notice, whose scene state (NOTICE) it keeps.
 /// </summary>
 public class CSNotice : MonoBehaviour{
 
     UILabel title;
     UILabel btnText;
     UILabel details;
-    ControlUIPanel cUIPanel;
     List<GMSData.GiftItem> GiftList = new List<GMSData.GiftItem>();
 
     void Awake()
@@ -19,7 +18,6 @@ public class CSNotice : MonoBehaviour{
         title = transform.Find("CSTitle").GetComponent<UILabel>();
         btnText = transform.Find("CSConfirm").GetComponentInChildren<UILabel>();
         details = transform.Find("CS").GetComponent<UILabel>();
-        cUIPanel = GameObject.Find("ControlUIPanels").GetComponent<ControlUIPanel>();
     }
 
     void OnEnable()
@@ -36,7 +34,6 @@ public class CSNotice : MonoBehaviour{
         GameContext gc = GameContext.GetInstance;
         title.text = gc.UIText.GetText(title.gameObject, UITextData.LIST.COMMON, 9);
         btnText.text = gc.UIText.GetText(btnText.gameObject, UITextData.LIST.COMMON, 1);
-        cUIPanel.SetSceneState(ControlUIPanel.SceneState.NOTICE, true);
     }
 
     void SetDetails()
