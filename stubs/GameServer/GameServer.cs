@@ -27,6 +27,7 @@ public static class GameServer
 		public int UserNo;
 		public string Name = "";
 		public int TotalScore, MaxClearStage;
+		public bool Ranked;   // sent a rank record
 		public Dictionary<int, int> StageScores = new Dictionary<int, int>();   // theme*100+stage -> best score
 		public HashSet<int> GiftsReceived = new HashSet<int>();
 	}
@@ -134,6 +135,7 @@ public static class GameServer
 				{
 					User u = FindUserLocked(Int(record["UserNo"]));
 					if (u == null) continue;
+					u.Ranked = true;
 					u.TotalScore = Int(data["TotalScore"]);
 					u.MaxClearStage = Int(data["MaxClearStage"]);
 					int stage = Int(record["ClearStage"]), score = Int(record["Score"]), best;
@@ -152,7 +154,7 @@ public static class GameServer
 				break;
 			case "ReqTotalRanking":
 				JsonArray total = new JsonArray();
-				foreach (User u in Users.Values.OrderByDescending(u => u.TotalScore))
+				foreach (User u in Users.Values.Where(u => u.Ranked).OrderByDescending(u => u.TotalScore))
 					total.Add(new JsonObject { ["UserNo"] = u.UserNo, ["UserName"] = u.Name, ["Score"] = u.TotalScore, ["MaxClearStage"] = u.MaxClearStage });
 				answer = total;
 				break;
