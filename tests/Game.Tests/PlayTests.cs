@@ -1,0 +1,404 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Jobs 7-13 (playing a stage). The maps are data/map/theme1stage{01,02,03,11,22}: a 3x1 corridor
+// (03: 3x2) with the heroine's room A at (0,0) and the exit room B at (2,0), an empty cell between.
+// The test plays the engine: it loads the GamePlay scene as LoadingSceneAni does and builds, in the
+// SceneLoaded handler, the objects the code finds by name; prefabs carry the components looked for.
+public class PlayTests
+{
+	// ------------------------------------------------------------------ the engine's part
+
+	static GameObject Go(Transform parent, string path, params Type[] comps)
+	{
+		Transform t = parent;
+		foreach (string part in path.Split('/'))
+		{
+			Transform c = t == null ? null : t.Find(part);
+			if (c == null)
+			{
+				c = new GameObject(part).transform;
+				if (t != null) c.parent = t;
+			}
+			t = c;
+		}
+		foreach (Type type in comps) t.gameObject.AddComponent(type);
+		return t.gameObject;
+	}
+
+	static T C<T>(Transform parent, string path) where T : Component
+	{
+		GameObject g = Go(parent, path);
+		return g.GetComponent<T>() ?? g.AddComponent<T>();
+	}
+
+	// A localised label (SelectFont sets its font and text).
+	static UILabel Label(Transform parent, string path)
+	{
+		return Go(parent, path, typeof(UILabel), typeof(SelectFont)).GetComponent<UILabel>();
+	}
+
+	// An asset: out of the scene, so its scripts wake only in the copies.
+	static GameObject Prefab(string path, params Type[] comps)
+	{
+		var g = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+		EngineHost.RegisterPrefab(path, g);
+		foreach (Type type in comps) g.AddComponent(type);
+		return g;
+	}
+
+	static GameObject[] Blanks(string name, int n)
+	{
+		return Enumerable.Range(0, n).Select(i => Prefab("test/" + name + i)).ToArray();
+	}
+
+	static GameObject RoomPrefab()
+	{
+		GameObject room = Prefab("test/room");
+		Transform r = room.transform;
+		Go(r, "Main");
+		var arrows = C<RoomControlArrow>(r, "Arrows");
+		var types = new[] { RoomUIArrow.TYPEARROW.MOVE_UP, RoomUIArrow.TYPEARROW.MOVE_RIGHT, RoomUIArrow.TYPEARROW.MOVE_DOWN,
+			RoomUIArrow.TYPEARROW.MOVE_LEFT, RoomUIArrow.TYPEARROW.ROTATE_RIGHT, RoomUIArrow.TYPEARROW.ROTATE_LEFT };
+		var all = types.Select(type =>
+		{
+			GameObject a = Go(arrows.transform, type.ToString(), typeof(BoxCollider));
+			if ((int)type < 4)
+				foreach (string part in new[] { "arrow1", "arrow2", "circle" }) Go(a.transform, part, typeof(MeshRenderer));
+			a.AddComponent<RoomUIArrow>().arrowType = type;
+			return a;
+		}).ToArray();
+		arrows.ArrowMove = all.Take(4).ToArray();
+		arrows.ArrowRotate = all.Skip(4).ToArray();
+		foreach (string part in new[] { "room_bg", "room_bg_side", "room_bg_exit", "room_bg_side_exit" })
+			Go(r, "BG/" + part, typeof(MeshRenderer));
+		C<RoomMainBG>(r, "BG");
+		var script = room.AddComponent<Room>();
+		script.roomArrow = arrows;
+		script.backGroundMeshRender = C<MeshRenderer>(r, "BG/room_bg");
+		script.exitBGMeshRender = C<MeshRenderer>(r, "BG/room_bg_exit");
+		script.upBarrierWall = Go(r, "barrierU");
+		script.rightBarrierWall = Go(r, "barrierR");
+		script.downBarrierWall = Go(r, "barrierD");
+		script.leftBarrierlWall = Go(r, "barrierL");
+		return room;
+	}
+
+	static GameObject WallPrefab(int index)
+	{
+		GameObject wall = Prefab("test/wall" + index);
+		for (int i = 0; i < 3; i++) Go(wall.transform, "wall_" + i, typeof(MeshRenderer));
+		wall.AddComponent<WallState>().wallType = (RoomWallType)((index - 1) % 3 + 1);
+		return wall;
+	}
+
+	static GameObject DoorPrefab(string name, float x)
+	{
+		GameObject door = Prefab("test/" + name);
+		door.transform.position = new Vector3(x, 0, 0);
+		Go(door.transform, "lock/lock_LOD0", typeof(MeshRenderer), typeof(Animation));
+		Go(door.transform, "lock/lock_LOD1", typeof(MeshRenderer));
+		Go(door.transform, "door_ani", typeof(Animation));
+		door.AddComponent<Door>();
+		return door;
+	}
+
+	/// <summary>
+	/// The boot scenes' part (ObjectFactory, FXFactory, TrophyFactory, Factories' GMSManager) and
+	/// the assets, then the stage loaded as LoadingSceneAni does (theme01 + GamePlay).
+	/// </summary>
+	static GameContext Play(int stage)
+	{
+		GameHost.NewGame();
+		Application.internetReachability = NetworkReachability.NotReachable;
+		GameContext gc = GameContext.GetInstance;
+		gc.InitGameContext();
+
+		GameObject ann = Prefab("HeroCostume/InGame/Ann", typeof(Character), typeof(CharacterController));
+		Go(ann.transform, "ann_ani", typeof(Animation), typeof(LODGroup));
+		GameObject costume = Prefab("HeroCostume/InGame/pajamas");
+		var body = costume.AddComponent<CostumeBody>();
+		body.RenderBody = new Renderer[] { C<SkinnedMeshRenderer>(costume.transform, "body0"), C<SkinnedMeshRenderer>(costume.transform, "body1") };
+		body.RenderEye = new Renderer[] { C<SkinnedMeshRenderer>(costume.transform, "eye0"), C<SkinnedMeshRenderer>(costume.transform, "eye1") };
+		body.RendFace = C<SkinnedMeshRenderer>(costume.transform, "face");
+		Prefab("HeroCostume/ShopCostume/ann", typeof(Animation));
+		Go(Prefab("Camera(1-1)", typeof(Camera)).transform, "themeBackground", typeof(MeshRenderer)).transform.parent.gameObject.AddComponent<RenderCamera>();
+
+		var factory = new GameObject("ObjectFactory").AddComponent<ObjectFactory>();
+		factory.CharacterCore = new GameObject[3];
+		factory.RoomComponent = new GameObject[16];
+		factory.RoomComponent[0] = RoomPrefab();
+		for (int i = 1; i <= 12; i++) factory.RoomComponent[i] = WallPrefab(i);
+		factory.RoomComponent[13] = DoorPrefab("doorR", 8.5f);
+		factory.RoomComponent[14] = DoorPrefab("doorL", -8.5f);
+		factory.RoomComponent[15] = Prefab("test/chain");
+		factory.RoomsObject = Blanks("object", 15);
+		GameObject bomb = factory.RoomsObject[0];
+		Go(bomb.transform, "box"); Go(bomb.transform, "fuse");
+		bomb.AddComponent<InappBomb>();
+		Go(factory.RoomsObject[10].transform, "exit_ani", typeof(Animation));
+		factory.RoomsObject[10].AddComponent<Exit>();
+		factory.RoomsObject[11].AddComponent<Ladder>();
+		factory.InappObject = Blanks("inapp", 2);
+		Go(factory.InappObject[0].transform, "fx", typeof(ParticleSystem));
+		factory.InappObject[0].AddComponent<PotableMagnet>();
+		Go(factory.InappObject[1].transform, "phone"); Go(factory.InappObject[1].transform, "glow");
+		factory.InappObject[1].AddComponent<CellPhone>();
+		factory.WodenDoll = Blanks("doll", 7);
+
+		var fx = new GameObject("FXFactory").AddComponent<FXFactory>();
+		fx.RoomObjectEffects = Blanks("keyfx", 10);
+		fx.RoomEffects = Blanks("roomfx", 16);
+		fx.InGameUIEffects = Blanks("uifx", 16);
+		fx.RoomWalls = new[] { new Material((Shader)null), new Material((Shader)null) };
+		new GameObject("TrophyFactory").AddComponent<TrophyFactory>().trophy = Blanks("trophy", 26);
+		new GameObject("GMSManager").AddComponent<GMSManager>();
+		new GameObject("FontFactory").AddComponent<LocalizeStringData>();
+
+		EngineHost.SceneLoaded += name =>
+		{
+			if (name == "theme01") Theme();
+			if (name == "GamePlay") GamePlay();
+		};
+		gc.ThemeLevel = 1;
+		gc.stageLevel = stage;
+		LoadingSceneAni.nextLoadScene = LoadingSceneAni.LoadScene.INGAME;
+		var loading = Go(null, "Main Camera", typeof(Camera));
+		loading.tag = "MainCamera";
+		new GameObject("Loading").AddComponent<LoadingSceneAni>();
+		Assert.True(EngineHost.RunUntil(() => gc.isGameStart, 2000));
+		return gc;
+	}
+
+	static void Theme()
+	{
+		GameObject bg = Go(null, "BackGround");
+		bg.tag = "BackGround";
+		foreach (string side in new[] { "L", "R", "U", "D" }) Go(bg.transform, "BGWalls1/BGWall_" + side);
+		bg.AddComponent<BackGroundArt>();
+		GameObject cam = Go(null, "Main Camera", typeof(Camera), typeof(CameraControl));
+		cam.tag = "MainCamera";
+	}
+
+	static void GamePlay()
+	{
+		GameObject ui = Go(null, "UI");
+		ui.SetActive(false);
+		Transform u = ui.transform;
+		Go(u, "Camera", typeof(Camera));
+
+		// Popups and panels first: the managers find them in Awake.
+		Transform pop = Go(u, "PopUpMsgPanel").transform;
+		foreach (string name in new[] { "UseItemPopup", "NoItemPopup", "ResetPopup", "NetworkPopup", "CheckBuyPopup", "ConfirmBuyNotice", "CoinNoticePopup", "ReviewNotice" })
+		{
+			Transform p = Go(pop, name).transform;
+			foreach (string label in new[] { "Message/DialogBox", "YesButton/DialogBox", "NoButton/DialogBox", "Confirm/DialogBox", "Cancel/DialogBox" })
+				Label(p, label);
+			p.gameObject.SetActive(false);
+		}
+		C<UsePopup>(pop, "UseItemPopup");
+		C<ItemPopup>(pop, "NoItemPopup");
+		C<ResetPopup>(pop, "ResetPopup");
+		C<ReviewNotice>(pop, "ReviewNotice");
+		pop.gameObject.AddComponent<PopupMessage>();
+
+		Transform panels = Go(u, "ControlPanels").transform;
+		Transform clear = Go(panels, "ClearPanel").transform;
+		foreach (string path in new[] { "PuzzleAnchor/InterUI_Puzzle", "SNSAnchor/Facebook_button", "SNSAnchor/Google_button", "HighScoreAnchor/HighScore/LogOutMode/LogInButton" })
+			Go(clear, path, typeof(BoxCollider));
+		foreach (string piece in new[] { "L", "C", "R" }) Go(clear, "PuzzleAnchor/InterUI_Puzzle/Puzzle_" + piece, typeof(MeshRenderer));
+		foreach (string path in new[] { "ButtonAnchor/NextLevel_button/Label", "ButtonAnchor/Replay_button/Label", "ButtonAnchor/LevelSelect_button/Label" })
+			Label(clear, path);
+		foreach (string s in new[] { "Total", "RoomMove", "ObjectUse", "FootStep" })
+		{
+			Label(clear, "ScoreAnchor/ScorePanel/ScoreBoxes/TotalScore/Score_" + s);
+			Label(clear, "ScoreAnchor/ScorePanel/ScoreBoxes/TotalScore/Article_" + s);
+		}
+		Go(null, "ScoreGear", typeof(UIAnimation)).transform.parent = u;
+		Go(null, "Clear_Lamp", typeof(UIAnimation)).transform.parent = u;
+		var gameClear = clear.gameObject.AddComponent<GameClear>();
+		gameClear.backdrop = Go(u, "Backdrop");
+		gameClear.puzzlePieceR = Go(u, "pieceR", typeof(MeshRenderer));
+		gameClear.puzzlePieceC = Go(u, "pieceC", typeof(MeshRenderer));
+		gameClear.puzzlePieceL = Go(u, "pieceL", typeof(MeshRenderer));
+
+		Transform pause = Go(panels, "PauseMenuPanel").transform;
+		foreach (string b in new[] { "Resume_button", "Restart_button", "ItemShop_button", "Levels_button" }) Label(pause, b + "/Label");
+		Go(pause, "BottomBar");
+		pause.gameObject.AddComponent<PauseMenu>().backdrop = Go(u, "PauseBackdrop");
+
+		Transform failed = Go(panels, "FailedPanel").transform;
+		Go(u, "CharacterAnchor");
+		Go(u, "RoomsLight", typeof(Light));
+		Label(u, "faild_bubble/Label");
+		Label(failed, "FailedTitle");
+		Go(failed, "HighScoreAnchor/HighScore/LogOutMode/LogInButton", typeof(BoxCollider));
+		Label(failed, "ButtonAnchor/Replay_button/Label");
+		Label(failed, "ButtonAnchor/Levels_button/Label");
+		var gameFailed = failed.gameObject.AddComponent<GameFailed>();
+		gameFailed.recomendItem = C<RecomendItemUI>(failed, "Recommend");
+		failed.gameObject.SetActive(false);
+
+		Go(panels, "InGameShopPanel").SetActive(false);
+		Transform trophy = Go(panels, "TrophyPanel").transform;
+		var trophyScript = trophy.gameObject.AddComponent<Trophy>();
+		trophyScript.title = Label(trophy, "Title");
+		trophyScript.detail = Label(trophy, "Detail");
+		trophyScript.backdrop = Go(u, "TrophyBackdrop");
+		trophy.gameObject.SetActive(false);
+
+		Go(u, "InGameCoinBoard", typeof(UIAnimation));
+		GameObject back = Go(u, "BackButton", typeof(UIAnimation));
+		Label(back.transform, "Label");
+		back.AddComponent<InGameBack>();
+		Go(u, "Anchor/gears_hide_button/hide_button_arrow");
+		Go(u, "Anchor/gears_hide_button", typeof(UIAnchor));
+		Go(u, "Anchor/ItemsAnchor/Items", typeof(UIAnimation));
+		GameObject counter = Go(u, "Anchor/counter", typeof(UIAnimation));
+		var roomCounter = counter.AddComponent<RoomCounter>();
+		roomCounter.counter_oneDigit = Go(counter.transform, "one", typeof(MeshRenderer));
+		roomCounter.counter_twoDigit = Go(counter.transform, "two", typeof(MeshRenderer));
+		roomCounter.counter_deco = Go(counter.transform, "deco", typeof(MeshRenderer));
+		roomCounter.nomarlMaterial = new[] { new Material((Shader)null) };
+		roomCounter.moveFreeMaterial = new[] { new Material((Shader)null), new Material((Shader)null) };
+		Go(counter.transform, "nemo_plane");
+		Go(u, "Anchor/gears");
+		Go(u, "Anchor/gears_hide_button", typeof(InGameUIControl));
+		Label(u, "Anchor/LevelName/Label");
+		Go(u, "Anchor/LevelName", typeof(UIAnimation), typeof(LevelNamePanel));
+		var keyHolder = C<KeyHolder>(u, "Anchor/keyHolder");
+		keyHolder.keyGold = Go(keyHolder.transform, "gold");
+		keyHolder.keySilver = Go(keyHolder.transform, "silver");
+		keyHolder.keyBronze = Go(keyHolder.transform, "bronze");
+		foreach (string g in new[] { "a", "b", "c" }) Go(u, "Anchor/puzzle/gear01_puzzle_" + g);
+		var puzzle = C<GoldenPuzzle>(u, "Anchor/puzzle");
+		Go(u, "Point_Tutorial/finger", typeof(MeshRenderer));
+		Go(u, "ObjectHideFan");
+		Label(u, "talk_bubble/DialogBox");
+		C<Talk_Bubble>(u, "talk_bubble");
+
+		GameObject gear = Go(u, "Anchor/Gear", typeof(EventManager));
+		var inGameUI = gear.AddComponent<InGameUI>();
+		inGameUI.uiCamera = u.Find("Camera").camera;
+		inGameUI.buttonLamp = Go(u, "Anchor/lamp", typeof(Animation));
+		inGameUI.uiKeyHolder = keyHolder;
+		inGameUI.uiCouter = roomCounter;
+		inGameUI.lightMesh = Go(u, "Anchor/light", typeof(MeshRenderer)).renderer;
+		inGameUI.pm = panels.gameObject.AddComponent<InGameUIPanelManager>();
+		inGameUI.gPuzzle = puzzle;
+		inGameUI.pm.gearUI = inGameUI;
+		ui.SetActive(true);
+
+		new GameObject("RoomsStageMain").AddComponent<RoomsStageMain>();
+	}
+
+	// ------------------------------------------------------------------ helpers
+
+	static Room RoomAt(GameContext gc, int x, int y)
+	{
+		return RoomManager.GetInstance[gc.stage.rooms[x, y]];
+	}
+
+	// The room's arrow of that kind: shown or not (Room's grid rule), and pressed when shown.
+	static bool Arrow(Room room, RoomUIArrow.TYPEARROW type, bool press = true)
+	{
+		RoomUIArrow arrow = room.roomArrow.GetComponentsInChildren<RoomUIArrow>(true).First(a => a.arrowType == type);
+		if (arrow.gameObject.activeSelf && press) arrow.RoomArrow();
+		return arrow.gameObject.activeSelf;
+	}
+
+	static void Settle(GameContext gc)
+	{
+		EngineHost.RunUntil(() => !gc.stage.GetEvent(), 600);
+	}
+
+	// ------------------------------------------------------------------ jobs
+
+	[Fact]
+	public void StageIsPlayedToItsClearAndSaved()
+	{
+		GameContext gc = Play(1);
+		SaveDataManager save = SaveDataManager.GetInstance;
+		save.AddRoomMoveCount(399);
+		Room a = RoomAt(gc, 0, 0), b = RoomAt(gc, 2, 0);
+		Character ann = gc.stage.mainCharacter;
+
+		// No room beside her: a touch on B takes her nowhere.
+		ann.TouchRoom(b.transform.position, b, null);
+		EngineHost.RunFrames(90);
+		Assert.Same(a, RoomManager.GetInstance.GetFocusRoom());
+
+		// Her room may only slide into the empty cell: one move on the counter.
+		EngineHost.RunFrames(2);
+		Assert.False(Arrow(a, RoomUIArrow.TYPEARROW.MOVE_LEFT, false));
+		Assert.True(Arrow(a, RoomUIArrow.TYPEARROW.MOVE_RIGHT));
+		Settle(gc);
+		Assert.Equal(1, a.positionX);
+		Assert.Equal(a.id, gc.stage.rooms[1, 0]);
+		Assert.Equal(0, gc.stage.rooms[0, 0]);
+		Assert.False(Arrow(a, RoomUIArrow.TYPEARROW.MOVE_RIGHT, false));
+		Assert.True(Arrow(a, RoomUIArrow.TYPEARROW.MOVE_LEFT, false));
+
+		// The passage is open now: she walks into B and out by the exit door.
+		GameObject exit = b.GetRoomObject(RoomObject.ObjectType.Exit);
+		ann.TouchRoom(exit.transform.position, b, exit);
+		Assert.True(EngineHost.RunUntil(() => ann.State == CharacterState.Exit, 600));
+		Assert.Same(b, RoomManager.GetInstance.GetFocusRoom());
+		Assert.True(EngineHost.RunUntil(() => !gc.isGameStart, 300));
+
+		Assert.Equal(3, save.GetGoldenPuzzle(1, 1));
+		Assert.True(save.GetStageScore(1, 1) > 0);
+		var data = new GamePlayData();
+		data.Load();
+		Assert.Equal("1", data.GetData(GamePlayData.DATATYPE.STAGE_UNLOCK, 102));
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find("TrophyPanel") != null, 600));
+		Assert.True(save.GetEarnedTrophy("RoomMoveOver400"));
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void OutOfMovesOrDeathFailsTheStageAndReplayRestartsIt()
+	{
+		GameContext gc = Play(2);
+		SaveDataManager save = SaveDataManager.GetInstance;
+		var pm = GameObject.Find("ControlPanels").GetComponent<InGameUIPanelManager>();
+		Room a = RoomAt(gc, 0, 0);
+
+		// The map allows one move; the next one opens the no-more-chance popup instead.
+		Assert.True(Arrow(a, RoomUIArrow.TYPEARROW.MOVE_RIGHT));
+		Settle(gc);
+		EngineHost.RunFrames(2);
+		Assert.True(Arrow(a, RoomUIArrow.TYPEARROW.MOVE_LEFT));
+		Settle(gc);
+		Assert.Equal(1, a.positionX);
+		GameObject popup = GameObject.Find("ResetPopup");
+		Assert.NotNull(popup);
+		Assert.Equal(InGameUIPanelManager.UIState.POPUP, pm.state);
+
+		// Declining extra moves fails the stage.
+		GameObject.Find("PopUpMsgPanel").SendMessage("ClickNoMoreChance", popup.transform.Find("NoButton").gameObject);
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find("FailedPanel") != null, 600));
+		Assert.Equal(InGameUIPanelManager.UIState.FAILED, pm.state);
+		Assert.Equal(1, save.GetGameOverCount());
+		Assert.Equal(0, RoomManager.GetInstance.GetRoomCount());
+
+		// Replay builds the stage again with a full counter.
+		pm.SendMessage("ReplayStage");
+		Assert.True(EngineHost.RunUntil(() => gc.isGameStart, 600));
+		Assert.Null(GameObject.Find("FailedPanel"));
+		a = RoomAt(gc, 0, 0);
+		Assert.True(Arrow(a, RoomUIArrow.TYPEARROW.MOVE_RIGHT));
+		Settle(gc);
+		Assert.Equal(1, a.positionX);
+
+		// Poison gas: she holds her breath, then dies, which fails the stage too.
+		Character ann = gc.stage.mainCharacter;
+		ann.EnterPosiongasArea();
+		Assert.True(EngineHost.RunUntil(() => ann.State == CharacterState.Die, 200));
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find("FailedPanel") != null, 600));
+		Assert.Equal(2, save.GetGameOverCount());
+		Assert.Empty(EngineHost.Errors);
+	}
+}
