@@ -501,7 +501,11 @@ namespace UnityEngine
 			const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 			for (var t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
 				foreach (var f in t.GetFields(flags))
+				{
+					// A dictionary is not serialized by Unity: the copy keeps the one its own initializer made.
+					if (f.GetValue(from) is IDictionary) continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
+				}
 			if (from is Behaviour b) ((Behaviour)to).enabledFlag = b.enabledFlag;
 		}
 

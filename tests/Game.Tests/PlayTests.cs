@@ -168,7 +168,7 @@ public class PlayTests
 		var loading = Go(null, "Main Camera", typeof(Camera));
 		loading.tag = "MainCamera";
 		new GameObject("Loading").AddComponent<LoadingSceneAni>();
-		Assert.True(EngineHost.RunUntil(() => gc.isGameStart, 2000));
+		Started(gc);
 		return gc;
 	}
 
@@ -237,8 +237,14 @@ public class PlayTests
 		Go(failed, "HighScoreAnchor/HighScore/LogOutMode/LogInButton", typeof(BoxCollider));
 		Label(failed, "ButtonAnchor/Replay_button/Label");
 		Label(failed, "ButtonAnchor/Levels_button/Label");
+		foreach (string item in new[] { "Item1", "Item2" })
+		{
+			Go(u, "Recommend/" + item + "/ItemSprite", typeof(UISprite));
+			Go(u, "Recommend/" + item, typeof(UIImageButton), typeof(RecomendItemTypeUI));
+		}
 		var gameFailed = failed.gameObject.AddComponent<GameFailed>();
-		gameFailed.recomendItem = C<RecomendItemUI>(failed, "Recommend");
+		gameFailed.recomendItem = C<RecomendItemUI>(u, "Recommend");
+		gameFailed.backdrop = Go(u, "FailedBackdrop");
 		failed.gameObject.SetActive(false);
 
 		Go(panels, "InGameShopPanel").SetActive(false);
@@ -255,7 +261,25 @@ public class PlayTests
 		back.AddComponent<InGameBack>();
 		Go(u, "Anchor/gears_hide_button/hide_button_arrow");
 		Go(u, "Anchor/gears_hide_button", typeof(UIAnchor));
-		Go(u, "Anchor/ItemsAnchor/Items", typeof(UIAnimation));
+		// The item bar: eight buttons, each with its count, sprite (and glow) and costume sprite.
+		Transform items = Go(u, "Anchor/ItemsAnchor/Items", typeof(UIAnimation)).transform;
+		Go(items, "ItemList", typeof(UIAnimation));
+		Go(items, "ItemScrollPointLU");
+		Go(items, "ItemScrollPointRD");
+		var buttons = new[] { "1_RemoteButton/Remote", "2_CellButton/Cell", "3_MasterKeyButton/MasterKey", "4_BlessingButton/Blessing",
+			"5_BombButton/Bomb", "6_MagnetButton/Magnet", "7_CompassButton/Compass", "8_RemoverButton/Remover" }.Select(b =>
+		{
+			string[] n = b.Split('/');
+			Transform button = Go(items, "ItemList/" + n[0], typeof(UIImageButton)).transform;
+			Label(button, "ItemCount");
+			Go(button, n[1] + "Sprite/glow", typeof(MeshRenderer));
+			Go(button, n[1] + "Sprite", typeof(UISprite));
+			Go(button, "CostumeSprite", typeof(UISprite));
+			return button.gameObject;
+		}).ToArray();
+		var inGameItems = items.gameObject.AddComponent<InGameItems>();
+		inGameItems.Remote = buttons[0]; inGameItems.Cell = buttons[1]; inGameItems.Key = buttons[2]; inGameItems.Bless = buttons[3];
+		inGameItems.Bomb = buttons[4]; inGameItems.Magnet = buttons[5]; inGameItems.Compasss = buttons[6]; inGameItems.Remover = buttons[7];
 		GameObject counter = Go(u, "Anchor/counter", typeof(UIAnimation));
 		var roomCounter = counter.AddComponent<RoomCounter>();
 		roomCounter.counter_oneDigit = Go(counter.transform, "one", typeof(MeshRenderer));
@@ -309,6 +333,13 @@ public class PlayTests
 		return arrow.gameObject.activeSelf;
 	}
 
+	// Play starts once the frame is open; the rooms show their arrows a frame later.
+	static void Started(GameContext gc)
+	{
+		Assert.True(EngineHost.RunUntil(() => gc.isGameStart, 2000));
+		EngineHost.RunFrames(2);
+	}
+
 	static void Settle(GameContext gc)
 	{
 		EngineHost.RunUntil(() => !gc.stage.GetEvent(), 600);
@@ -331,7 +362,6 @@ public class PlayTests
 		Assert.Same(a, RoomManager.GetInstance.GetFocusRoom());
 
 		// Her room may only slide into the empty cell: one move on the counter.
-		EngineHost.RunFrames(2);
 		Assert.False(Arrow(a, RoomUIArrow.TYPEARROW.MOVE_LEFT, false));
 		Assert.True(Arrow(a, RoomUIArrow.TYPEARROW.MOVE_RIGHT));
 		Settle(gc);
@@ -386,7 +416,7 @@ public class PlayTests
 
 		// Replay builds the stage again with a full counter.
 		pm.SendMessage("ReplayStage");
-		Assert.True(EngineHost.RunUntil(() => gc.isGameStart, 600));
+		Started(gc);
 		Assert.Null(GameObject.Find("FailedPanel"));
 		a = RoomAt(gc, 0, 0);
 		Assert.True(Arrow(a, RoomUIArrow.TYPEARROW.MOVE_RIGHT));
