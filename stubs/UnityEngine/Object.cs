@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		string objectName;
+		string objectName = "";	// as in Unity, an unnamed object (a new Material) is named ""
 		internal bool isDestroyed;      // gone: equals null from now on
 		internal bool destroyQueued;    // Destroy() was called; it goes at the end of the frame
 

@@ -431,4 +431,86 @@ public class PlayTests
 		Assert.Equal(2, save.GetGameOverCount());
 		Assert.Empty(EngineHost.Errors);
 	}
+
+	// The item bar's button, as NGUI sends its press, then Yes on the popup that opens.
+	static GameObject PressItem(GameContext gc, string button, bool yes = true)
+	{
+		Assert.True(EngineHost.RunUntil(() => gc.UIButtonController.ButtonEnabled, 600));
+		GameObject items = GameObject.Find("Items");
+		items.SendMessage("ShowItemUsePopup", items.transform.Find("ItemList/" + button).gameObject);
+		GameObject popup = GameObject.Find("UseItemPopup") ?? GameObject.Find("NoItemPopup");
+		GameObject.Find("PopUpMsgPanel").SendMessage(popup.name == "UseItemPopup" ? "ClickUseItem" : "ClickNoMoreItem",
+			popup.transform.Find(yes ? "YesButton" : "NoButton").gameObject);
+		return popup;
+	}
+
+	[Fact]
+	public void EachItemIsSpentAndTakesEffect()
+	{
+		GameContext gc = Play(3);
+		SaveDataManager save = SaveDataManager.GetInstance;
+		Character ann = gc.stage.mainCharacter;
+		Room a = RoomAt(gc, 0, 0), b = RoomAt(gc, 2, 0);
+
+		Assert.Equal("NoItemPopup", PressItem(gc, "4_BlessingButton", false).name);
+		foreach (IAPItem item in Enum.GetValues(typeof(IAPItem)))
+			if (item != IAPItem.NoItem) save.SetIapItemCount(item, 1);
+
+		// Blessing: the next poison gas spares her.
+		Assert.Equal("UseItemPopup", PressItem(gc, "4_BlessingButton").name);
+		Assert.Equal(0, save.GetIapItemCount(IAPItem.Bless));
+		ann.EnterPosiongasArea();
+		EngineHost.RunFrames(150);
+		Assert.NotEqual(CharacterState.Die, ann.State);
+		ann.EscapePosiongasArea();
+
+		// Cell phone: set down in her room.
+		PressItem(gc, "2_CellButton");
+		Assert.Equal(0, save.GetIapItemCount(IAPItem.Phone));
+		Assert.Equal(1, CellPhone.GetInstallCellPhoneCount());
+
+		// Remover: the gold wall of her room can be taken away.
+		PressItem(gc, "8_RemoverButton");
+		Assert.Equal(0, save.GetIapItemCount(IAPItem.Remover));
+		Assert.True(a.GetComponentsInChildren<WallState>().Single(w => w.wallType == RoomWallType.Gold).activeTouching);
+
+		// Bomb: it blows after its fuse and breaks the cracked wall above her.
+		PressItem(gc, "5_BombButton");
+		Assert.Equal(0, save.GetIapItemCount(IAPItem.Bomb));
+		Assert.Equal(RoomWallType.Crack, a.GetWallType(0));
+		Assert.True(EngineHost.RunUntil(() => a.GetWallType(0) == RoomWallType.None, 300));
+
+		// Compass: her room shows its rotate arrows and turns once (the gold wall comes up).
+		PressItem(gc, "7_CompassButton");
+		EngineHost.RunFrames(2);
+		Assert.True(Arrow(a, RoomUIArrow.TYPEARROW.ROTATE_RIGHT));
+		Settle(gc);
+		Assert.Equal(RoomWallType.Gold, a.GetWallType(0));
+		Assert.Equal(RoomWallType.None, a.GetWallType(3));
+		Assert.False(ann.iapCompass);
+
+		// Remote gear: another room moves by its arrow.
+		PressItem(gc, "1_RemoteButton");
+		EngineHost.RunFrames(2);
+		Assert.True(Arrow(b, RoomUIArrow.TYPEARROW.MOVE_LEFT));
+		Settle(gc);
+		Assert.Equal(1, b.positionX);
+		Assert.False(ann.RemoteGear);
+
+		// Magnet: the room beside hers is pushed away.
+		PressItem(gc, "6_MagnetButton");
+		Assert.True(EngineHost.RunUntil(() => b.positionX == 2 && !gc.stage.GetEvent(), 300));
+
+		// Master key: she goes through B's gold-locked door without its key.
+		PressItem(gc, "3_MasterKeyButton");
+		Assert.True(Arrow(a, RoomUIArrow.TYPEARROW.MOVE_RIGHT));
+		Settle(gc);
+		ann.TouchRoom(b.transform.position, b, null);
+		Assert.True(EngineHost.RunUntil(() => RoomManager.GetInstance.GetFocusRoom() == b, 300));
+		Assert.False(b.GetComponentInChildren<Door>().IsLock());
+
+		foreach (IAPItem item in Enum.GetValues(typeof(IAPItem)))
+			if (item != IAPItem.NoItem) Assert.Equal(0, save.GetIapItemCount(item));
+		Assert.Empty(EngineHost.Errors);
+	}
 }
