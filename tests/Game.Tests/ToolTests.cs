@@ -92,6 +92,8 @@ public class ToolTests
 		Assert.Empty(EngineHost.Errors);
 	}
 
+	// ------------------------------------------------------------------ the engine's part
+
 	static GameObject Named(string name, GameObject parent = null)
 	{
 		var go = new GameObject(name);
@@ -99,39 +101,117 @@ public class ToolTests
 		return go;
 	}
 
-	static GameObject Prefab(string path, GameObject go)
+	static GameObject Child(GameObject parent, string path, params Type[] components)
 	{
+		Transform t = parent.transform;
+		foreach (string part in path.Split('/'))
+			t = t.Find(part) ?? Named(part, t.gameObject).transform;
+		foreach (Type c in components) t.gameObject.AddComponent(c);
+		return t.gameObject;
+	}
+
+	/// <summary>An asset: registered first, so its scripts wake only in the copies.</summary>
+	static GameObject Prefab(string path, params Type[] components)
+	{
+		var go = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
 		EngineHost.RegisterPrefab(path, go);
+		foreach (Type c in components) go.AddComponent(c);
 		return go;
 	}
 
-	/// <summary>
-	/// The boot object ObjectFactory with what the map tool makes: the heroine (Ann and her
-	/// costume), the exit and the in-app phone.
-	/// </summary>
-	static void ToolFactory()
+	static GameObject[] Blanks(string name, int n)
 	{
-		var ann = Named("Ann");
-		ann.AddComponent<Character>();
-		ann.AddComponent<CharacterController>();
-		var rig = Named("ann_ani", ann);
-		rig.AddComponent<Animation>();
-		rig.AddComponent<LODGroup>();
-		var costume = Named("pajamas").AddComponent<CostumeBody>();
-		costume.RenderBody = new Renderer[] { Named("body0", costume.gameObject).AddComponent<SkinnedMeshRenderer>(), Named("body1", costume.gameObject).AddComponent<SkinnedMeshRenderer>() };
-		costume.RenderEye = new Renderer[] { Named("eye0", costume.gameObject).AddComponent<SkinnedMeshRenderer>(), Named("eye1", costume.gameObject).AddComponent<SkinnedMeshRenderer>() };
-		Prefab("HeroCostume/InGame/pajamas", costume.gameObject);
+		return Enumerable.Range(0, n).Select(i => Prefab("test/" + name + i)).ToArray();
+	}
 
-		var exit = Named("exit");
-		exit.AddComponent<Animation>();
-		exit.AddComponent<Exit>();
-		var phone = Named("cellphone");
-		phone.AddComponent<BoxCollider>();
+	/// <summary>A stage room: its arrows, background pieces and barrier walls.</summary>
+	static GameObject RoomPrefab()
+	{
+		GameObject room = Prefab("test/room");
+		Child(room, "Main");
+		var arrows = Child(room, "Arrows", typeof(RoomControlArrow)).GetComponent<RoomControlArrow>();
+		var all = Enumerable.Range(0, 6).Select(i =>
+		{
+			var type = (RoomUIArrow.TYPEARROW)i;
+			GameObject a = Child(arrows.gameObject, type.ToString(), typeof(BoxCollider));
+			if (i < 4)
+				foreach (string part in new[] { "arrow1", "arrow2", "circle" }) Child(a, part, typeof(MeshRenderer));
+			a.AddComponent<RoomUIArrow>().arrowType = type;
+			return a;
+		}).ToArray();
+		arrows.ArrowMove = all.Take(4).ToArray();
+		arrows.ArrowRotate = all.Skip(4).ToArray();
+		foreach (string part in new[] { "room_bg", "room_bg_side", "room_bg_exit", "room_bg_side_exit" })
+			Child(room, "BG/" + part, typeof(MeshRenderer));
+		Child(room, "BG", typeof(RoomMainBG));
+		var script = room.AddComponent<Room>();
+		script.roomArrow = arrows;
+		script.backGroundMeshRender = Child(room, "BG/room_bg").GetComponent<MeshRenderer>();
+		script.exitBGMeshRender = Child(room, "BG/room_bg_exit").GetComponent<MeshRenderer>();
+		script.upBarrierWall = Child(room, "barrierU");
+		script.rightBarrierWall = Child(room, "barrierR");
+		script.downBarrierWall = Child(room, "barrierD");
+		script.leftBarrierlWall = Child(room, "barrierL");
+		return room;
+	}
+
+	/// <summary>
+	/// The boot objects a stage and the map tool are built from (ObjectFactory, FXFactory,
+	/// FontFactory) and their assets: the heroine and her costume, theme 1's render camera, a room,
+	/// the exit and the in-app phone.
+	/// </summary>
+	static void StageAssets()
+	{
+		GameObject ann = Prefab("HeroCostume/InGame/Ann", typeof(Character), typeof(CharacterController));
+		Child(ann, "ann_ani", typeof(Animation), typeof(LODGroup));
+		var body = Prefab("HeroCostume/InGame/pajamas", typeof(CostumeBody)).GetComponent<CostumeBody>();
+		body.RenderBody = new Renderer[] { Child(body.gameObject, "body0", typeof(SkinnedMeshRenderer)).renderer, Child(body.gameObject, "body1", typeof(SkinnedMeshRenderer)).renderer };
+		body.RenderEye = new Renderer[] { Child(body.gameObject, "eye0", typeof(SkinnedMeshRenderer)).renderer, Child(body.gameObject, "eye1", typeof(SkinnedMeshRenderer)).renderer };
+		body.RendFace = Child(body.gameObject, "face", typeof(SkinnedMeshRenderer)).renderer;
+		Child(Prefab("Camera(1-1)", typeof(Camera)), "themeBackground", typeof(MeshRenderer)).transform.parent.gameObject.AddComponent<RenderCamera>();
 
 		var factory = Named("ObjectFactory").AddComponent<ObjectFactory>();
-		factory.CharacterCore = new[] { Prefab("HeroCostume/InGame/Ann", ann), null };
-		factory.RoomsObject = Enumerable.Range(0, 15).Select(i => i == 10 ? Prefab("IngameObject/exit", exit) : null).ToArray();
-		factory.InappObject = new[] { null, Prefab("Inapp/cellphone", phone) };
+		factory.CharacterCore = new GameObject[3];
+		factory.RoomComponent = new GameObject[16];
+		factory.RoomComponent[0] = RoomPrefab();
+		for (int i = 1; i <= 12; i++)
+		{
+			GameObject wall = Prefab("test/wall" + i);
+			for (int n = 0; n < 3; n++) Child(wall, "wall_" + n, typeof(MeshRenderer));
+			wall.AddComponent<WallState>().wallType = (RoomWallType)((i - 1) % 3 + 1);
+			factory.RoomComponent[i] = wall;
+		}
+		factory.RoomComponent[15] = Prefab("test/chain");
+		factory.RoomsObject = Blanks("object", 15);
+		Child(factory.RoomsObject[10], "exit_ani", typeof(Animation));
+		factory.RoomsObject[10].AddComponent<Exit>();
+		factory.InappObject = Blanks("inapp", 2);
+		Child(factory.InappObject[1], "phone");
+		Child(factory.InappObject[1], "glow");
+		factory.InappObject[1].AddComponent<BoxCollider>();
+		factory.InappObject[1].AddComponent<CellPhone>();
+		factory.WodenDoll = Blanks("doll", 7);
+
+		var fx = Named("FXFactory").AddComponent<FXFactory>();
+		fx.RoomObjectEffects = Blanks("keyfx", 10);
+		fx.RoomEffects = Blanks("roomfx", 16);
+		fx.InGameUIEffects = Blanks("uifx", 16);
+		fx.RoomWalls = new[] { new Material((Shader)null), new Material((Shader)null) };
+		Named("FontFactory").AddComponent<LocalizeStringData>();
+	}
+
+	/// <summary>The room counter a stage scene holds ("counter", under "gears").</summary>
+	static void Counter(GameObject parent)
+	{
+		Child(parent, "gears");
+		GameObject counter = Child(parent, "counter", typeof(UIAnimation));
+		var roomCounter = counter.AddComponent<RoomCounter>();
+		roomCounter.counter_oneDigit = Child(counter, "one", typeof(MeshRenderer));
+		roomCounter.counter_twoDigit = Child(counter, "two", typeof(MeshRenderer));
+		roomCounter.counter_deco = Child(counter, "deco", typeof(MeshRenderer));
+		roomCounter.nomarlMaterial = new[] { new Material((Shader)null) };
+		roomCounter.moveFreeMaterial = new[] { new Material((Shader)null), new Material((Shader)null) };
+		Child(counter, "nemo_plane");
 	}
 
 	/// <summary>The MapTool scene: the tool, its room prefab, background, background picker and room window.</summary>
@@ -140,36 +220,54 @@ public class ToolTests
 		var scene = Named("MapToolScene");
 		scene.SetActive(false);
 
-		var room = Named("Room", scene);
-		room.AddComponent<BoxCollider>();
-		Named("RoomBG", room).AddComponent<MeshRenderer>();
-		var tool = room.AddComponent<RoomTool>();
-		Func<string, int, GameObject[]> walls = (side, n) => Enumerable.Range(0, n).Select(i => Named(side + i, room)).ToArray();
+		var room = Prefab("MapTool/Room", typeof(BoxCollider), typeof(RoomTool));
+		Child(room, "RoomBG", typeof(MeshRenderer));
+		var tool = room.GetComponent<RoomTool>();
+		Func<string, int, GameObject[]> walls = (side, n) => Enumerable.Range(0, n).Select(i => Child(room, side + i)).ToArray();
 		tool.wallObjUp = walls("up", 3);
 		tool.wallObjDown = walls("down", 3);
 		tool.wallObjRight = walls("right", 4);
 		tool.wallObjLeft = walls("left", 4);
-		Prefab("MapTool/Room", room);
 
-		var map = Named("MapTool", scene);
-		map.AddComponent<GUIText>();
-		var mapTool = map.AddComponent<MapTool>();
+		var mapTool = Named("MapTool", scene).AddComponent<MapTool>();
+		mapTool.gameObject.AddComponent<GUIText>();
 		mapTool.objRoom = room;
 		mapTool.BackGroundObj = Named("BackGround", scene);
-		var bgWalls = Named("BGWalls", mapTool.BackGroundObj);
 		foreach (string w in new[] { "BGWall_U", "BGWall_D", "BGWall_L", "BGWall_R" })
-			Named(w, bgWalls);
-		var goal = Named("MapGoal", scene);
-		goal.AddComponent<MeshRenderer>();
+			Child(mapTool.BackGroundObj, "BGWalls/" + w);
+		var goal = Named("MapGoal", scene).AddComponent<MapGoal>();
+		goal.gameObject.AddComponent<MeshRenderer>();
 		var bg = Named("MapBG", scene);
 		bg.AddComponent<MeshRenderer>();
 		mapTool.BackGroundImage = bg.AddComponent<MapBG>();
-		mapTool.BackGroundImage.mapGoal = goal.AddComponent<MapGoal>();
+		mapTool.BackGroundImage.mapGoal = goal;
 		mapTool.BackGroundImage.BackgroundTheme1 = new Texture[] { new Texture2D(8, 8) };
 		mapTool.selectImage = Named("SelectMapBG", scene).AddComponent<SelectMapBG>();
 		mapTool.viewEditRoom = Named("RoomInfo", scene).AddComponent<RoomInfo>();
 		mapTool.viewEditRoom.map = mapTool;
-		mapTool.viewEditRoom.goal = goal.GetComponent<MapGoal>();
+		mapTool.viewEditRoom.goal = goal;
+		scene.SetActive(true);
+	}
+
+	/// <summary>The MapTest scene: the frame (tagged BackGround), the counter, the speech bubbles, cameras, the handle.</summary>
+	static void BuildMapTest()
+	{
+		var scene = Named("MapTestScene");
+		scene.SetActive(false);
+		var cam = Named("Main Camera", scene);
+		cam.tag = "MainCamera";
+		cam.AddComponent<Camera>();
+		cam.AddComponent<CameraControl>();
+		Child(scene, "UI/Camera", typeof(Camera));
+		var frame = Named("MapTestFrame", scene);
+		frame.tag = "BackGround";
+		foreach (string w in new[] { "BGWall_L", "BGWall_R", "BGWall_U", "BGWall_D" })
+			Child(frame, "BGWalls/" + w);
+		frame.AddComponent<MapTestFrame>().BGWalls = frame.transform.Find("BGWalls");
+		Counter(scene);
+		Child(scene, "Anne_bubble");
+		Child(scene, "Lamp_bubble");
+		Named("MapTestHandle", scene).AddComponent<MapTestHandle>();
 		scene.SetActive(true);
 	}
 
@@ -183,7 +281,7 @@ public class ToolTests
 	}
 
 	[Fact]
-	public void MapToolMakesASmallMapSavesItAndLoadsItBackTheSame()
+	public void MapToolMakesASmallMapSavesItLoadsItBackTheSameAndTestPlaysIt()
 	{
 		string data = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		string shipped = EngineHost.DataFolder;
@@ -199,8 +297,12 @@ public class ToolTests
 			GameHost.NewGame();
 			Natives.Install();
 			MapTool.editMapTypeIndex = 3;
-			ToolFactory();
-			EngineHost.SceneLoaded += name => { if (name == "MapTool") BuildMapTool(); };
+			StageAssets();
+			EngineHost.SceneLoaded += name =>
+			{
+				if (name == "MapTool") BuildMapTool();
+				if (name == "MapTest") BuildMapTest();
+			};
 			new GameObject("MapToolData").AddComponent<MapToolData>();
 			EngineHost.RunFrames(3);
 			Assert.Equal("MapTool", Application.loadedLevelName);
@@ -227,11 +329,38 @@ public class ToolTests
 			Assert.Equal("Room02", mapTool.exitRoom.name);
 			Press("Save");
 			Assert.Equal(saved, File.ReadAllBytes(file));
+
+			// Test play: the stage is built from the file; Ann walks out by the exit and the menu opens.
+			GameContext gc = GameContext.GetInstance;
+			Press("MapTest");
+			EngineHost.Frame();
+			Assert.Equal("MapTest", Application.loadedLevelName);
+			var stage = Assert.IsType<MapTestField>(gc.stage);
+			Assert.Equal(2, stage.Width);
+			Assert.True(EngineHost.RunUntil(() => gc.isGameStart, 2000));
+			Room exitRoom = RoomManager.GetInstance[stage.rooms[1, 0]];
+			GameObject exit = exitRoom.GetRoomObject(RoomObject.ObjectType.Exit);
+			stage.mainCharacter.TouchRoom(exit.transform.position, exitRoom, exit);
+			Assert.True(EngineHost.RunUntil(() => stage.IsStageClear(), 600));
+			EngineHost.Frame();
+			Assert.Equal(0f, Time.timeScale);
+
+			// Restart builds the stage again; Escape opens the menu, and Go MapTool returns to the tool.
+			Press("Restart");
+			Assert.Equal(1f, Time.timeScale);
+			Assert.False(stage.IsStageClear());
+			Input.PressKey(KeyCode.Escape);
+			EngineHost.Frame();
+			Press("Go MapTool");
+			EngineHost.RunFrames(2);
+			Assert.Equal("MapTool", Application.loadedLevelName);
+			Assert.Equal(2, GameObject.Find("MapTool").GetComponent<MapTool>().GetCreateRooms().Length);
 			Assert.Empty(EngineHost.Errors);
 		}
 		finally
 		{
 			EngineHost.DataFolder = shipped;
+			Time.timeScale = 1f;
 		}
 	}
 }
