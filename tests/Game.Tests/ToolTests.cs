@@ -4,6 +4,7 @@ using System.Linq;
 using Scaleform.GFx;
 using UnityEngine;
 using Xunit;
+using static MenuScene;
 
 // Issue 9: tutorials, story cut scenes, the map tool and the debug screens.
 public class ToolTests
@@ -94,7 +95,7 @@ public class ToolTests
 
 	// ------------------------------------------------------------------ the engine's part
 
-	static GameObject Named(string name, GameObject parent = null)
+	static GameObject Node(string name, GameObject parent = null)
 	{
 		var go = new GameObject(name);
 		if (parent != null) go.transform.parent = parent.transform;
@@ -105,7 +106,7 @@ public class ToolTests
 	{
 		Transform t = parent.transform;
 		foreach (string part in path.Split('/'))
-			t = t.Find(part) ?? Named(part, t.gameObject).transform;
+			t = t.Find(part) ?? Node(part, t.gameObject).transform;
 		foreach (Type c in components) t.gameObject.AddComponent(c);
 		return t.gameObject;
 	}
@@ -170,7 +171,7 @@ public class ToolTests
 		body.RendFace = Child(body.gameObject, "face", typeof(SkinnedMeshRenderer)).renderer;
 		Child(Prefab("Camera(1-1)", typeof(Camera)), "themeBackground", typeof(MeshRenderer)).transform.parent.gameObject.AddComponent<RenderCamera>();
 
-		var factory = Named("ObjectFactory").AddComponent<ObjectFactory>();
+		var factory = Boot<ObjectFactory>("ObjectFactory");
 		factory.CharacterCore = new GameObject[3];
 		factory.RoomComponent = new GameObject[16];
 		factory.RoomComponent[0] = RoomPrefab();
@@ -192,12 +193,19 @@ public class ToolTests
 		factory.InappObject[1].AddComponent<CellPhone>();
 		factory.WodenDoll = Blanks("doll", 7);
 
-		var fx = Named("FXFactory").AddComponent<FXFactory>();
+		var fx = Boot<FXFactory>("FXFactory");
 		fx.RoomObjectEffects = Blanks("keyfx", 10);
 		fx.RoomEffects = Blanks("roomfx", 16);
 		fx.InGameUIEffects = Blanks("uifx", 16);
 		fx.RoomWalls = new[] { new Material((Shader)null), new Material((Shader)null) };
-		Named("FontFactory").AddComponent<LocalizeStringData>();
+		Boot<LocalizeStringData>("FontFactory");
+	}
+
+	/// <summary>A boot object, made unless the menu's boot objects (MenuScene.Factories) hold it already.</summary>
+	static T Boot<T>(string name) where T : Component
+	{
+		GameObject go = GameObject.Find(name) ?? Node(name);
+		return go.GetComponent<T>() ?? go.AddComponent<T>();
 	}
 
 	/// <summary>The room counter a stage scene holds ("counter", under "gears").</summary>
@@ -217,7 +225,7 @@ public class ToolTests
 	/// <summary>The MapTool scene: the tool, its room prefab, background, background picker and room window.</summary>
 	static void BuildMapTool()
 	{
-		var scene = Named("MapToolScene");
+		var scene = Node("MapToolScene");
 		scene.SetActive(false);
 
 		var room = Prefab("MapTool/Room", typeof(BoxCollider), typeof(RoomTool));
@@ -229,21 +237,21 @@ public class ToolTests
 		tool.wallObjRight = walls("right", 4);
 		tool.wallObjLeft = walls("left", 4);
 
-		var mapTool = Named("MapTool", scene).AddComponent<MapTool>();
+		var mapTool = Node("MapTool", scene).AddComponent<MapTool>();
 		mapTool.gameObject.AddComponent<GUIText>();
 		mapTool.objRoom = room;
-		mapTool.BackGroundObj = Named("BackGround", scene);
+		mapTool.BackGroundObj = Node("BackGround", scene);
 		foreach (string w in new[] { "BGWall_U", "BGWall_D", "BGWall_L", "BGWall_R" })
 			Child(mapTool.BackGroundObj, "BGWalls/" + w);
-		var goal = Named("MapGoal", scene).AddComponent<MapGoal>();
+		var goal = Node("MapGoal", scene).AddComponent<MapGoal>();
 		goal.gameObject.AddComponent<MeshRenderer>();
-		var bg = Named("MapBG", scene);
+		var bg = Node("MapBG", scene);
 		bg.AddComponent<MeshRenderer>();
 		mapTool.BackGroundImage = bg.AddComponent<MapBG>();
 		mapTool.BackGroundImage.mapGoal = goal;
 		mapTool.BackGroundImage.BackgroundTheme1 = new Texture[] { new Texture2D(8, 8) };
-		mapTool.selectImage = Named("SelectMapBG", scene).AddComponent<SelectMapBG>();
-		mapTool.viewEditRoom = Named("RoomInfo", scene).AddComponent<RoomInfo>();
+		mapTool.selectImage = Node("SelectMapBG", scene).AddComponent<SelectMapBG>();
+		mapTool.viewEditRoom = Node("RoomInfo", scene).AddComponent<RoomInfo>();
 		mapTool.viewEditRoom.map = mapTool;
 		mapTool.viewEditRoom.goal = goal;
 		scene.SetActive(true);
@@ -252,14 +260,14 @@ public class ToolTests
 	/// <summary>The MapTest scene: the frame (tagged BackGround), the counter, the speech bubbles, cameras, the handle.</summary>
 	static void BuildMapTest()
 	{
-		var scene = Named("MapTestScene");
+		var scene = Node("MapTestScene");
 		scene.SetActive(false);
-		var cam = Named("Main Camera", scene);
+		var cam = Node("Main Camera", scene);
 		cam.tag = "MainCamera";
 		cam.AddComponent<Camera>();
 		cam.AddComponent<CameraControl>();
 		Child(scene, "UI/Camera", typeof(Camera));
-		var frame = Named("MapTestFrame", scene);
+		var frame = Node("MapTestFrame", scene);
 		frame.tag = "BackGround";
 		foreach (string w in new[] { "BGWall_L", "BGWall_R", "BGWall_U", "BGWall_D" })
 			Child(frame, "BGWalls/" + w);
@@ -267,8 +275,46 @@ public class ToolTests
 		Counter(scene);
 		Child(scene, "Anne_bubble");
 		Child(scene, "Lamp_bubble");
-		Named("MapTestHandle", scene).AddComponent<MapTestHandle>();
+		Node("MapTestHandle", scene).AddComponent<MapTestHandle>();
 		scene.SetActive(true);
+	}
+
+	/// <summary>Loading (its camera and LoadingSceneAni), theme01 (the frame art tagged BackGround) and the Tutorial scene.</summary>
+	static void BuildTutorialScenes(string name)
+	{
+		if (name == "Loading")
+		{
+			var cam = Node("Main Camera");
+			cam.tag = "MainCamera";
+			cam.AddComponent<Camera>();
+			Node("LoadingScene").AddComponent<LoadingSceneAni>();
+		}
+		if (name == "theme01")
+		{
+			var bg = Node("BackGround");
+			bg.tag = "BackGround";
+			foreach (string side in new[] { "L", "R", "U", "D" }) Child(bg, "BGWalls1/BGWall_" + side);
+			bg.AddComponent<BackGroundArt>();
+			var cam = Node("Main Camera");
+			cam.tag = "MainCamera";
+			cam.AddComponent<Camera>();
+			cam.AddComponent<CameraControl>();
+		}
+		if (name == "Tutorial")
+		{
+			var scene = Node("TutorialScene");
+			scene.SetActive(false);
+			Child(scene, "UI/Camera", typeof(Camera));
+			var panels = Child(scene, "ControlPanels");
+			Child(panels, "PauseMenuPanel");
+			var popup = Child(panels, "RewardPopup");
+			Child(popup, "Item/Sprite", typeof(UISprite));
+			Child(popup, "DialogBox", typeof(UILabel), typeof(SelectFont));
+			Child(popup, "Confirm/DialogBox", typeof(UILabel), typeof(SelectFont));
+			panels.AddComponent<TutorialUI>().rewardPopup = popup;
+			Child(scene, "TutorialMain", typeof(TutorialMain));
+			scene.SetActive(true);
+		}
 	}
 
 	static void Press(params string[] labels)
@@ -362,5 +408,53 @@ public class ToolTests
 			EngineHost.DataFolder = shipped;
 			Time.timeScale = 1f;
 		}
+	}
+
+	[Fact]
+	public void ItemTutorialFromTheItemShopToItsClearGivesItsBonusItemOnceAndGreysItsCard()
+	{
+		GameHost.NewGame();
+		Natives.Install();
+		Factories();
+		StageAssets();
+		MenuTests.EnterMenu(false);
+		GameContext gc = GameContext.GetInstance;
+		SaveDataManager save = SaveDataManager.GetInstance;
+		int remotes = save.GetIapItemCount(IAPItem.RemoteGear);
+		EngineHost.SceneLoaded += BuildTutorialScenes;
+
+		Click("ShopPanel", "ClickItemShop", Find("ShopButton"));
+		EngineHost.RunFrames(2);
+		var shop = Find("ItemShop");
+		Func<string, Transform> card = name => shop.GetComponentsInChildren<Transform>(true).First(t => t.name == name && t.Find("TutorialButton") != null);
+		shop.SendMessage("ClickTutorial", card("Remote").Find("TutorialButton").gameObject);
+		Assert.Equal(99, gc.ThemeLevel);
+		Assert.Equal(1, gc.stageLevel);
+
+		// Loading loads theme01 and the Tutorial scene, whose TutorialMain builds the tutorial's map.
+		Assert.True(EngineHost.RunUntil(() => gc.stage is TutorailField && gc.isGameStart, 2000));
+		var stage = (TutorailField)gc.stage;
+		Assert.Equal(2, stage.Width);
+		Room exitRoom = RoomManager.GetInstance[stage.rooms[1, 0]];
+		GameObject exit = exitRoom.GetRoomObject(RoomObject.ObjectType.Exit);
+		stage.mainCharacter.TouchRoom(exit.transform.position, exitRoom, exit);
+		GameObject popup = GameObject.Find("ControlPanels").GetComponent<TutorialUI>().rewardPopup;
+		Assert.True(EngineHost.RunUntil(() => popup.activeSelf, 900));
+		Assert.True(save.GetTutorialBonusClear(IAPItem.RemoteGear));
+		Assert.Equal(remotes + 1, save.GetIapItemCount(IAPItem.RemoteGear));
+
+		// Its confirm leaves for the menu, which opens on the item shop with that card greyed.
+		Assert.Empty(EngineHost.Errors);
+		GameObject.Find("ControlPanels").SendMessage("EndTutorial");
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "MainMenu_working", 600));
+		EngineHost.RunFrames(40);
+		// The menu's load gives the bar fade's one error, as MenuScene.Open says.
+		Assert.All(EngineHost.Errors, e => Assert.Contains("GeneralPanel.FadeBar", e.StackTrace));
+		shop = Find("ItemShop");
+		Assert.NotNull(shop);
+		Assert.Equal("cardTutorial_offbtn", card("Remote").Find("TutorialButton/TutorialSprite").GetComponent<UISprite>().spriteName);
+		Assert.Equal("cardTutorial_btn", card("CellPhone").Find("TutorialButton/TutorialSprite").GetComponent<UISprite>().spriteName);
+		Assert.False(save.SetTutorialBonusItem(IAPItem.RemoteGear));
+		Assert.Equal(remotes + 1, save.GetIapItemCount(IAPItem.RemoteGear));
 	}
 }
