@@ -76,11 +76,6 @@ public class NativeTests
 		var save = SaveDataManager.GetInstance;
 		int coins = save.GetCoinNumber();
 		var shop = Find("ShopPanel").transform.Find("CoinShop").GetComponent<CoinShop>();
-		Make(shop.gameObject, "CoinDescription/CoinBuy/DialogBox:UILabel");
-		Make(shop.coinEvent1, "DialogBox:UILabel", "Sprite:UISprite");
-		Make(shop.coinEvent2, "DialogBox:UILabel", "Sprite:UISprite");
-		for (int i = 1; i <= 7; i++)
-			shop.transform.Find("CoinDetails/CoinList/Coin" + i + "/SelectedSprite").gameObject.SetActive(false);
 
 		Click("CoinBoard", "ClickCoinBoard");
 		EngineHost.RunFrames(2);
