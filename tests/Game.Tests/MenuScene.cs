@@ -189,23 +189,48 @@ public static class MenuScene
 
 	static void BuildShops(GameObject shop)
 	{
+		Make(shop, "!CostumeShop:UIAnimation,CostumeShop", "!SpecialShop:UIAnimation,SpecialShop");
+		ItemShopTree(shop, true);
+		CoinShopTree(shop);
+
+		string s = "SpecialShop/";
+		Make(shop, s + "SpecialShopTitle/Label:UILabel", s + "SpecialDescription/DescriptionLabel/DialogBox:UILabel",
+			s + "SpecialDescription/SpecialBuy:UIImageButton,BoxCollider", s + "SpecialDescription/SpecialBuy/Label:UILabel,UISprite",
+			s + "SpecialDescription/SpecialPrice/Label:UILabel", s + "SpecialDetails/SpecialList/MoveFree/SelectedSprite");
+
+		string k = "CostumeShop/";
+		Make(shop, k + "CostumeShopTitle/Label:UILabel", k + "CostumeDescription/DescriptionLabel/DialogBox:UILabel",
+			k + "CostumeDescription/CostumePrice/DialogBox:UILabel", k + "CostumeDescription/CostumeBuy/DialogBox:UILabel");
+		foreach (string name in Enum.GetNames(typeof(HeroCostume)))
+			Make(shop, k + "CostumeDetails/CostumeList/" + name + "/SelectedSprite");
+	}
+
+	/// <summary>The item shop page (inactive) under shop; the tutorial buttons only in the main menu.</summary>
+	static void ItemShopTree(GameObject shop, bool mainMenu)
+	{
 		string d = "ItemShop/ItemDescription";
-		Make(shop, "!CoinShop:UIAnimation,CoinShop", "!CostumeShop:UIAnimation,CostumeShop", "!SpecialShop:UIAnimation,SpecialShop",
-			"!ItemShop:UIAnimation,ItemShop");
+		Make(shop, "!ItemShop:UIAnimation,ItemShop");
 		Make(shop, "ItemShop/ItemDetails/ItemList:UIAnimation", "ItemShop/ItemAnchorLU", "ItemShop/ItemAnchorRD", "ItemShop/ItemTextAnchorLU",
 			"ItemShop/ItemTextAnchorRD", "ItemShop/ItemShopTitle/Label:UILabel", d + ":UILabel,UIAnimation", d + "/ItemPrice/Label:UILabel",
 			d + "/ItemQuantity/DialogBox:UILabel", d + "/ItemQuantity/QuantityPlus", d + "/ItemQuantity/QuantityMinus",
 			d + "/ItemBuy:UIImageButton,BoxCollider", d + "/ItemBuy/DialogBox:UILabel,UISprite");
 		var item = shop.transform.Find("ItemShop").gameObject;
 		foreach (string card in new[] { "BlessingPowder", "CellPhone", "Granede", "Magnetic", "MasterKey", "Remote", "Compass", "Remover" })
-			Make(item, "ItemDetails/ItemList/" + card + ":UIImageButton", "ItemDetails/ItemList/" + card + "/Sprite:UISprite", "ItemDetails/ItemList/" + card + "/ItemCount:UILabel",
-				"ItemDetails/ItemList/" + card + "/SelectedSprite", "ItemDetails/ItemList/" + card + "/TutorialButton:UIImageButton",
-				"ItemDetails/ItemList/" + card + "/TutorialButton/DialogBox:UILabel", "ItemDetails/ItemList/" + card + "/TutorialButton/TutorialSprite:UISprite");
+		{
+			string c = "ItemDetails/ItemList/" + card;
+			Make(item, c + ":UIImageButton", c + "/Sprite:UISprite", c + "/ItemCount:UILabel", c + "/SelectedSprite");
+			if (mainMenu) Make(item, c + "/TutorialButton:UIImageButton", c + "/TutorialButton/DialogBox:UILabel", c + "/TutorialButton/TutorialSprite:UISprite");
+		}
 		for (int p = 1; p <= 4; p++)
 			Make(item, "ItemDetails/ItemList/Package" + p, "ItemDetails/ItemList/Package" + p + "/SelectedSprite", "ItemDetails/ItemList/Package" + p + "/DiscountBox:UILabel");
 		WireAll(item.GetComponent<ItemShop>());
+	}
 
+	/// <summary>The coin shop page (inactive) under shop: seven bundle rows and the two bonus badges.</summary>
+	static void CoinShopTree(GameObject shop)
+	{
 		string c = "CoinShop/";
+		Make(shop, "!CoinShop:UIAnimation,CoinShop");
 		Make(shop, c + "CoinShopTitle/Label:UILabel", c + "CoinDescription/CoinPrice/DialogBox:UILabel", c + "CoinDescription/CoinBuy/DialogBox:UILabel",
 			c + "CoinDescription/DescriptionLabel/DialogBox:UILabel,UIAnimation", c + "CoinDescription/DescriptionLabel/CoinTextAnchorLU",
 			c + "CoinDescription/DescriptionLabel/CoinTextAnchorRD", c + "CoinAnchorLU", c + "CoinAnchorRD", c + "CoinDetails/CoinList:UIAnimation");
@@ -221,17 +246,38 @@ public static class MenuScene
 		Make(coin.coinEvent1, "Sprite:UISprite", "DialogBox:UILabel");
 		Make(coin.coinEvent2, "Sprite:UISprite", "DialogBox:UILabel");
 		WireAll(coin);
+	}
 
-		string s = "SpecialShop/";
-		Make(shop, s + "SpecialShopTitle/Label:UILabel", s + "SpecialDescription/DescriptionLabel/DialogBox:UILabel",
-			s + "SpecialDescription/SpecialBuy:UIImageButton,BoxCollider", s + "SpecialDescription/SpecialBuy/Label:UILabel,UISprite",
-			s + "SpecialDescription/SpecialPrice/Label:UILabel", s + "SpecialDetails/SpecialList/MoveFree/SelectedSprite");
-
-		string k = "CostumeShop/";
-		Make(shop, k + "CostumeShopTitle/Label:UILabel", k + "CostumeDescription/DescriptionLabel/DialogBox:UILabel",
-			k + "CostumeDescription/CostumePrice/DialogBox:UILabel", k + "CostumeDescription/CostumeBuy/DialogBox:UILabel");
-		foreach (string name in Enum.GetNames(typeof(HeroCostume)))
-			Make(shop, k + "CostumeDetails/CostumeList/" + name + "/SelectedSprite");
+	/// <summary>
+	/// Loads GamePlay holding the stage UI the in-game shop reaches: the panel manager and its panels
+	/// with the shop's item and coin pages, the coin board, the back button and the popups.
+	/// </summary>
+	public static void OpenStageShop()
+	{
+		EngineHost.SceneLoaded += name =>
+		{
+			if (name != "GamePlay") return;
+			var ui = Named("UI");
+			ui.SetActive(false);
+			Make(ui, "Camera:Camera", "ControlPanels/ClearPanel", "ControlPanels/PauseMenuPanel", "ControlPanels/FailedPanel",
+				"ControlPanels/InGameShopPanel:InGameShopPanel", "InGameCoinBoard:UIAnimation,InGameCoinBoard,BoxCollider", "InGameCoinBoard/Label:UILabel",
+				"BackButton:UIAnimation,InGameBack", "BackButton/Label:UILabel", "Anchor/gears_hide_button:UIAnchor", "Items",
+				"BottomCoinShop:UIAnimation,UIImageButton", "BottomCoinShop/Sprite:UISprite", "BottomItemShop:UIAnimation,UIImageButton",
+				"BottomItemShop/Sprite:UISprite");
+			var panel = Make(ui, "ControlPanels/InGameShopPanel");
+			ItemShopTree(panel, false);
+			CoinShopTree(panel);
+			WireAll(panel.GetComponent<InGameShopPanel>());
+			panel.GetComponent<InGameShopPanel>().backdrop.SetActive(false);
+			var pop = Make(ui, "PopUpMsgPanel");
+			foreach (string p in new[] { "UseItemPopup", "NoItemPopup", "ResetPopup", "NetworkPopup", "CheckBuyPopup", "ConfirmBuyNotice", "CoinNoticePopup", "ReviewNotice" })
+				Make(pop, p + "/YesButton", p + "/NoButton");
+			pop.AddComponent<PopupMessage>();
+			Make(ui, "ControlPanels:InGameUIPanelManager");
+			ui.SetActive(true);
+		};
+		Application.LoadLevel("GamePlay");
+		EngineHost.RunFrames(2);
 	}
 
 	static void BuildNotices(GameObject cp)

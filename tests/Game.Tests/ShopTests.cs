@@ -206,4 +206,37 @@ public class ShopTests
 		Assert.Equal(State.THEME, cp.GetSceneState());
 		Assert.Empty(EngineHost.Errors);
 	}
+
+	[Fact]
+	public void InAStageTheShopPanelSellsItemsAndTheCoinBoardOpensTheCoinShop()
+	{
+		GameHost.NewGame();
+		Factories();
+		var sdm = SaveDataManager.GetInstance;
+		sdm.AddCoindNumber(500);
+		Application.internetReachability = NetworkReachability.NotReachable;
+		OpenStageShop();
+		var pop = Find("PopUpMsgPanel");
+
+		Find("InGameShopPanel").SendMessage("ClickShop");
+		EngineHost.RunFrames(1);
+		var shop = Find("ItemShop");
+		shop.SendMessage("ClickBlessingPowder");
+		shop.SendMessage("ClickItemBuy");
+		EngineHost.RunFrames(1);
+		var check = pop.transform.Find("CheckBuyPopup").gameObject;
+		Assert.True(check.activeSelf);
+		pop.SendMessage("ClickCheckBuy", Child(check, "YesButton"));
+		EngineHost.RunFrames(2);
+		Assert.Equal(1, sdm.GetIapItemCount(IAPItem.Bless));
+		Assert.Equal(500 - IAPManager.GetInstance.GetItemPrice(IAPItem.Bless), sdm.GetCoinNumber());
+		Assert.Equal(sdm.GetCoinNumber().ToString(), Find("InGameCoinBoard").GetComponentInChildren<UILabel>().text);
+
+		Click("InGameCoinBoard", "ClickCoinBoard");
+		EngineHost.RunFrames(1);
+		Assert.True(Find("CoinShop").activeSelf);
+		Assert.False(shop.activeSelf);
+		Assert.Equal(InGameUIPanelManager.UIState.SHOP, Get<InGameUIPanelManager>("ControlPanels").state);
+		Assert.Empty(EngineHost.Errors);
+	}
 }
