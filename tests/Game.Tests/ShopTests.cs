@@ -61,6 +61,7 @@ public class ShopTests
 		coinShop.SendMessage("ClickCoinBuy");
 		EngineHost.RunFrames(2);
 		Assert.Equal(new[] { "coin_325" }, InAppBilling.Purchases);
+		Assert.Equal(325, GalrarexWrapper.GetCoinAmount("coin_325"));
 		Assert.Equal(0, sdm.GetCoinNumber());
 		Assert.True(cp.networkNotice.activeSelf);
 		Assert.Equal(GameContext.GetInstance.UIText.GetText(UITextData.LIST.POPUP, 42), Label("ControlUIPanels/NetworkErrorNotice/DialogBox"));
