@@ -40,7 +40,7 @@ public class CostumeShop : MonoBehaviour {
 			cUIPanel = GameObject.Find("ControlUIPanels").GetComponent<ControlUIPanel>();
 		}
 		GameContext gc = GameContext.GetInstance;
-		titleBox.text = gc.UIText.GetText(titleBox.gameObject, UITextData.LIST.MAINMENU, 601);
+		titleBox.text = gc.UIText.GetText(titleBox.gameObject, UITextData.LIST.MAINMENU, 501);
 	}
 	
 	private bool IsOwned(HeroCostume costume) {
@@ -63,7 +63,7 @@ public class CostumeShop : MonoBehaviour {
 			card.Find("SelectedSprite").gameObject.SetActive(card.name == costume.ToString());
 		}
 		GameContext gc = GameContext.GetInstance;
-		dialogBox.text = gc.UIText.GetText(dialogBox.gameObject, UITextData.LIST.MAINMENU, 602 + (int)costume - (int)HeroCostume.DEFAULT);
+		dialogBox.text = gc.UIText.GetText(dialogBox.gameObject, UITextData.LIST.MAINMENU, 502 + (int)costume - (int)HeroCostume.DEFAULT);
 		if(!IsOwned(costume)) {
 			priceBox.text = IAPManager.GetInstance.GetCostumePrice(costume).ToString();
 			buyBox.text = gc.UIText.GetText(buyBox.gameObject, UITextData.LIST.COMMON, 5);

@@ -164,6 +164,8 @@ public class ShopTests
 		cp.ComeSoonConfirm();
 
 		shop.SendMessage("ClickCostume", Find("ENGINEER"));
+		Assert.Equal(gc.UIText.GetText(UITextData.LIST.MAINMENU, 503), Label("ControlUIPanels/ShopPanel/CostumeShop/CostumeDescription/DescriptionLabel/DialogBox"));
+		Assert.Equal(IAPManager.GetInstance.GetCostumePrice(HeroCostume.ENGINEER).ToString(), Label("ControlUIPanels/ShopPanel/CostumeShop/CostumeDescription/CostumePrice/DialogBox"));
 		shop.SendMessage("ClickCostumeBuy");
 		Confirm(cp, true);
 		Assert.True(sdm.GetBuyCostume(HeroCostume.ENGINEER));
