@@ -78,7 +78,11 @@ public class InAppBilling
 
 		public static void Post(string target, string[] messages)
 		{
-			if (courier == null) courier = new GameObject("InAppBillingCourier").AddComponent<Courier>();
+			if (courier == null)
+			{
+				courier = new GameObject("InAppBillingCourier").AddComponent<Courier>();
+				DontDestroyOnLoad(courier.gameObject);
+			}
 			courier.pending.Enqueue(new KeyValuePair<string, string[]>(target, messages));
 		}
 
