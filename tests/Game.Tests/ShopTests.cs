@@ -78,6 +78,31 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void OfflineTheStoreIsNotAskedAndACancelledPurchaseFreesTheCoinShop()
+	{
+		var cp = ShopMenu();
+		Click("CoinBoard", "ClickCoinBoard");
+		EngineHost.RunFrames(1);
+		var coinShop = Find("CoinShop");
+		coinShop.SendMessage("ClickCoins", Find("Coin2"));
+		Application.internetReachability = NetworkReachability.NotReachable;
+		coinShop.SendMessage("ClickCoinBuy");
+		Assert.True(cp.networkNotice.activeSelf);
+		Assert.Empty(InAppBilling.Purchases);
+		cp.networkNotice.SendMessage("Confirm");
+
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		InAppBilling.NextAnswer = InAppBilling.Answer.Cancel;
+		coinShop.SendMessage("ClickCoinBuy");
+		Assert.True(GameContext.GetInstance.iapCoinProcess);
+		EngineHost.RunFrames(2);
+		Assert.Equal(new[] { "coin_100" }, InAppBilling.Purchases);
+		Assert.False(GameContext.GetInstance.iapCoinProcess);
+		Assert.Equal(0, SaveDataManager.GetInstance.GetCoinNumber());
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
 	public void TheItemShopBuysAtTheListedPriceUpTo99AndAsksForCoinsWhenShort()
 	{
 		var cp = ShopMenu(1000);
