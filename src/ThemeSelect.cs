@@ -875,7 +875,8 @@ public class ThemeSelect : MonoBehaviour
             gc.stageLevel = 1;
         }
 
-        // Has no lasting effect, since the next call positions the hero again at stageNum.
+        // After 22 the heroine goes to door 11, the next one; the call below is refused while this
+        // move runs (SetInitAnnePosition ignores a call during a move).
         if (gc.PlayedStageLevel == 22 && gc.NextStageProcess == true)
         {
             annMoveInMainMenu.SetInitAnnePosition(themeNum, 11);
