@@ -406,7 +406,6 @@ public class ToolTests
 		finally
 		{
 			EngineHost.DataFolder = shipped;
-			Time.timeScale = 1f;
 		}
 	}
 
@@ -425,36 +424,45 @@ public class ToolTests
 
 		Click("ShopPanel", "ClickItemShop", Find("ShopButton"));
 		EngineHost.RunFrames(2);
-		var shop = Find("ItemShop");
-		Func<string, Transform> card = name => shop.GetComponentsInChildren<Transform>(true).First(t => t.name == name && t.Find("TutorialButton") != null);
-		shop.SendMessage("ClickTutorial", card("Remote").Find("TutorialButton").gameObject);
-		Assert.Equal(99, gc.ThemeLevel);
-		Assert.Equal(1, gc.stageLevel);
+		Func<string, Transform> card = name => Find("ItemShop").GetComponentsInChildren<Transform>(true)
+			.First(t => t.name == name && t.Find("TutorialButton") != null);
+		// The Remote card's tutorial: Loading loads theme01 and the Tutorial scene, whose TutorialMain
+		// builds the tutorial's map; Ann walks out by the exit.
+		Func<GameObject> playRemoteTutorial = () =>
+		{
+			Find("ItemShop").SendMessage("ClickTutorial", card("Remote").Find("TutorialButton").gameObject);
+			Assert.Equal(99, gc.ThemeLevel);
+			Assert.Equal(1, gc.stageLevel);
+			Assert.True(EngineHost.RunUntil(() => gc.stage is TutorailField && gc.isGameStart, 2000));
+			var stage = (TutorailField)gc.stage;
+			Assert.Equal(2, stage.Width);
+			Room exitRoom = RoomManager.GetInstance[stage.rooms[1, 0]];
+			GameObject exit = exitRoom.GetRoomObject(RoomObject.ObjectType.Exit);
+			stage.mainCharacter.TouchRoom(exit.transform.position, exitRoom, exit);
+			return GameObject.Find("ControlPanels").GetComponent<TutorialUI>().rewardPopup;
+		};
+		Func<bool> backInTheItemShop = () => Application.loadedLevelName == "MainMenu_working" && Find("ItemShop") != null;
 
-		// Loading loads theme01 and the Tutorial scene, whose TutorialMain builds the tutorial's map.
-		Assert.True(EngineHost.RunUntil(() => gc.stage is TutorailField && gc.isGameStart, 2000));
-		var stage = (TutorailField)gc.stage;
-		Assert.Equal(2, stage.Width);
-		Room exitRoom = RoomManager.GetInstance[stage.rooms[1, 0]];
-		GameObject exit = exitRoom.GetRoomObject(RoomObject.ObjectType.Exit);
-		stage.mainCharacter.TouchRoom(exit.transform.position, exitRoom, exit);
-		GameObject popup = GameObject.Find("ControlPanels").GetComponent<TutorialUI>().rewardPopup;
+		GameObject popup = playRemoteTutorial();
 		Assert.True(EngineHost.RunUntil(() => popup.activeSelf, 900));
 		Assert.True(save.GetTutorialBonusClear(IAPItem.RemoteGear));
 		Assert.Equal(remotes + 1, save.GetIapItemCount(IAPItem.RemoteGear));
+		Assert.Empty(EngineHost.Errors);
 
 		// Its confirm leaves for the menu, which opens on the item shop with that card greyed.
-		Assert.Empty(EngineHost.Errors);
 		GameObject.Find("ControlPanels").SendMessage("EndTutorial");
-		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "MainMenu_working", 600));
+		Assert.True(EngineHost.RunUntil(backInTheItemShop, 600));
 		EngineHost.RunFrames(40);
-		// The menu's load gives the bar fade's one error, as MenuScene.Open says.
-		Assert.All(EngineHost.Errors, e => Assert.Contains("GeneralPanel.FadeBar", e.StackTrace));
-		shop = Find("ItemShop");
-		Assert.NotNull(shop);
 		Assert.Equal("cardTutorial_offbtn", card("Remote").Find("TutorialButton/TutorialSprite").GetComponent<UISprite>().spriteName);
 		Assert.Equal("cardTutorial_btn", card("CellPhone").Find("TutorialButton/TutorialSprite").GetComponent<UISprite>().spriteName);
-		Assert.False(save.SetTutorialBonusItem(IAPItem.RemoteGear));
+
+		// Played again, its clear gives nothing and goes straight back to the item shop.
+		popup = playRemoteTutorial();
+		bool shown = false;
+		Assert.True(EngineHost.RunUntil(() => (shown |= popup && popup.activeSelf) || backInTheItemShop(), 900));
+		Assert.False(shown);
 		Assert.Equal(remotes + 1, save.GetIapItemCount(IAPItem.RemoteGear));
+		// The menu's loads give the bar fade's one error each, as MenuScene.Open says.
+		Assert.All(EngineHost.Errors, e => Assert.Contains("GeneralPanel.FadeBar", e.StackTrace));
 	}
 }
