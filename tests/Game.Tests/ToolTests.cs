@@ -326,37 +326,65 @@ public class ToolTests
 		}
 	}
 
-	[Fact]
-	public void MapToolMakesASmallMapSavesItLoadsItBackTheSameAndTestPlaysIt()
+	/// <summary>
+	/// The map tool booted by MapToolData, on map type 4 of theme 1's stage 1, over a copy of the
+	/// data folder (the tool saves into it); a map file of the map folder is given back.
+	/// </summary>
+	static MapTool OpenMapTool(out string mapFile)
 	{
 		string data = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
-		string shipped = EngineHost.DataFolder;
-		foreach (string f in Directory.GetFiles(shipped, "*", SearchOption.AllDirectories))
+		foreach (string f in Directory.GetFiles(EngineHost.DataFolder, "*", SearchOption.AllDirectories))
 		{
-			string to = Path.Combine(data, Path.GetRelativePath(shipped, f));
+			string to = Path.Combine(data, Path.GetRelativePath(EngineHost.DataFolder, f));
 			Directory.CreateDirectory(Path.GetDirectoryName(to));
 			File.Copy(f, to);
 		}
+		EngineHost.DataFolder = data;
+		mapFile = Path.Combine(data, "map", "theme1stage01_4.map");
+		GameHost.NewGame();
+		Natives.Install();
+		MapTool.editMapTypeIndex = 3;
+		StageAssets();
+		EngineHost.SceneLoaded += name =>
+		{
+			if (name == "MapTool") BuildMapTool();
+			if (name == "MapTest") BuildMapTest();
+		};
+		new GameObject("MapToolData").AddComponent<MapToolData>();
+		EngineHost.RunFrames(3);
+		Assert.Equal("MapTool", Application.loadedLevelName);
+		return GameObject.Find("MapTool").GetComponent<MapTool>();
+	}
+
+	[Fact]
+	public void MapToolSavesNoMapWithoutAnnOrAnExit()
+	{
+		string shipped = EngineHost.DataFolder;
 		try
 		{
-			EngineHost.DataFolder = data;
-			GameHost.NewGame();
-			Natives.Install();
-			MapTool.editMapTypeIndex = 3;
-			StageAssets();
-			EngineHost.SceneLoaded += name =>
-			{
-				if (name == "MapTool") BuildMapTool();
-				if (name == "MapTest") BuildMapTest();
-			};
-			new GameObject("MapToolData").AddComponent<MapToolData>();
-			EngineHost.RunFrames(3);
-			Assert.Equal("MapTool", Application.loadedLevelName);
-			var mapTool = GameObject.Find("MapTool").GetComponent<MapTool>();
+			string file;
+			OpenMapTool(out file);
+			Press("0,0", " ANN", "Create", "Save");
+			Assert.Contains("[Warning] No Exit or Character", EngineHost.Log);
+			Assert.False(File.Exists(file));
+		}
+		finally
+		{
+			EngineHost.DataFolder = shipped;
+		}
+	}
+
+	[Fact]
+	public void MapToolMakesASmallMapSavesItLoadsItBackTheSameAndTestPlaysIt()
+	{
+		string shipped = EngineHost.DataFolder;
+		try
+		{
+			string file;
+			var mapTool = OpenMapTool(out file);
 
 			// Two rooms side by side: Ann in room 1 under a wall, the exit in room 2.
 			Press("+", "0,0", "X", " ANN", "Create", "1,0", " EXIT", "Create", "Save");
-			string file = Path.Combine(data, "map", "theme1stage01_4.map");
 			byte[] saved = File.ReadAllBytes(file);
 			var map = new MapTemplate(1, 1, 4);
 			Assert.True(map.LoadStage());
