@@ -29,7 +29,9 @@ public class BubbleLineTest : MonoBehaviour
 	/// </summary>
 	public void ResizeBubble()
 	{
-		label.text = transform.root.name == "Lamp_bubble" ? handle.stringToLamp : handle.stringToAnne;
+		// The lamp's bubble is the one MapTestHandle finds under "Lamp_bubble"; the other is Anne's.
+		bool lamp = GameObject.Find("Lamp_bubble").GetComponentInChildren<BubbleLineTest>() == this;
+		label.text = lamp ? handle.stringToLamp : handle.stringToAnne;
 		label.maxLineCount = System.Math.Min(label.text.Split(new string[] { "\\n" }, System.StringSplitOptions.None).Length, 4);
 
 		float width = System.Math.Min(label.relativeSize.x * label.font.size / 140.0f, 2.6f);

@@ -4,19 +4,19 @@ public class ChartboostNative
 {
 	const int CB_LOAD_SUCCESS = 3, CB_CLOSE = 5;
 	string notifyObject, notifyMethod;
-	public bool Enabled;
+	bool enabled;
 	public int Shown;
 
 	public void setLog(bool isLog) { }
 	public void install(string appID, string appSignature) { }
 	public void setNotifier(string unityObjName, string unityFuncName) { notifyObject = unityObjName; notifyMethod = unityFuncName; }
-	public void setEnable(bool isEnable) { Enabled = isEnable; }
+	public void setEnable(bool isEnable) { enabled = isEnable; }
 	public void loadInterstitial() { Natives.Send(notifyObject, notifyMethod, CB_LOAD_SUCCESS.ToString()); }
 
 	/// <summary>A disabled plugin shows no ad and sends nothing.</summary>
 	public void showInterstitial()
 	{
-		if(!Enabled) return;
+		if(!enabled) return;
 		Shown++;
 		Natives.Send(notifyObject, notifyMethod, CB_CLOSE.ToString());
 	}

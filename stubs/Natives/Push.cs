@@ -2,12 +2,12 @@
 // DRATADEXPushPlugin: it gives a registration id and keeps local reminders (Natives.LocalPushes) by id.
 public class PushNative
 {
-	public string CallbackObject;
+	string callbackObject;
 
 	public void setLogged(bool b) { }
 	public void setOperationLocalPushOnRunning(bool b) { }
-	public void registerUnityCallbackHandler(string objName) { CallbackObject = objName; }
-	public void unRegisterUnityCallbackHandler() { CallbackObject = null; }
+	public void registerUnityCallbackHandler(string objName) { callbackObject = objName; }
+	public void unRegisterUnityCallbackHandler() { callbackObject = null; }
 
 	public void registerLocalpush(int pushID, string title, string msg, string ticker, string type, string icon, string sound, string active, long after)
 	{
@@ -23,5 +23,5 @@ public class PushNative
 		return Natives.PushRegistrationId;
 	}
 
-	public void destroy() { CallbackObject = null; }
+	public void destroy() { callbackObject = null; }
 }

@@ -273,8 +273,16 @@ public class ToolTests
 			Child(frame, "BGWalls/" + w);
 		frame.AddComponent<MapTestFrame>().BGWalls = frame.transform.Find("BGWalls");
 		Counter(scene);
-		Child(scene, "Anne_bubble");
-		Child(scene, "Lamp_bubble");
+		var font = Prefab("Languages/font_English", typeof(UIFont)).GetComponent<UIFont>();
+		font.size = 30;
+		foreach (string bubble in new[] { "Anne_bubble", "Lamp_bubble" })
+		{
+			var art = Child(scene, bubble + "/bubble");
+			foreach (string piece in new[] { "down_l", "down_mid", "down_r", "mid_l", "mid_mid", "mid_r", "up_l", "up_mid", "up_r" })
+				Child(art, piece, typeof(MeshRenderer));
+			Child(art, "DialogBox", typeof(UILabel)).GetComponent<UILabel>().font = font;
+			art.AddComponent<BubbleLineTest>();
+		}
 		Node("MapTestHandle", scene).AddComponent<MapTestHandle>();
 		scene.SetActive(true);
 	}
@@ -404,11 +412,18 @@ public class ToolTests
 			Press("Save");
 			Assert.Equal(saved, File.ReadAllBytes(file));
 
-			// Test play: the stage is built from the file; Ann walks out by the exit and the menu opens.
+			// Test play, with the speech bubble test on: the stage is built from the file; a line typed
+			// for the lamp fits its bubble; Ann walks out by the exit and the menu opens.
 			GameContext gc = GameContext.GetInstance;
-			Press("MapTest");
+			Press("Bubble Off", "MapTest");
 			EngineHost.Frame();
 			Assert.Equal("MapTest", Application.loadedLevelName);
+			GameObject.Find("MapTestHandle").GetComponent<MapTestHandle>().stringToLamp = "The lamp shows the way\\nto the door";
+			Press("Kor", "Confirm");
+			Transform lampBubble = GameObject.Find("Lamp_bubble").transform.Find("bubble");
+			Assert.Equal("The lamp shows the way\\nto the door", lampBubble.Find("DialogBox").GetComponent<UILabel>().text);
+			Assert.Equal(2, lampBubble.Find("DialogBox").GetComponent<UILabel>().maxLineCount);
+			Assert.Equal(new Vector3(2.6f, 1, 0.3f), lampBubble.Find("mid_mid").localScale);
 			var stage = Assert.IsType<MapTestField>(gc.stage);
 			Assert.Equal(2, stage.Width);
 			Assert.True(EngineHost.RunUntil(() => gc.isGameStart, 2000));
