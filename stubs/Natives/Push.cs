@@ -2,12 +2,11 @@
 // DRATADEXPushPlugin: it gives a registration id and keeps local reminders (Natives.LocalPushes) by id.
 public class PushNative
 {
-	string callbackObject;
-
 	public void setLogged(bool b) { }
 	public void setOperationLocalPushOnRunning(bool b) { }
-	public void registerUnityCallbackHandler(string objName) { callbackObject = objName; }
-	public void unRegisterUnityCallbackHandler() { callbackObject = null; }
+	// No push arrives here, so the object that would be told of one is not kept.
+	public void registerUnityCallbackHandler(string objName) { }
+	public void unRegisterUnityCallbackHandler() { }
 
 	public void registerLocalpush(int pushID, string title, string msg, string ticker, string type, string icon, string sound, string active, long after)
 	{
@@ -23,5 +22,5 @@ public class PushNative
 		return Natives.PushRegistrationId;
 	}
 
-	public void destroy() { callbackObject = null; }
+	public void destroy() { }
 }
