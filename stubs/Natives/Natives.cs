@@ -17,18 +17,17 @@ public static partial class Natives
 	public static ChartboostNative Chartboost { get; private set; }
 	public static NewsBannerNative NewsBanner { get; private set; }
 	public static TapjoyNative Tapjoy { get; private set; }
-	public static PushNative Push { get; private set; }
 
 	public static void Install()
 	{
 		TapjoyPoints = 0;
 		LocalPushes.Clear();
 		PushRegistrationId = null;
-		Chartboost = null; NewsBanner = null; Tapjoy = null; Push = null;
+		Chartboost = null; NewsBanner = null; Tapjoy = null;
 		AndroidJavaObject.RegisterNative("com.galrarex.cpi.chartboost.plugin.ChartboostUnityPlugin", a => Chartboost = new ChartboostNative());
 		AndroidJavaObject.RegisterNative("com.galrarex.module.newsbanner2.plugin.NewsBannerPlugin", a => NewsBanner = new NewsBannerNative());
 		AndroidJavaObject.RegisterNative("com.galrarex.tapjoy.plugin.TapjoyUnityPlugin", a => Tapjoy = new TapjoyNative());
-		AndroidJavaObject.RegisterNative("com.galrarex.module.push.unityplugin.PushUnityPlugin", a => Push = new PushNative());
+		AndroidJavaObject.RegisterNative("com.galrarex.module.push.unityplugin.PushUnityPlugin", a => new PushNative());
 		AndroidJavaObject.RegisterNative("com.galrarex.wrapper.WrapperStatistics", a => new FlurryNative());
 	}
 
