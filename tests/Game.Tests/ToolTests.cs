@@ -443,7 +443,21 @@ public class ToolTests
 			Press("Go MapTool");
 			EngineHost.RunFrames(2);
 			Assert.Equal("MapTool", Application.loadedLevelName);
-			Assert.Equal(2, GameObject.Find("MapTool").GetComponent<MapTool>().GetCreateRooms().Length);
+			mapTool = GameObject.Find("MapTool").GetComponent<MapTool>();
+			Assert.Equal(2, mapTool.GetCreateRooms().Length);
+
+			// Mirrored, Ann's room (with its wall) and the exit change sides.
+			Press("InvertMapH", "Save");
+			Assert.True(map.LoadStage());
+			Assert.Equal(2, map.startRoomId);
+			Assert.Equal(1, map.exitRoomId);
+			Assert.Equal(new[] { 1, 0, 0, 0 }, map.GetRooms()[1].GetWall());
+
+			// The tutorial maps open in the tool: tutorial 1 (Remote) is the shipped 2x1 map.
+			Press("1", "Tutorial", "Remote");
+			Assert.Equal(2, mapTool.GetCreateRooms().Length);
+			Assert.Equal("Room01", mapTool.startRoom.name);
+			Assert.Equal("Room02", mapTool.exitRoom.name);
 			Assert.Empty(EngineHost.Errors);
 		}
 		finally
