@@ -184,6 +184,11 @@ public class ToolTests
 		}
 		factory.RoomComponent[15] = Prefab("test/chain");
 		factory.RoomsObject = Blanks("object", 15);
+		for (int k = 0; k < 3; k++)
+		{
+			factory.RoomsObject[3 + k].AddComponent<BoxCollider>();
+			factory.RoomsObject[3 + k].AddComponent<Key>().KeyType = k;
+		}
 		Child(factory.RoomsObject[10], "exit_ani", typeof(Animation));
 		factory.RoomsObject[10].AddComponent<Exit>();
 		factory.InappObject = Blanks("inapp", 2);
@@ -391,8 +396,8 @@ public class ToolTests
 			string file;
 			var mapTool = OpenMapTool(out file);
 
-			// Two rooms side by side: Ann in room 1 under a wall, the exit in room 2.
-			Press("+", "0,0", "X", " ANN", "Create", "1,0", " EXIT", "Create", "Save");
+			// Two rooms side by side: Ann in room 1 under a wall, the exit and a gold key in room 2.
+			Press("+", "0,0", "X", " ANN", "Create", "1,0", " EXIT", "Key", "Create", "Save");
 			byte[] saved = File.ReadAllBytes(file);
 			var map = new MapTemplate(1, 1, 4);
 			Assert.True(map.LoadStage());
@@ -401,6 +406,7 @@ public class ToolTests
 			Assert.Equal(2, map.exitRoomId);
 			Assert.Equal(new[] { 1, 0, 0, 0 }, map.GetRooms()[0].GetWall());
 			Assert.Equal(new POINT(1, 0), map.GetRooms()[1].GetStartPoint());
+			Assert.Equal((int)RoomObject.ObjectType.Key * 100, map.GetRooms()[1].GetGeneralObject().Single().ID);
 
 			// Another map type and back: the tool reads the file and builds the rooms again.
 			Press("1", "4");
