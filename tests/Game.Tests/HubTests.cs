@@ -126,6 +126,121 @@ public class HubTests
 		Assert.True(hub.loggedin);
 	}
 
+	[Fact]
+	public void InviteAFriendCountsTheInviteAndKeepsTheInvitedIds()
+	{
+		GameHost.NewGame();
+		C2SHub.SignInMember(MemberUid, "Alice", "fb-alice");
+		C2SHub.SetFriends("friends/other", new C2SHub.Friend { id = "carol", uid = "700000003", name = "Carol", picture = "" });
+		C2SHub.SetFriends(SocialService.Facebook, new C2SHub.Friend { uid = "fb-bob", name = "Bob", picture = "" });
+		Launch.Run();
+
+		// The leaderboard's invite page, as the scene holds it.
+		GameObject page = new GameObject("InviteFriend");
+		page.SetActive(false);
+		GameObject row = Child(page, "FriendList/Friends/Friend");
+		row.AddComponent<BoxCollider>();
+		Child(row, "SNS/Sprite").AddComponent<UISprite>();
+		Child(row, "Name/DialogBox").AddComponent<UILabel>();
+		Child(row, "Picture/Texture").AddComponent<UITexture>();
+		row.AddComponent<InviteFriendBox>();
+		InviteFriend invite = page.AddComponent<InviteFriend>();
+		invite.ConfirmButton = Child(page, "Confirm");
+		page.SetActive(true);
+		GameObject carol = GameObject.Find("Friend001"), bob = GameObject.Find("Friend002");
+		Assert.Equal("Carol", carol.transform.Find("Name/DialogBox").GetComponent<UILabel>().text);
+		Assert.Equal("galrarexHub_long", carol.transform.Find("SNS/Sprite").GetComponent<UISprite>().spriteName);
+
+		// A drag over the list is not a tap.
+		Input.mousePosition = new Vector3(100, 100, 0);
+		Input.SetMouseButton(0, true);
+		EngineHost.Frame();
+		Input.mousePosition = new Vector3(100, 160, 0);
+		EngineHost.Frame();
+		Input.SetMouseButton(0, false);
+		bob.SendMessage("InviteFriend");
+		Assert.Equal(0, SaveDataManager.GetInstance.GetInviteToFriendNumber());
+
+		Input.SetMouseButton(0, true);
+		EngineHost.Frame();
+		Input.SetMouseButton(0, false);
+		bob.SendMessage("InviteFriend");
+		EngineHost.RunFrames(2);
+		Assert.Equal(1, SaveDataManager.GetInstance.GetInviteToFriendNumber());
+		Assert.Equal(",fb-bob", PlayerPrefs.GetString(MemberUid + "invitedFBFriend"));
+	}
+
+	[Fact]
+	public void ShareFillsTheTextAndReachesTheSdk()
+	{
+		GameHost.NewGame();
+		C2SHub.SignInMember(MemberUid, "Alice");
+		Launch.Run();
+		GameContext gc = GameContext.GetInstance;
+		gc.ThemeLevel = 1;
+		gc.stageLevel = 24;
+		SaveDataManager.GetInstance.SetStageScore(1, 24, 850);
+
+		// The clear panel's share buttons.
+		GameObject panel = new GameObject("SendSNS");
+		GameObject facebook = Child(panel, "Facebook_button"), google = Child(panel, "Google_button");
+		foreach (GameObject b in new[] { facebook, google }) Child(b, "Label").AddComponent<UILabel>().gameObject.AddComponent<SelectFont>();
+		panel.AddComponent<SendSNS>();
+		EngineHost.Frame();
+		Assert.True(panel.activeSelf);
+
+		EngineHost.Log.Clear();
+		panel.SendMessage("MentionToSNS_StageClear", facebook);
+		SNSManager.TrophyName = "Explorer";
+		panel.SendMessage("MentionToSNS_Trophy", google);
+		string[] shares = EngineHost.Log.FindAll(l => l.StartsWith("[C2SHub] SocialRequest")).ToArray();
+		Assert.Equal(3, shares.Length);
+		Assert.Contains("facebook share", shares[0]);
+		Assert.Contains("Alice cleared room 1-24 with 850 points.", shares[0]);
+		Assert.Contains("Alice got out of the first mansion.", shares[1]);
+		Assert.Contains("googleplus share", shares[2]);
+		Assert.Contains("Alice earned the trophy Explorer.", shares[2]);
+	}
+
+	[Fact]
+	public void ConnectAccountSendsAGuestToJoinAndAMemberHome()
+	{
+		GameHost.NewGame();
+		HubManager hub = Launch.Run();
+		GameObject connect = new GameObject("ConnectHub");
+		connect.AddComponent<ConnectHub>();
+
+		connect.SendMessage("Connect");
+		Assert.Contains("[C2SHub] GuestAcquireUid (join dialog)", EngineHost.Log);
+		EngineHost.RunFrames(2);
+		Assert.True(hub.IsGuest());   // the player closed the join dialog
+
+		C2SHub.SignInMember(MemberUid, "Alice");   // this time the player signs up in it
+		connect.SendMessage("Connect");
+		Assert.True(EngineHost.RunUntil(() => !hub.IsGuest(), 10));
+		Assert.Equal(MemberUid, hub.hubuid);
+		Assert.Equal("", PlayerPrefs.GetString("guestuid"));
+
+		connect.SendMessage("Connect");
+		Assert.Contains("[C2SHub] ShowDialog home", EngineHost.Log);
+	}
+
+	static GameObject Child(GameObject parent, string path)
+	{
+		GameObject go = parent;
+		foreach (string name in path.Split('/'))
+		{
+			Transform t = go.transform.Find(name);
+			if (t == null)
+			{
+				t = new GameObject(name).transform;
+				t.parent = go.transform;
+			}
+			go = t.gameObject;
+		}
+		return go;
+	}
+
 	static C2SHub.State JsonRead(string path)
 	{
 		return System.Text.Json.JsonSerializer.Deserialize<C2SHub.State>(File.ReadAllText(path), new System.Text.Json.JsonSerializerOptions { IncludeFields = true });
