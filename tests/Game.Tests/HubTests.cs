@@ -14,6 +14,7 @@ using Xunit;
 public static class Launch
 {
 	public static readonly List<string> Scenes = new List<string>();
+	static bool withMenu;
 
 	static Launch()
 	{
@@ -31,6 +32,8 @@ public static class Launch
 		typeof(LoadingSceneAni).GetField("preLoadScene", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, LoadingSceneAni.LoadScene.INTRO);
 		LoadingSceneAni.nextLoadScene = LoadingSceneAni.LoadScene.MAINMENU;
 		EngineHost.SceneLoaded += Build;
+		// The boot objects the menu relies on, as the menu tests' builder makes them.
+		if (withMenu) MenuScene.Factories();
 	}
 
 	static void Build(string scene)
@@ -41,7 +44,7 @@ public static class Launch
 		case "Intro":
 			new GameObject("ScaleformCamera").AddComponent<ScaleformCamera>();
 			new GameObject("galrarexWorker").AddComponent<GalrarexWrapper>();
-			new GameObject("PushManager").AddComponent<PushManager>();
+			if (GameObject.Find("PushManager") == null) new GameObject("PushManager").AddComponent<PushManager>();
 			GameObject intro = new GameObject("Intro");
 			new GameObject("LogoJalsavel").transform.parent = intro.transform;
 			intro.AddComponent<Intro>();
@@ -50,7 +53,7 @@ public static class Launch
 			new GameObject("LoadingSceneAni").AddComponent<LoadingSceneAni>();
 			break;
 		case "Factories":
-			new GameObject("GMSManager").AddComponent<GMSManager>();
+			if (GameObject.Find("GMSManager") == null) new GameObject("GMSManager").AddComponent<GMSManager>();
 			break;
 		case "ReHublogin":
 			new GameObject("GalrarexHubRelogin").AddComponent<GalrarexHubRelogin>();
@@ -64,8 +67,9 @@ public static class Launch
 	}
 
 	/// <summary>From StartScene to MainMenu_working; Flash's part (the movies' last frames) is played here.</summary>
-	public static HubManager Run(bool firstRun = false)
+	public static HubManager Run(bool firstRun = false, bool menu = false)
 	{
+		withMenu = menu;
 		Prepare();
 		if (!firstRun) PlayerPrefs.SetInt("SkipIntro", 1);
 		GameHost.Boot();
@@ -78,6 +82,36 @@ public static class Launch
 		}
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "MainMenu_working", 2000));
 		return HubManager.Instance;
+	}
+
+	/// <summary>
+	/// The menu scene as the menu tests' builder (MenuScene) makes it, entered online. The server holds a notice, so
+	/// the first-entry chain waits on the GMS notice while the test gives the scene what MenuScene leaves bare: the
+	/// gift popup (CSNotice) and the leaderboard's row template.
+	/// </summary>
+	public static ControlUIPanel OpenMenu()
+	{
+		if (GameServer.Notices.Count == 0) GameServer.Notices.Add(new[] { "Welcome to the mansion", "2026-12-13" });
+		EngineHost.Errors.Clear();   // the launch is checked on its own; Open checks the menu's load
+		MenuScene.Open();
+		ControlUIPanel cp = MenuScene.Get<ControlUIPanel>("ControlUIPanels");
+		MenuScene.Make(cp.CSNotice, "CSTitle:UILabel,SelectFont", "CSConfirm/Label:UILabel,SelectFont", "CS:UILabel");
+		cp.CSNotice.AddComponent<CSNotice>();
+		Transform board = cp.leaderBoard.transform;
+		MenuScene.Make(board.Find("LogIn/UserList/Users/User").gameObject, "UserPhoto:UITexture", "UserName:UILabel,SelectFont",
+			"UserDescription:UILabel", "UserRank:UILabel");
+		MenuScene.Make(board.gameObject, "LeaderBoard/MyScoreTab/User/UserName:SelectFont");
+		return cp;
+	}
+
+	/// <summary>The player confirms the notice and leaves the leaderboard that follows, back to the title.</summary>
+	public static void PassNotices(ControlUIPanel cp)
+	{
+		cp.GMSNotice.SendMessage("Confirm");
+		Assert.True(EngineHost.RunUntil(() => cp.GetSceneState() == ControlUIPanel.SceneState.LEADERBOARD, 10));
+		MenuScene.Click("ControlUIPanels", "ClickBack");
+		EngineHost.RunFrames(40);
+		Assert.Equal(ControlUIPanel.SceneState.MAIN, cp.GetSceneState());
 	}
 }
 
@@ -124,6 +158,53 @@ public class HubTests
 		Assert.Contains("Loading", Launch.Scenes);
 		Assert.True(hub.IsGuest());
 		Assert.True(hub.loggedin);
+	}
+
+	[Fact]
+	public void CloudSaveUploadWipesLocalDataAndDownloadBringsItBack()
+	{
+		GameHost.NewGame();
+		C2SHub.SignInMember(MemberUid, "Alice");
+		HubManager hub = Launch.Run(menu: true);
+		SaveDataManager sdm = SaveDataManager.GetInstance;
+		int coins = sdm.GetCoinNumber();
+		sdm.AddCoindNumber(300);
+		sdm.SetStageScore(1, 1, 500);
+		ControlUIPanel cp = Launch.OpenMenu();
+		Launch.PassNotices(cp);
+		OpenSettings(cp);
+		GameObject confirm = cp.QuitNotice.transform.Find("QuitConfirm").gameObject;
+
+		MenuScene.Click("SettingPanel", "ClickSave");
+		EngineHost.RunFrames(2);
+		cp.QuitNotice.SendMessage("ClickButton", confirm);
+		Assert.True(EngineHost.RunUntil(() => hub.IsCompleteUpload == 1 && sdm.GetCoinNumber() == coins, 10));
+		Assert.Equal(0, sdm.GetStageScore(1, 1));
+		Assert.Equal("UPLOAD_CONFIRM", C2SHub.Current.saves[MemberUid].status);
+
+		EngineHost.RunFrames(40);
+		MenuScene.Click("SettingPanel", "ClickLoad");
+		EngineHost.RunFrames(2);
+		cp.QuitNotice.SendMessage("ClickButton", confirm);
+		Assert.True(EngineHost.RunUntil(() => hub.IsCompleteDownload == 1, 10));
+		EngineHost.RunFrames(2);
+		Assert.Equal(coins + 300, sdm.GetCoinNumber());
+		Assert.Equal(500, sdm.GetStageScore(1, 1));
+		Assert.Equal("DOWNLOAD_CONFIRM", C2SHub.Current.saves[MemberUid].status);   // the server copy is used once
+	}
+
+	[Fact]
+	public void CloudSaveIsRefusedToAGuest()
+	{
+		GameHost.NewGame();
+		Launch.Run(menu: true);
+		ControlUIPanel cp = Launch.OpenMenu();
+		Launch.PassNotices(cp);
+		OpenSettings(cp);
+		MenuScene.Click("SettingPanel", "ClickSave");
+		EngineHost.RunFrames(2);
+		Assert.True(cp.networkNotice.activeSelf);
+		Assert.DoesNotContain(EngineHost.Log, l => l.Contains("savedata"));
 	}
 
 	[Fact]
@@ -223,6 +304,16 @@ public class HubTests
 
 		connect.SendMessage("Connect");
 		Assert.Contains("[C2SHub] ShowDialog home", EngineHost.Log);
+	}
+
+	/// <summary>Settings, whose buttons (and their sprites) carry the colliders SettingPanel switches off under a notice.</summary>
+	static void OpenSettings(ControlUIPanel cp)
+	{
+		foreach (string b in new[] { "CreditButton", "PushButton", "MusicButton", "SEButton", "LanguageButton", "SaveButton", "LoadButton",
+			"InitializeButton", "LogoutButton", "QAButton", "TermsButton" })
+			MenuScene.Make(cp.gameObject, "SettingPanel/" + b + ":BoxCollider", "SettingPanel/" + b + "/Sprite:BoxCollider");
+		MenuScene.Click("ControlUIPanels", "MainToSetting");
+		EngineHost.RunFrames(40);
 	}
 
 	static GameObject Child(GameObject parent, string path)

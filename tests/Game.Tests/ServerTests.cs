@@ -85,24 +85,87 @@ public class ServerTests
 		string save = GameHost.NewGame();
 		SaveDataManager.GetInstance.SetStageScore(1, 1, 700);
 		C2SHub.SignInMember("800000003", "Alice");
-		Launch.Run();
+		Launch.Run(menu: true);
 		GameContext gc = GameContext.GetInstance;
-		Assert.True(EngineHost.RunUntil(() => gc.totalRanking.loading, 100));
 		int bob = GameServer.Users["hub:800000001"].UserNo, carol = GameServer.Users["hub:800000002"].UserNo;
 		int alice = int.Parse(SaveDataManager.GetInstance.UserNumber);
-
-		Assert.Equal(new[] { "Carol", "Alice", "Bob" }, gc.totalRanking.GetTotalScoreLanking().Select(u => u.Nickname).ToArray());
 		Assert.Equal(new[] { carol, alice, bob }, gc.stageRanking.GetStageLaking(1, 1).Select(r => r.userNumber).ToArray());
 		Assert.Equal(carol, gc.stageRanking.GetStageHighscorer(1, 1));
 		Assert.True(File.Exists(Path.Combine(save, "hubFriendList.SAV")));
 		Assert.True(File.Exists(Path.Combine(save, "StageLanking.SAV")));
 
-		// Offline next time: the caches stand in for the server.
+		// The first menu entry opens the leaderboard after the notice.
+		ControlUIPanel cp = Launch.OpenMenu();
+		cp.GMSNotice.SendMessage("Confirm");
+		Assert.True(EngineHost.RunUntil(() => cp.GetSceneState() == ControlUIPanel.SceneState.LEADERBOARD, 10));
+		EngineHost.RunFrames(2);
+		Assert.Equal(new[] { "Carol", "Alice", "Bob" }, Rows(cp));
+
+		// DataSwitchNotice: "Local" takes the cached rankings.
 		gc.totalRanking.InitData();
 		gc.stageRanking.InitData();
-		gc.totalRanking.LoadInLocal();
-		gc.stageRanking.LoadLocal();
+		MenuScene.Make(cp.dataSwitchNotice, "DialogBox:UILabel,SelectFont", "Title:UILabel,SelectFont",
+			"Local/DialogBox:UILabel,SelectFont", "Server/DialogBox:UILabel,SelectFont");
+		cp.dataSwitchNotice.AddComponent<DataSwitchNotice>();
+		cp.PopupDataSwitchNotice();
+		Assert.False(cp.leaderBoard.leaderBoard.activeSelf);
+		cp.dataSwitchNotice.SendMessage("ClickButton", cp.dataSwitchNotice.transform.Find("Local").gameObject);
+		Assert.False(cp.dataSwitchNotice.activeSelf);
+		Assert.True(cp.leaderBoard.leaderBoard.activeSelf);
+		Assert.Equal(ControlUIPanel.SceneState.LEADERBOARD, cp.GetSceneState());
 		Assert.Equal(new[] { "Carol", "Alice", "Bob" }, gc.totalRanking.GetTotalScoreLanking().Select(u => u.Nickname).ToArray());
 		Assert.Equal(carol, gc.stageRanking.GetStageHighscorer(1, 1));
+	}
+
+	static string[] Rows(ControlUIPanel cp)
+	{
+		// The row template (left inactive) is among them under the first row's name.
+		Transform users = cp.leaderBoard.transform.Find("LogIn/UserList/Users");
+		return Enumerable.Range(0, users.childCount).Select(i => users.GetChild(i).gameObject).Where(g => g.activeSelf && g.name.StartsWith("User"))
+			.Select(g => g.transform.Find("UserName").GetComponent<UILabel>().text).ToArray();
+	}
+
+	[Fact]
+	public void NoticesAndGiftsOnEnteringTheMenu()
+	{
+		GameServer.Reset();
+		GameServer.Notices.Add(new[] { "The east wing is open", "2026-12-13" });
+		GameServer.Gifts.Add(new GameServer.Gift { GiftIdx = 7, Comment = "Welcome back", Count = 100 });
+		GameHost.NewGame();
+		Launch.Run(menu: true);
+		SaveDataManager sdm = SaveDataManager.GetInstance;
+		int coins = sdm.GetCoinNumber();
+
+		ControlUIPanel cp = Launch.OpenMenu();
+		Assert.Equal("The east wing is open\n", cp.GMSNotice.transform.Find("GMS").GetComponent<UILabel>().text);
+		cp.GMSNotice.SendMessage("Confirm");
+		Assert.True(EngineHost.RunUntil(() => cp.CSNotice.activeSelf, 5));
+		Assert.Equal("Welcome back +100\n", cp.CSNotice.transform.Find("CS").GetComponent<UILabel>().text);
+		Assert.Equal(coins + 100, sdm.GetCoinNumber());
+		Assert.Contains(7, GameServer.FindUser(int.Parse(sdm.UserNumber)).GiftsReceived);
+
+		cp.CSNotice.SendMessage("Confirm");
+		Assert.True(EngineHost.RunUntil(() => cp.GetSceneState() == ControlUIPanel.SceneState.LEADERBOARD, 10));
+		Assert.Empty(sdm.GMS_GetGiftList());
+	}
+
+	[Fact]
+	public void CoinShopEventTurnsTheBonusRowsOn()
+	{
+		GameServer.Reset();
+		GameServer.IapCoinEvent = true;
+		GameHost.NewGame();
+		Launch.Run(menu: true);
+		ControlUIPanel cp = Launch.OpenMenu();
+		Launch.PassNotices(cp);
+		CoinShop shop = cp.GetComponentInChildren<ShopPanel>().transform.Find("CoinShop").GetComponent<CoinShop>();
+		GameObject[] rows = { shop.event_Coin5, shop.event_Coin6, shop.event_Coin7 };
+		foreach (GameObject row in rows) row.SetActive(false);
+
+		MenuScene.Click("CoinBoard", "ClickCoinBoard");
+		EngineHost.RunFrames(2);
+		Assert.True(shop.gameObject.activeSelf);
+		Assert.All(rows, row => Assert.True(row.activeSelf));
+		Assert.Contains("ReqEventIAPCoin", GameServer.Protocols);
 	}
 }
