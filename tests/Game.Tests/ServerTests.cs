@@ -49,9 +49,18 @@ public class ServerTests
 		GameServer.Start();
 
 		Session(save);
-		Assert.Equal(userNo, SaveDataManager.GetInstance.UserNumber);
+		sdm = SaveDataManager.GetInstance;
+		Assert.Equal(userNo, sdm.UserNumber);
 		Assert.Single(GameServer.Users);
 		Assert.Contains(GameServer.AssetLogs, l => l.Contains("\"ActionID\":111") && l.Contains("\"UserNo\":" + userNo));
+
+		// GMSManager's hourly update sends what was queued since.
+		sdm.GMS_AddData(GMSMessage.Review_Reward, GMSItemID.Coin, 100, 100, 200);
+		Time.deltaTime = 60f;
+		EngineHost.RunFrames(59);
+		Assert.DoesNotContain(GameServer.AssetLogs, l => l.Contains("\"ActionID\":119"));
+		EngineHost.RunFrames(2);
+		Assert.Contains(GameServer.AssetLogs, l => l.Contains("\"ActionID\":119"));
 	}
 
 	[Fact]
