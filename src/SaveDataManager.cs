@@ -34,7 +34,7 @@ public class SaveDataManager
 		get { return Singleton<SaveDataManager>.GetInstance; }
 	}
 
-	#region 내부 도구
+	#region Helpers
 	private int GetInt(GamePlayData.DATATYPE type, int index = 1)
 	{
 		int value = 0;
@@ -87,7 +87,7 @@ public class SaveDataManager
 	}
 	#endregion
 
-	#region 시스템 데이터
+	#region System data
 	public string UserName
 	{
 		get { return systemData.GetData(SystemData.DATATYPE.USER_NAME); }
@@ -168,7 +168,7 @@ public class SaveDataManager
 	}
 	#endregion
 
-	#region 코인, 아이템, 코스튬
+	#region Coins, items, costumes
 	public int GetCoinNumber()
 	{
 		return GetInt(GamePlayData.DATATYPE.COIN);
@@ -206,6 +206,11 @@ public class SaveDataManager
 	{
 		SetInt(GamePlayData.DATATYPE.IAP_COSTUME, 1, costume - HeroCostume.DEFAULT);
 		SaveGameData();
+	}
+
+	public bool GetBuyCostume(HeroCostume costume)
+	{
+		return GetInt(GamePlayData.DATATYPE.IAP_COSTUME, costume - HeroCostume.DEFAULT) == 1;
 	}
 
 	public int GetCostumeCount()
@@ -259,7 +264,7 @@ public class SaveDataManager
 	}
 	#endregion
 
-	#region 테마, 스테이지
+	#region Themes, stages
 	public int GetThemeOpen(int theme)
 	{
 		return GetInt(GamePlayData.DATATYPE.THEME_OPEN, theme);
@@ -308,6 +313,14 @@ public class SaveDataManager
 			SetInt(GamePlayData.DATATYPE.STAGE_UNLOCK, 1, nextIndex);
 		}
 		SaveGameData();
+	}
+
+	/// <summary>
+	/// A stage door's lock: 0 locked, 1 open, -1 cleared.
+	/// </summary>
+	public int GetUnLockStage(int theme, int stage)
+	{
+		return GetInt(GamePlayData.DATATYPE.STAGE_UNLOCK, theme * 100 + stage);
 	}
 
 	public int GetStageScore(int theme, int stage)
@@ -379,7 +392,7 @@ public class SaveDataManager
 	}
 	#endregion
 
-	#region 트로피, 조건 카운트
+	#region Trophies and their counters
 	public bool GetEarnedTrophy(string trophyName)
 	{
 		return GetInt(GamePlayData.DATATYPE.ACHIVEMENT_TROPHY, TrophyIndex(trophyName)) == 1;
@@ -456,7 +469,7 @@ public class SaveDataManager
 	public void InviteToFriendCounting() { AddInt(GamePlayData.DATATYPE.CONDITION_INVITTE_TO_FRIEND, 1); }
 	#endregion
 
-	#region 리뷰, 실행 날짜
+	#region Review offer, run date
 	public int GetReviewOffer()
 	{
 		return GetInt(GamePlayData.DATATYPE.REVIEW_OFFER);
@@ -482,7 +495,7 @@ public class SaveDataManager
 	}
 	#endregion
 
-	#region 저장, 초기화
+	#region Save and reset
 	public void Save()
 	{
 		SaveGameData();
@@ -521,11 +534,14 @@ public class SaveDataManager
 	}
 
 	/// <summary>
-	/// Drops the logged-out user's game-play data and user details; sound and push stay.
+	/// Drops the logged-out user's game-play data and user details; sound, push and the language
+	/// stay.
 	/// </summary>
 	public void LogoutData()
 	{
+		LanguageState language = GetGameLanguage();
 		gamePlayData.InitData();
+		SetGameLanguage(language);
 		systemData.SetData<string>(SystemData.DATATYPE.USER_NUMBER, "0");
 		systemData.SetData<string>(SystemData.DATATYPE.USER_NAME, "GUEST");
 		systemData.SetData<string>(SystemData.DATATYPE.USER_PICTURE_URL, string.Empty);
@@ -564,7 +580,7 @@ public class SaveDataManager
 	}
 	#endregion
 
-	#region 클라우드 저장
+	#region Cloud save
 	/// <summary>
 	/// The game-play data as its encrypted save text, and the SHA-256 of that text.
 	/// </summary>
