@@ -21,7 +21,7 @@ public static class Launch
 		Environment.SetEnvironmentVariable("GMS_SERVER_URL", GameServer.Start());
 	}
 
-	public static void Prepare()
+	static void Prepare()
 	{
 		GameServer.Start();
 		Scenes.Clear();
@@ -214,23 +214,23 @@ public class HubTests
 		C2SHub.SignInMember(MemberUid, "Alice", "fb-alice");
 		C2SHub.SetFriends("friends/other", new C2SHub.Friend { id = "carol", uid = "700000003", name = "Carol", picture = "" });
 		C2SHub.SetFriends(SocialService.Facebook, new C2SHub.Friend { uid = "fb-bob", name = "Bob", picture = "" });
-		Launch.Run();
+		Launch.Run(menu: true);
+		ControlUIPanel cp = Launch.OpenMenu();
+		cp.GMSNotice.SendMessage("Confirm");
+		Assert.True(EngineHost.RunUntil(() => cp.GetSceneState() == ControlUIPanel.SceneState.LEADERBOARD, 10));
 
 		// The leaderboard's invite page, as the scene holds it.
-		GameObject page = new GameObject("InviteFriend");
-		page.SetActive(false);
-		GameObject row = Child(page, "FriendList/Friends/Friend");
-		row.AddComponent<BoxCollider>();
-		Child(row, "SNS/Sprite").AddComponent<UISprite>();
-		Child(row, "Name/DialogBox").AddComponent<UILabel>();
-		Child(row, "Picture/Texture").AddComponent<UITexture>();
+		GameObject page = cp.leaderBoard.inviteFriend;
+		GameObject row = MenuScene.Make(page, "FriendList/Friends/Friend:BoxCollider");
+		MenuScene.Make(row, "SNS/Sprite:UISprite", "Name/DialogBox:UILabel", "Picture/Texture:UITexture");
 		row.AddComponent<InviteFriendBox>();
-		InviteFriend invite = page.AddComponent<InviteFriend>();
-		invite.ConfirmButton = Child(page, "Confirm");
-		page.SetActive(true);
+		page.AddComponent<InviteFriend>().ConfirmButton = MenuScene.Make(page, "Confirm");
+		cp.leaderBoard.SendMessage("ClickInviteFriend");
+		Assert.True(page.activeSelf);
 		GameObject carol = GameObject.Find("Friend001"), bob = GameObject.Find("Friend002");
 		Assert.Equal("Carol", carol.transform.Find("Name/DialogBox").GetComponent<UILabel>().text);
 		Assert.Equal("galrarexHub_long", carol.transform.Find("SNS/Sprite").GetComponent<UISprite>().spriteName);
+		Assert.Equal("Bob", bob.transform.Find("Name/DialogBox").GetComponent<UILabel>().text);
 
 		// A drag over the list is not a tap.
 		Input.mousePosition = new Vector3(100, 100, 0);
@@ -239,16 +239,26 @@ public class HubTests
 		Input.mousePosition = new Vector3(100, 160, 0);
 		EngineHost.Frame();
 		Input.SetMouseButton(0, false);
-		bob.SendMessage("InviteFriend");
+		carol.SendMessage("InviteFriend");
 		Assert.Equal(0, SaveDataManager.GetInstance.GetInviteToFriendNumber());
 
 		Input.SetMouseButton(0, true);
 		EngineHost.Frame();
 		Input.SetMouseButton(0, false);
-		bob.SendMessage("InviteFriend");
+		carol.SendMessage("InviteFriend");
+		Assert.True(cp.InviteNotice.activeSelf);
+		Assert.False(page.GetComponent<InviteFriend>().ConfirmButton.activeSelf);
 		EngineHost.RunFrames(2);
+		Assert.Contains(EngineHost.Log, l => l.StartsWith("[C2SHub] AsyncRequest message/write") && l.Contains("700000003"));
 		Assert.Equal(1, SaveDataManager.GetInstance.GetInviteToFriendNumber());
-		Assert.Equal(",fb-bob", PlayerPrefs.GetString(MemberUid + "invitedFBFriend"));
+		Assert.Equal(",700000003", PlayerPrefs.GetString(MemberUid + "invitedHubFriend"));
+
+		// Back closes the page and the notice, and shows the leaderboard again.
+		EngineHost.RunFrames(40);
+		cp.AndroidBack();
+		Assert.False(page.activeSelf);
+		Assert.False(cp.InviteNotice.activeSelf);
+		Assert.True(cp.leaderBoard.leaderBoard.activeSelf);
 	}
 
 	[Fact]
