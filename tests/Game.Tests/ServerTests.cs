@@ -32,7 +32,7 @@ public class ServerTests
 	}
 
 	[Fact]
-	public void GmsLoginKeepsTheUserNumberAndSendsTheQueuedLogs()
+	public void GmsLoginKeepsTheUserNumberAndTheLogsReachTheServer()
 	{
 		GameServer.Reset();
 		string save = GameHost.NewGame();
@@ -61,6 +61,11 @@ public class ServerTests
 		Assert.DoesNotContain(GameServer.AssetLogs, l => l.Contains("\"ActionID\":119"));
 		EngineHost.RunFrames(2);
 		Assert.Contains(GameServer.AssetLogs, l => l.Contains("\"ActionID\":119"));
+
+		// A purchase with coins is sent at once (TryUpdateItemBuy).
+		sdm.AddCoindNumber(500);
+		Assert.True(IAPManager.GetInstance.BuyItem(IAPItem.Bomb));
+		Assert.Contains(GameServer.AssetLogs, l => l.Contains("\"ActionID\":101") && l.Contains("\"ItemID\":" + (int)GMSItemID.Bomb));
 	}
 
 	[Fact]
