@@ -19,6 +19,12 @@ public static class GameHost
 	/// SaveDataManager, CFileManager, and static instance fields such as HubManager's), so that the
 	/// next GetInstance starts over and reads the saves again. Returns the save folder.
 	/// </summary>
+	// Every test's GMS traffic goes to the server stand-in on 127.0.0.1, never to the code's own host.
+	static GameHost()
+	{
+		Environment.SetEnvironmentVariable("GMS_SERVER_URL", GameServer.Start());
+	}
+
 	public static string NewGame(string saveFolder = null)
 	{
 		EngineHost.Reset();

@@ -16,11 +16,6 @@ public static class Launch
 	public static readonly List<string> Scenes = new List<string>();
 	static bool withMenu;
 
-	static Launch()
-	{
-		Environment.SetEnvironmentVariable("GMS_SERVER_URL", GameServer.Start());
-	}
-
 	static void Prepare()
 	{
 		GameServer.Start();
