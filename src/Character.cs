@@ -121,7 +121,7 @@ public class Character : MonoBehaviour
 		{
 			breathFX.SetActive(false);
 		}
-		SetState(CharacterState.Plane, AniIdle);
+		SetState(CharacterState.Stop, AniIdle);
 	}
 
 	void Update()
@@ -136,7 +136,7 @@ public class Character : MonoBehaviour
 			}
 		}
 
-		if (state == CharacterState.Plane || state == CharacterState.Stop)
+		if (state == CharacterState.Stop)
 		{
 			idleTime += Time.deltaTime;
 			if (idleTime >= browseWaitTime)
@@ -151,7 +151,7 @@ public class Character : MonoBehaviour
 			if (idleTime >= browseTime)
 			{
 				idleTime = 0f;
-				SetState(CharacterState.Plane, AniIdle);
+				SetState(CharacterState.Stop, AniIdle);
 			}
 		}
 	}
@@ -227,7 +227,7 @@ public class Character : MonoBehaviour
 			return;
 		}
 		StopAllCoroutines();
-		SetState(CharacterState.Plane, AniIdle);
+		SetState(CharacterState.Stop, AniIdle);
 	}
 
 	public void ResetIdleTime()
@@ -235,7 +235,7 @@ public class Character : MonoBehaviour
 		idleTime = 0f;
 		if (state == CharacterState.Browse)
 		{
-			SetState(CharacterState.Plane, AniIdle);
+			SetState(CharacterState.Stop, AniIdle);
 		}
 	}
 

@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// 주인공(Ann)의 상태
-/// None is 0, the state before the heroine is placed. Plane, Browse, Stop and LadderMiss are the
-/// standing states in which rooms may be moved; Clear and Dead end the stage (GameField).
+/// None is 0, the state before the heroine is placed. She stands in Stop (Browse when idle a while);
+/// with Browse, Stop and LadderMiss her room shows its arrows (Room); Clear and Dead end the stage
+/// (GameField).
 /// </summary>
 public enum CharacterState
 {

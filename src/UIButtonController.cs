@@ -11,7 +11,7 @@ public class UIButtonController : MonoBehaviour
 
 	private bool pending;			// a delayed change is waiting
 	private bool pendingValue;
-	private float remainTime;		// seconds left before the delayed change
+	private float remainTime;		// real time at which the delayed change is made
 
 	void Awake()
 	{
@@ -22,8 +22,7 @@ public class UIButtonController : MonoBehaviour
 	{
 		if (pending)
 		{
-			remainTime -= Time.deltaTime;
-			if (remainTime <= 0)
+			if (Time.realtimeSinceStartup >= remainTime)
 			{
 				pending = false;
 				buttonEnabled = pendingValue;
@@ -48,7 +47,8 @@ public class UIButtonController : MonoBehaviour
 			buttonEnabled = false;
 			pending = true;
 			pendingValue = enable;
-			remainTime = delayTime;
+			// The delay runs in real time: the pause menu (Time.timeScale 0) waits on it too.
+			remainTime = Time.realtimeSinceStartup + delayTime;
 		}
 		else
 		{

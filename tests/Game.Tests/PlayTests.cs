@@ -187,7 +187,7 @@ public class PlayTests
 		GameObject ui = Go(null, "UI");
 		ui.SetActive(false);
 		Transform u = ui.transform;
-		Go(u, "Camera", typeof(Camera));
+		Go(u, "Camera", typeof(Camera), typeof(UICamera));
 
 		// Popups and panels first: the managers find them in Awake.
 		Transform pop = Go(u, "PopUpMsgPanel").transform;
@@ -213,21 +213,22 @@ public class PlayTests
 			Label(clear, path);
 		foreach (string s in new[] { "Total", "RoomMove", "ObjectUse", "FootStep" })
 		{
-			Label(clear, "ScoreAnchor/ScorePanel/ScoreBoxes/TotalScore/Score_" + s);
+			Label(clear, "ScoreAnchor/ScorePanel/ScoreBoxes/TotalScore/Score_" + s).material = new Material(new Shader());
 			Label(clear, "ScoreAnchor/ScorePanel/ScoreBoxes/TotalScore/Article_" + s);
 		}
 		Go(null, "ScoreGear", typeof(UIAnimation)).transform.parent = u;
 		Go(null, "Clear_Lamp", typeof(UIAnimation)).transform.parent = u;
 		var gameClear = clear.gameObject.AddComponent<GameClear>();
 		gameClear.backdrop = Go(u, "Backdrop");
-		gameClear.puzzlePieceR = Go(u, "pieceR", typeof(MeshRenderer));
-		gameClear.puzzlePieceC = Go(u, "pieceC", typeof(MeshRenderer));
-		gameClear.puzzlePieceL = Go(u, "pieceL", typeof(MeshRenderer));
+		gameClear.puzzlePieceR = Go(u, "Pieces/gear01_puzzle_c", typeof(MeshRenderer));
+		gameClear.puzzlePieceC = Go(u, "Pieces/gear01_puzzle_b", typeof(MeshRenderer));
+		gameClear.puzzlePieceL = Go(u, "Pieces/gear01_puzzle_a", typeof(MeshRenderer));
 
 		Transform pause = Go(panels, "PauseMenuPanel").transform;
 		foreach (string b in new[] { "Resume_button", "Restart_button", "ItemShop_button", "Levels_button" }) Label(pause, b + "/Label");
 		Go(pause, "BottomBar");
-		pause.gameObject.AddComponent<PauseMenu>().backdrop = Go(u, "PauseBackdrop");
+		var pauseMenu = pause.gameObject.AddComponent<PauseMenu>();
+		pauseMenu.backdrop = Go(u, "PauseBackdrop");
 
 		Transform failed = Go(panels, "FailedPanel").transform;
 		Go(u, "CharacterAnchor");
@@ -313,6 +314,7 @@ public class PlayTests
 		inGameUI.pm = panels.gameObject.AddComponent<InGameUIPanelManager>();
 		inGameUI.gPuzzle = puzzle;
 		inGameUI.pm.gearUI = inGameUI;
+		pauseMenu.UI_GearScript = inGameUI;
 		ui.SetActive(true);
 
 		new GameObject("RoomsStageMain").AddComponent<RoomsStageMain>();
@@ -331,6 +333,30 @@ public class PlayTests
 		RoomUIArrow arrow = room.roomArrow.GetComponentsInChildren<RoomUIArrow>(true).First(a => a.arrowType == type);
 		if (arrow.gameObject.activeSelf && press) arrow.RoomArrow();
 		return arrow.gameObject.activeSelf;
+	}
+
+	// Her room slides next to B, then she walks into B and out by the exit door.
+	static void ReachExit(GameContext gc)
+	{
+		Room a = RoomAt(gc, 0, 0), b = RoomAt(gc, 2, 0);
+		Assert.True(Arrow(a, RoomUIArrow.TYPEARROW.MOVE_RIGHT));
+		Settle(gc);
+		GameObject exit = b.GetRoomObject(RoomObject.ObjectType.Exit);
+		gc.stage.mainCharacter.TouchRoom(exit.transform.position, b, exit);
+		Assert.True(EngineHost.RunUntil(() => !gc.isGameStart, 900));
+	}
+
+	// After a clear: each trophy shown goes with a tap; then the clear panel's buttons wake.
+	static void ToClearPanel()
+	{
+		Assert.True(EngineHost.RunUntil(() =>
+		{
+			bool tap = GameObject.Find("TrophyPanel") != null && EngineHost.FrameCount % 2 == 0;
+			Input.SetMouseButton(0, tap);
+			GameObject clear = GameObject.Find("ClearPanel");
+			return clear != null && clear.GetComponent<GameClear>().enableButtons;
+		}, 1500));
+		Input.SetMouseButton(0, false);
 	}
 
 	// Play starts once the frame is open; the rooms show their arrows a frame later.
@@ -511,6 +537,119 @@ public class PlayTests
 
 		foreach (IAPItem item in Enum.GetValues(typeof(IAPItem)))
 			if (item != IAPItem.NoItem) Assert.Equal(0, save.GetIapItemCount(item));
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void LampShowsTheMapAndPauseResumesOrLeaves()
+	{
+		GameContext gc = Play(3);
+		GameObject gear = GameObject.Find("Gear");
+		var pm = GameObject.Find("ControlPanels").GetComponent<InGameUIPanelManager>();
+		Character ann = gc.stage.mainCharacter;
+		Room a = RoomAt(gc, 0, 0);
+
+		// Held lamp: the walls hide, the goal guides show, she lifts the lamp; released, all back.
+		gear.SendMessage("ViewMap", true);
+		Assert.All(a.GetComponentsInChildren<WallState>(true), w => Assert.False(w.gameObject.activeSelf));
+		Assert.NotNull(GameObject.Find("EmptyBG00"));
+		Assert.Equal(CharacterState.UseLamp, ann.State);
+		gear.SendMessage("ViewMap", false);
+		Assert.All(a.GetComponentsInChildren<WallState>(true), w => Assert.True(w.gameObject.activeSelf));
+		Assert.Null(GameObject.Find("EmptyBG00"));
+
+		// Pause stops her and the game; resume gives them back.
+		Assert.True(EngineHost.RunUntil(() => gc.UIButtonController.ButtonEnabled, 600));
+		gear.SendMessage("Pause");
+		Assert.True(gc.IsPause);
+		Assert.False(ann.enabled);
+		Assert.NotNull(GameObject.Find("PauseMenuPanel"));
+		Assert.True(EngineHost.RunUntil(() => gc.UIButtonController.ButtonEnabled, 600));
+		pm.PauseMenuResume();
+		Assert.False(gc.IsPause);
+		Assert.True(ann.enabled);
+		Assert.Equal(InGameUIPanelManager.UIState.PLAY, pm.state);
+
+		// Paused again, she leaves to the level select: the stage goes and the menu loads.
+		EngineHost.RunFrames(60);
+		gear.SendMessage("Pause");
+		Assert.True(EngineHost.RunUntil(() => gc.UIButtonController.ButtonEnabled, 600));
+		pm.PaseMenuLevelSelect();
+		Assert.Null(gc.stage);
+		Assert.Equal(LoadingSceneAni.LoadScene.MAINMENU, LoadingSceneAni.nextLoadScene);
+		Assert.Equal(3, gc.PlayedStageLevel);
+		EngineHost.Frame();
+		Assert.Equal("Loading", Application.loadedLevelName);
+
+		// The lamp use was counted in the stage's log; it is kept with the others when a stage ends.
+		gc.playLog.ApplyGamePlayData();
+		Assert.Equal(1, SaveDataManager.GetInstance.GetLampCount());
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void ScriptedEventRunsWithItsDialogue()
+	{
+		GameContext gc = Play(1);
+		UILabel dialog = GameObject.Find("talk_bubble/DialogBox").GetComponent<UILabel>();
+		Room a = RoomAt(gc, 0, 0), b = RoomAt(gc, 2, 0);
+		Assert.Equal(101, GameObject.Find("Gear").GetComponent<EventManager>().levelEvent.levelIndex);
+
+		// events*.txt: when she comes into the exit room (event room 2), she says line 2 of dialog.txt.
+		Assert.True(Arrow(a, RoomUIArrow.TYPEARROW.MOVE_RIGHT));
+		Settle(gc);
+		EngineHost.RunFrames(30);
+		Assert.Equal("", dialog.text);
+		gc.stage.mainCharacter.TouchRoom(b.transform.position, b, null);
+		Assert.True(EngineHost.RunUntil(() => dialog.text != "", 600));
+		Assert.Equal("I have to find the way out.", dialog.text);
+		Assert.Same(b, RoomManager.GetInstance.GetFocusRoom());
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void ClearFlowGoesOnRepeatsOrLeavesAndAsksForAReviewAfterStage22()
+	{
+		GameContext gc = Play(22);
+		SaveDataManager save = SaveDataManager.GetInstance;
+		GameObject panels = GameObject.Find("ControlPanels");
+		var pm = panels.GetComponent<InGameUIPanelManager>();
+
+		// Stage 22 cleared: the clear panel comes after the trophy panel; Next asks for a review first.
+		ReachExit(gc);
+		ToClearPanel();
+		Assert.Equal(InGameUIPanelManager.UIState.CLEARMENU, pm.state);
+		panels.SendMessage("NextStage");
+		GameObject review = GameObject.Find("ReviewNotice");
+		Assert.NotNull(review);
+		Assert.Equal(22, gc.stageLevel);
+		review.SendMessage("ClickButton", review.transform.Find("Cancel").gameObject);
+		Assert.Equal(1, save.GetReviewOffer());
+		Assert.Null(GameObject.Find("ReviewNotice"));
+
+		// Next again: after 22 comes 11, built and started in place.
+		EngineHost.RunUntil(() => gc.UIButtonController.ButtonEnabled, 600);
+		panels.SendMessage("NextStage");
+		Assert.Equal(11, gc.stageLevel);
+		Started(gc);
+		Assert.Equal(2, RoomManager.GetInstance.GetRoomCount());
+
+		// Stage 11 cleared, then replayed: the same stage starts over.
+		ReachExit(gc);
+		ToClearPanel();
+		panels.SendMessage("ReplayStage");
+		Started(gc);
+		Assert.Equal(11, gc.stageLevel);
+		Assert.Equal(0, RoomAt(gc, 0, 0).positionX);
+
+		// Cleared again (no first clear now): Level select goes back to the stage list.
+		ReachExit(gc);
+		ToClearPanel();
+		pm.SelectStage();
+		Assert.Equal(InGameUIPanelManager.UIState.CLEARSTAGESELECT, pm.state);
+		Assert.True(gc.NotFirstPlayed);
+		Assert.Null(gc.stage);
+		Assert.Equal(3, save.GetGoldenPuzzle(1, 11));
 		Assert.Empty(EngineHost.Errors);
 	}
 }
