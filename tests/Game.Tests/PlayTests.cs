@@ -3,8 +3,10 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 7-13 (playing a stage). The maps are data/map/theme1stage{01,02,03,11,22}: a 3x1 corridor
-// (03: 3x2) with the heroine's room A at (0,0) and the exit room B at (2,0), an empty cell between.
+// Jobs 7-13 (playing a stage). The maps are data/map/theme1stage{02,11,22}: a 3x1 corridor with the
+// heroine's room A at (0,0) and the exit room B at (2,0), an empty cell between; 03 is the same on
+// a 3x2 grid with walls (A: cracked above, gold on the left; B: gold-locked door on the left); 01 is
+// below.
 // The test plays the engine: it loads the GamePlay scene as LoadingSceneAni does and builds, in the
 // SceneLoaded handler, the objects the code finds by name; prefabs carry the components looked for.
 public class PlayTests
@@ -376,29 +378,33 @@ public class PlayTests
 	[Fact]
 	public void StageIsPlayedToItsClearAndSaved()
 	{
+		// theme1stage01: A (0,0) with a ladder, C (0,1) above it, the exit room B at (2,1).
 		GameContext gc = Play(1);
 		SaveDataManager save = SaveDataManager.GetInstance;
 		save.AddRoomMoveCount(399);
-		Room a = RoomAt(gc, 0, 0), b = RoomAt(gc, 2, 0);
+		Room a = RoomAt(gc, 0, 0), c = RoomAt(gc, 0, 1), b = RoomAt(gc, 2, 1);
 		Character ann = gc.stage.mainCharacter;
+		GameObject exit = b.GetRoomObject(RoomObject.ObjectType.Exit);
 
-		// No room beside her: a touch on B takes her nowhere.
-		ann.TouchRoom(b.transform.position, b, null);
-		EngineHost.RunFrames(90);
+		// No passage leads to B yet: she finds no way there.
+		ann.TouchRoom(exit.transform.position, b, exit);
+		Assert.True(EngineHost.RunUntil(() => ann.State == CharacterState.LadderMiss, 300));
 		Assert.Same(a, RoomManager.GetInstance.GetFocusRoom());
 
-		// Her room may only slide into the empty cell: one move on the counter.
-		Assert.False(Arrow(a, RoomUIArrow.TYPEARROW.MOVE_LEFT, false));
-		Assert.True(Arrow(a, RoomUIArrow.TYPEARROW.MOVE_RIGHT));
+		// She climbs A's ladder into C; C may only slide into the empty cell beside it: one move.
+		ann.TouchRoom(c.transform.position, c, null);
+		Assert.True(EngineHost.RunUntil(() => ann.State == CharacterState.Stop && RoomManager.GetInstance.GetFocusRoom() == c, 600));
+		EngineHost.RunFrames(2);
+		Assert.False(Arrow(c, RoomUIArrow.TYPEARROW.MOVE_LEFT, false));
+		Assert.False(Arrow(c, RoomUIArrow.TYPEARROW.MOVE_DOWN, false));
+		Assert.True(Arrow(c, RoomUIArrow.TYPEARROW.MOVE_RIGHT));
 		Settle(gc);
-		Assert.Equal(1, a.positionX);
-		Assert.Equal(a.id, gc.stage.rooms[1, 0]);
-		Assert.Equal(0, gc.stage.rooms[0, 0]);
-		Assert.False(Arrow(a, RoomUIArrow.TYPEARROW.MOVE_RIGHT, false));
-		Assert.True(Arrow(a, RoomUIArrow.TYPEARROW.MOVE_LEFT, false));
+		Assert.Equal(1, c.positionX);
+		Assert.Equal(c.id, gc.stage.rooms[1, 1]);
+		Assert.Equal(0, gc.stage.rooms[0, 1]);
+		Assert.False(Arrow(c, RoomUIArrow.TYPEARROW.MOVE_RIGHT, false));
 
-		// The passage is open now: she walks into B and out by the exit door.
-		GameObject exit = b.GetRoomObject(RoomObject.ObjectType.Exit);
+		// The passage to B is open now: she walks through and out by the exit door.
 		ann.TouchRoom(exit.transform.position, b, exit);
 		Assert.True(EngineHost.RunUntil(() => ann.State == CharacterState.Exit, 600));
 		Assert.Same(b, RoomManager.GetInstance.GetFocusRoom());
@@ -592,13 +598,15 @@ public class PlayTests
 	{
 		GameContext gc = Play(1);
 		UILabel dialog = GameObject.Find("talk_bubble/DialogBox").GetComponent<UILabel>();
-		Room a = RoomAt(gc, 0, 0), b = RoomAt(gc, 2, 0);
+		Room c = RoomAt(gc, 0, 1), b = RoomAt(gc, 2, 1);
 		Assert.Equal(101, GameObject.Find("Gear").GetComponent<EventManager>().levelEvent.levelIndex);
 
 		// events*.txt: when she comes into the exit room (event room 2), she says line 2 of dialog.txt.
-		Assert.True(Arrow(a, RoomUIArrow.TYPEARROW.MOVE_RIGHT));
+		gc.stage.mainCharacter.TouchRoom(c.transform.position, c, null);
+		Assert.True(EngineHost.RunUntil(() => RoomManager.GetInstance.GetFocusRoom() == c && gc.stage.mainCharacter.State == CharacterState.Stop, 600));
+		EngineHost.RunFrames(2);
+		Assert.True(Arrow(c, RoomUIArrow.TYPEARROW.MOVE_RIGHT));
 		Settle(gc);
-		EngineHost.RunFrames(30);
 		Assert.Equal("", dialog.text);
 		gc.stage.mainCharacter.TouchRoom(b.transform.position, b, null);
 		Assert.True(EngineHost.RunUntil(() => dialog.text != "", 600));
