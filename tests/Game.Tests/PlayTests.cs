@@ -221,7 +221,7 @@ public class PlayTests
 		Go(null, "ScoreGear", typeof(UIAnimation)).transform.parent = u;
 		Go(null, "Clear_Lamp", typeof(UIAnimation)).transform.parent = u;
 		var gameClear = clear.gameObject.AddComponent<GameClear>();
-		gameClear.backdrop = Go(u, "Backdrop");
+		gameClear.backdrop = Go(u, "ClearBackdrop");
 		gameClear.puzzlePieceR = Go(u, "Pieces/gear01_puzzle_c", typeof(MeshRenderer));
 		gameClear.puzzlePieceC = Go(u, "Pieces/gear01_puzzle_b", typeof(MeshRenderer));
 		gameClear.puzzlePieceL = Go(u, "Pieces/gear01_puzzle_a", typeof(MeshRenderer));
@@ -230,7 +230,11 @@ public class PlayTests
 		foreach (string b in new[] { "Resume_button", "Restart_button", "ItemShop_button", "Levels_button" }) Label(pause, b + "/Label");
 		Go(pause, "BottomBar");
 		var pauseMenu = pause.gameObject.AddComponent<PauseMenu>();
-		pauseMenu.backdrop = Go(u, "PauseBackdrop");
+		pauseMenu.backdrop = Go(u, "Backdrop");
+		Transform replay = Go(u, "ReplayPopup").transform;
+		foreach (string label in new[] { "Message/DialogBox", "YesButton/Label", "NoButton/Label" }) Label(replay, label);
+		replay.gameObject.AddComponent<ReplayPopup>();
+		replay.gameObject.SetActive(false);
 
 		Transform failed = Go(panels, "FailedPanel").transform;
 		Go(u, "CharacterAnchor");
@@ -575,6 +579,19 @@ public class PlayTests
 		Assert.False(gc.IsPause);
 		Assert.True(ann.enabled);
 		Assert.Equal(InGameUIPanelManager.UIState.PLAY, pm.state);
+
+		// Paused, Restart (and Yes on its popup) builds the stage again.
+		EngineHost.RunFrames(60);
+		gear.SendMessage("Pause");
+		Assert.True(EngineHost.RunUntil(() => gc.UIButtonController.ButtonEnabled, 600));
+		GameObject replay = GameObject.Find("UI").transform.Find("ReplayPopup").gameObject;
+		replay.SetActive(true);
+		replay.SendMessage("ClickButton", replay.transform.Find("YesButton").gameObject);
+		Assert.False(gc.IsPause);
+		Started(gc);
+		Assert.NotSame(ann, gc.stage.mainCharacter);
+		Assert.Equal(RoomWallType.Crack, RoomAt(gc, 0, 0).GetWallType(0));
+		Assert.Equal(2, RoomManager.GetInstance.GetRoomCount());
 
 		// Paused again, she leaves to the level select: the stage goes and the menu loads.
 		EngineHost.RunFrames(60);
