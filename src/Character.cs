@@ -929,10 +929,7 @@ public class Character : MonoBehaviour
 
 			case RoomObject.ObjectType.Key:
 				Key key = target.GetComponent<Key>();
-				if (key.KeyType == (int)RoomWallType.Master)
-					masterKey = true;
-				else
-					keys[key.KeyType] = true;
+				keys[key.KeyType] = true;
 				key.PickUp();
 				break;
 

@@ -6,7 +6,8 @@ using Xunit;
 // Jobs 7-13 (playing a stage). The maps are data/map/theme1stage{02,11,22}: a 3x1 corridor with the
 // heroine's room A at (0,0) and the exit room B at (2,0), an empty cell between; 03 is the same on
 // a 3x2 grid with walls (A: cracked above, gold on the left; B: gold-locked door on the left); 01 is
-// below.
+// below,
+// 04 in the test of keys, doors and closets.
 // The test plays the engine: it loads the GamePlay scene as LoadingSceneAni does and builds, in the
 // SceneLoaded handler, the objects the code finds by name; prefabs carry the components looked for.
 public class PlayTests
@@ -143,6 +144,10 @@ public class PlayTests
 		Go(factory.RoomsObject[10].transform, "exit_ani", typeof(Animation));
 		factory.RoomsObject[10].AddComponent<Exit>();
 		factory.RoomsObject[11].AddComponent<Ladder>();
+		Go(factory.RoomsObject[1].transform, "closet_ani", typeof(Animation));
+		factory.RoomsObject[1].AddComponent<Closet>();
+		Go(factory.RoomsObject[3].transform, "key_glow_plane", typeof(MeshRenderer));
+		factory.RoomsObject[3].AddComponent<Key>().KeyType = 0;
 		factory.InappObject = Blanks("inapp", 2);
 		Go(factory.InappObject[0].transform, "fx", typeof(ParticleSystem));
 		factory.InappObject[0].AddComponent<PotableMagnet>();
@@ -425,6 +430,48 @@ public class PlayTests
 	}
 
 	[Fact]
+	public void KeyOpensItsDoorAndClosetsLeadToTheirPair()
+	{
+		// theme1stage04: A (0,0) with a gold key; B (1,0) behind a gold-locked door, closed to the
+		// right, with a closet; its pair is in the exit room D (2,0).
+		GameContext gc = Play(4);
+		Room a = RoomAt(gc, 0, 0), b = RoomAt(gc, 1, 0), d = RoomAt(gc, 2, 0);
+		Character ann = gc.stage.mainCharacter;
+		RoomManager rm = RoomManager.GetInstance;
+		GameObject exit = d.GetRoomObject(RoomObject.ObjectType.Exit);
+		Func<CharacterState, bool> becomes = state => EngineHost.RunUntil(() => ann.State == state, 600);
+
+		ann.TouchRoom(b.transform.position, b, null);
+		Assert.True(becomes(CharacterState.FeelAha));
+		Assert.Same(a, rm.GetFocusRoom());
+
+		GameObject key = a.GetRoomObject(RoomObject.ObjectType.Key);
+		ann.TouchRoom(key.transform.position, a, key);
+		Assert.True(EngineHost.RunUntil(() => ann.IsGetKey(0), 600));
+		EngineHost.RunFrames(2);
+		Assert.Null(a.GetRoomObject(RoomObject.ObjectType.Key));
+		Assert.True(GameObject.Find("keyHolder").GetComponent<KeyHolder>().keyGold.activeSelf);
+
+		ann.TouchRoom(b.transform.position, b, null);
+		Assert.True(EngineHost.RunUntil(() => rm.GetFocusRoom() == b && ann.State == CharacterState.Stop, 600));
+		Assert.False(b.GetComponentInChildren<Door>().IsLock());
+
+		// The gold wall closes B to the right; the closet takes her through.
+		ann.TouchRoom(exit.transform.position, d, exit);
+		Assert.True(becomes(CharacterState.FeelAha));
+		GameObject closet = b.GetRoomObject(RoomObject.ObjectType.Closet);
+		ann.TouchRoom(closet.transform.position, b, closet);
+		Assert.True(becomes(CharacterState.ClosetEnter));
+		Assert.True(becomes(CharacterState.ClosetLeave));
+		Assert.Same(d, rm.GetFocusRoom());
+		Assert.True(becomes(CharacterState.Stop));
+
+		ann.TouchRoom(exit.transform.position, d, exit);
+		Assert.True(becomes(CharacterState.Clear));
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
 	public void OutOfMovesOrDeathFailsTheStageAndReplayRestartsIt()
 	{
 		GameContext gc = Play(2);
@@ -581,7 +628,7 @@ public class PlayTests
 		Assert.Equal(InGameUIPanelManager.UIState.PLAY, pm.state);
 
 		// Paused, Restart (and Yes on its popup) builds the stage again.
-		EngineHost.RunFrames(60);
+		Assert.True(EngineHost.RunUntil(() => gc.UIButtonController.ButtonEnabled, 600));
 		gear.SendMessage("Pause");
 		Assert.True(EngineHost.RunUntil(() => gc.UIButtonController.ButtonEnabled, 600));
 		GameObject replay = GameObject.Find("UI").transform.Find("ReplayPopup").gameObject;
@@ -594,7 +641,7 @@ public class PlayTests
 		Assert.Equal(2, RoomManager.GetInstance.GetRoomCount());
 
 		// Paused again, she leaves to the level select: the stage goes and the menu loads.
-		EngineHost.RunFrames(60);
+		Assert.True(EngineHost.RunUntil(() => gc.UIButtonController.ButtonEnabled, 600));
 		gear.SendMessage("Pause");
 		Assert.True(EngineHost.RunUntil(() => gc.UIButtonController.ButtonEnabled, 600));
 		pm.PaseMenuLevelSelect();
