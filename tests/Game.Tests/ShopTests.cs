@@ -61,6 +61,7 @@ public class ShopTests
 		coinShop.SendMessage("ClickCoinBuy");
 		EngineHost.RunFrames(2);
 		Assert.Equal(new[] { "coin_325" }, InAppBilling.Purchases);
+		Assert.Equal(325, GalrarexWrapper.GetCoinAmount("coin_325"));
 		Assert.Equal(0, sdm.GetCoinNumber());
 		Assert.True(cp.networkNotice.activeSelf);
 		Assert.Equal(GameContext.GetInstance.UIText.GetText(UITextData.LIST.POPUP, 42), Label("ControlUIPanels/NetworkErrorNotice/DialogBox"));
@@ -73,6 +74,31 @@ public class ShopTests
 		Assert.Equal(325, sdm.GetCoinNumber());
 		Assert.Equal("325", Find("CoinBoard").GetComponentInChildren<UILabel>().text);
 		Assert.Contains(GmsLog(), l => l.Contains("\"AmountVar\":325"));
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void OfflineTheStoreIsNotAskedAndACancelledPurchaseFreesTheCoinShop()
+	{
+		var cp = ShopMenu();
+		Click("CoinBoard", "ClickCoinBoard");
+		EngineHost.RunFrames(1);
+		var coinShop = Find("CoinShop");
+		coinShop.SendMessage("ClickCoins", Find("Coin2"));
+		Application.internetReachability = NetworkReachability.NotReachable;
+		coinShop.SendMessage("ClickCoinBuy");
+		Assert.True(cp.networkNotice.activeSelf);
+		Assert.Empty(InAppBilling.Purchases);
+		cp.networkNotice.SendMessage("Confirm");
+
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		InAppBilling.NextAnswer = InAppBilling.Answer.Cancel;
+		coinShop.SendMessage("ClickCoinBuy");
+		Assert.True(GameContext.GetInstance.iapCoinProcess);
+		EngineHost.RunFrames(2);
+		Assert.Equal(new[] { "coin_100" }, InAppBilling.Purchases);
+		Assert.False(GameContext.GetInstance.iapCoinProcess);
+		Assert.Equal(0, SaveDataManager.GetInstance.GetCoinNumber());
 		Assert.Empty(EngineHost.Errors);
 	}
 
@@ -163,6 +189,8 @@ public class ShopTests
 		cp.ComeSoonConfirm();
 
 		shop.SendMessage("ClickCostume", Find("ENGINEER"));
+		Assert.Equal(gc.UIText.GetText(UITextData.LIST.MAINMENU, 503), Label("ControlUIPanels/ShopPanel/CostumeShop/CostumeDescription/DescriptionLabel/DialogBox"));
+		Assert.Equal(IAPManager.GetInstance.GetCostumePrice(HeroCostume.ENGINEER).ToString(), Label("ControlUIPanels/ShopPanel/CostumeShop/CostumeDescription/CostumePrice/DialogBox"));
 		shop.SendMessage("ClickCostumeBuy");
 		Confirm(cp, true);
 		Assert.True(sdm.GetBuyCostume(HeroCostume.ENGINEER));
@@ -204,6 +232,39 @@ public class ShopTests
 		Assert.Equal(1, sdm.GetThemeOpen(2));
 		Assert.False(cp.needPuzzleNotice.activeSelf);
 		Assert.Equal(State.THEME, cp.GetSceneState());
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void InAStageTheShopPanelSellsItemsAndTheCoinBoardOpensTheCoinShop()
+	{
+		GameHost.NewGame();
+		Factories();
+		var sdm = SaveDataManager.GetInstance;
+		sdm.AddCoindNumber(500);
+		Application.internetReachability = NetworkReachability.NotReachable;
+		OpenStageShop();
+		var pop = Find("PopUpMsgPanel");
+
+		Find("InGameShopPanel").SendMessage("ClickShop");
+		EngineHost.RunFrames(1);
+		var shop = Find("ItemShop");
+		shop.SendMessage("ClickBlessingPowder");
+		shop.SendMessage("ClickItemBuy");
+		EngineHost.RunFrames(1);
+		var check = pop.transform.Find("CheckBuyPopup").gameObject;
+		Assert.True(check.activeSelf);
+		pop.SendMessage("ClickCheckBuy", Child(check, "YesButton"));
+		EngineHost.RunFrames(2);
+		Assert.Equal(1, sdm.GetIapItemCount(IAPItem.Bless));
+		Assert.Equal(500 - IAPManager.GetInstance.GetItemPrice(IAPItem.Bless), sdm.GetCoinNumber());
+		Assert.Equal(sdm.GetCoinNumber().ToString(), Find("InGameCoinBoard").GetComponentInChildren<UILabel>().text);
+
+		Click("InGameCoinBoard", "ClickCoinBoard");
+		EngineHost.RunFrames(1);
+		Assert.True(Find("CoinShop").activeSelf);
+		Assert.False(shop.activeSelf);
+		Assert.Equal(InGameUIPanelManager.UIState.SHOP, Get<InGameUIPanelManager>("ControlPanels").state);
 		Assert.Empty(EngineHost.Errors);
 	}
 }
