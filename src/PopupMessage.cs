@@ -164,9 +164,9 @@ public class PopupMessage : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 이동 횟수 소진 팝업의 버튼: Yes buys extra moves with coins (IAPManager.UseExtraMove) and
-	/// sets the counter to the last band's count; too few coins opens the coin notice. No ends the
-	/// stage as failed.
+	/// 이동 횟수 소진 팝업(ResetPopup)의 버튼: Yes buys extra moves with coins (IAPManager.UseExtraMove),
+	/// which resets the counter to the stage's whole limit; too few coins opens the coin notice. No
+	/// ends the stage as failed.
 	/// </summary>
 	private void ClickNoMoreChance(GameObject btn)
 	{
@@ -178,7 +178,7 @@ public class PopupMessage : MonoBehaviour
 			if (IAPManager.GetInstance.UseExtraMove())
 			{
 				gc.playLog.UseExtramove();
-				GameObject.Find("counter").GetComponent<RoomCounter>().SetCounter(gc.stage.GetLimitMoveCount(3));
+				GameObject.Find("counter").GetComponent<RoomCounter>().SetCounter(gc.stage.GetLimitMoveCount(0));
 			}
 			else
 			{

@@ -3,11 +3,10 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 7-13 (playing a stage). The maps are data/map/theme1stage{02,11,22}: a 3x1 corridor with the
-// heroine's room A at (0,0) and the exit room B at (2,0), an empty cell between; 03 is the same on
-// a 3x2 grid with walls (A: cracked above, gold on the left; B: gold-locked door on the left); 01 is
-// below,
-// 04 in the test of keys, doors and closets.
+// Jobs 7-13 (playing a stage) on the maps data/map/theme1stage{01,02,03,04,11,22}_{1-3} (written by
+// MapTemplate.CreateStage, the three variants alike). 02, 11 and 22: a 3x1 corridor, the heroine's
+// room A at (0,0), the exit room B at (2,0), an empty cell between. 03: the same on a 3x2 grid with
+// walls (A cracked above, gold on the left; B gold-locked on the left). 01 and 04: see their tests.
 // The test plays the engine: it loads the GamePlay scene as LoadingSceneAni does and builds, in the
 // SceneLoaded handler, the objects the code finds by name; prefabs carry the components looked for.
 public class PlayTests
@@ -490,8 +489,29 @@ public class PlayTests
 		Assert.NotNull(popup);
 		Assert.Equal(InGameUIPanelManager.UIState.POPUP, pm.state);
 
-		// Declining extra moves fails the stage.
-		GameObject.Find("PopUpMsgPanel").SendMessage("ClickNoMoreChance", popup.transform.Find("NoButton").gameObject);
+		// Extra moves cost coins: with none the coin notice comes instead; with enough, the counter
+		// starts over and the room moves back.
+		GameObject popups = GameObject.Find("PopUpMsgPanel");
+		popups.SendMessage("ClickNoMoreChance", popup.transform.Find("YesButton").gameObject);
+		GameObject coinNotice = GameObject.Find("CoinNoticePopup");
+		Assert.NotNull(coinNotice);
+		popups.SendMessage("ClickCoinNotice", coinNotice.transform.Find("NoButton").gameObject);
+		Assert.Equal(InGameUIPanelManager.UIState.PLAY, pm.state);
+		save.AddCoindNumber(100);
+		Assert.True(Arrow(a, RoomUIArrow.TYPEARROW.MOVE_LEFT));
+		Settle(gc);
+		popups.SendMessage("ClickNoMoreChance", popup.transform.Find("YesButton").gameObject);
+		Assert.True(save.GetCoinNumber() < 100);
+		EngineHost.RunFrames(2);
+		Assert.True(Arrow(a, RoomUIArrow.TYPEARROW.MOVE_LEFT));
+		Settle(gc);
+		Assert.Equal(0, a.positionX);
+
+		// Out of moves again, declining extra moves fails the stage.
+		Assert.True(Arrow(a, RoomUIArrow.TYPEARROW.MOVE_RIGHT));
+		Settle(gc);
+		Assert.NotNull(GameObject.Find("ResetPopup"));
+		popups.SendMessage("ClickNoMoreChance", popup.transform.Find("NoButton").gameObject);
 		Assert.True(EngineHost.RunUntil(() => GameObject.Find("FailedPanel") != null, 600));
 		Assert.Equal(InGameUIPanelManager.UIState.FAILED, pm.state);
 		Assert.Equal(1, save.GetGameOverCount());
