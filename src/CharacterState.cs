@@ -9,8 +9,8 @@ using UnityEngine;
 public enum CharacterState
 {
     None,
-    Plane,          // 서있음
-    Idle,           // 대기 애니메이션
+    Plane,          // 서있음 (read by Room as standing; she stands in Stop)
+    Idle,           // 대기 (read by TutorialGearUI as standing)
     Browse,         // 둘러보기
     Move,           // 걷기
     Stop,           // 멈춤

@@ -119,6 +119,7 @@ public class PlayTests
 		gc.InitGameContext();
 
 		GameObject ann = Prefab("HeroCostume/InGame/Ann", typeof(Character), typeof(CharacterController));
+		ann.tag = "Player";
 		Go(ann.transform, "ann_ani", typeof(Animation), typeof(LODGroup));
 		GameObject costume = Prefab("HeroCostume/InGame/pajamas");
 		var body = costume.AddComponent<CostumeBody>();
@@ -147,6 +148,18 @@ public class PlayTests
 		factory.RoomsObject[1].AddComponent<Closet>();
 		Go(factory.RoomsObject[3].transform, "key_glow_plane", typeof(MeshRenderer));
 		factory.RoomsObject[3].AddComponent<Key>().KeyType = 0;
+		GameObject vent = factory.RoomsObject[13], ventSwitch = factory.RoomsObject[14];
+		foreach (string lod in new[] { "LOD0", "LOD1" })
+		{
+			Go(vent.transform, "ventilator_ani/ventilator_" + lod, typeof(SkinnedMeshRenderer));
+			Go(ventSwitch.transform, "ventilator_02_ani/ventilator_" + lod, typeof(SkinnedMeshRenderer));
+		}
+		Go(vent.transform, "ventilator_ani", typeof(Animation));
+		Go(ventSwitch.transform, "ventilator_02_ani", typeof(Animation));
+		Go(vent.transform, "gas/gas2", typeof(ParticleSystem));
+		Go(vent.transform, "gas", typeof(ParticleSystem), typeof(BoxCollider), typeof(PoisonGas));
+		vent.AddComponent<Ventilator>().objectColors = new[] { Color.red };
+		ventSwitch.AddComponent<VentilatorSwitch>().objectColors = new[] { Color.red };
 		factory.InappObject = Blanks("inapp", 2);
 		Go(factory.InappObject[0].transform, "fx", typeof(ParticleSystem));
 		factory.InappObject[0].AddComponent<PotableMagnet>();
@@ -429,10 +442,11 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void KeyOpensItsDoorAndClosetsLeadToTheirPair()
+	public void KeyOpensItsDoorSwitchMovesTheGasAndClosetsLeadToTheirPair()
 	{
-		// theme1stage04: A (0,0) with a gold key; B (1,0) behind a gold-locked door, closed to the
-		// right, with a closet; its pair is in the exit room D (2,0).
+		// theme1stage04: A (0,0) with a gold key and a fan switch; B (1,0) behind a gold-locked door,
+		// closed to the right, with a closet and a fan full of poison gas; their pairs are in the exit
+		// room D (2,0).
 		GameContext gc = Play(4);
 		Room a = RoomAt(gc, 0, 0), b = RoomAt(gc, 1, 0), d = RoomAt(gc, 2, 0);
 		Character ann = gc.stage.mainCharacter;
@@ -450,6 +464,15 @@ public class PlayTests
 		EngineHost.RunFrames(2);
 		Assert.Null(a.GetRoomObject(RoomObject.ObjectType.Key));
 		Assert.True(GameObject.Find("keyHolder").GetComponent<KeyHolder>().keyGold.activeSelf);
+
+		// The switch blows B's gas over to D's fan.
+		GameObject ventSwitch = a.GetRoomObject(RoomObject.ObjectType.VentilatorSwitch);
+		Ventilator fanB = b.GetComponentInChildren<Ventilator>(), fanD = d.GetComponentInChildren<Ventilator>();
+		Assert.True(fanB.IsExistGas && !fanD.IsExistGas);
+		ann.TouchRoom(ventSwitch.transform.position, a, ventSwitch);
+		Assert.True(becomes(CharacterState.Ventilation));
+		Assert.True(!fanB.IsExistGas && fanD.IsExistGas);
+		Assert.True(becomes(CharacterState.Stop));
 
 		ann.TouchRoom(b.transform.position, b, null);
 		Assert.True(EngineHost.RunUntil(() => rm.GetFocusRoom() == b && ann.State == CharacterState.Stop, 600));
@@ -526,9 +549,9 @@ public class PlayTests
 		Settle(gc);
 		Assert.Equal(1, a.positionX);
 
-		// Poison gas: she holds her breath, then dies, which fails the stage too.
+		// Poison gas in her room: she holds her breath, then dies, which fails the stage too.
 		Character ann = gc.stage.mainCharacter;
-		ann.EnterPosiongasArea();
+		a.GetComponentInChildren<PoisonGas>().SendMessage("OnTriggerEnter", ann.collider);
 		Assert.True(EngineHost.RunUntil(() => ann.State == CharacterState.Die, 200));
 		Assert.True(EngineHost.RunUntil(() => GameObject.Find("FailedPanel") != null, 600));
 		Assert.Equal(2, save.GetGameOverCount());
