@@ -635,6 +635,14 @@ public class PlayTests
 		Assert.True(EngineHost.RunUntil(() => RoomManager.GetInstance.GetFocusRoom() == b, 300));
 		Assert.False(b.GetComponentInChildren<Door>().IsLock());
 
+		// The phone again, from B: it rings the one set down in A and she comes out there; both go.
+		Assert.True(EngineHost.RunUntil(() => ann.State == CharacterState.Stop, 300));
+		PressItem(gc, "2_CellButton");
+		Assert.Equal(CharacterState.CallPutUp, ann.State);
+		Assert.Equal(2, CellPhone.GetInstallCellPhoneCount());
+		Assert.True(EngineHost.RunUntil(() => CellPhone.GetInstallCellPhoneCount() == 0, 300));
+		Assert.Same(a, RoomManager.GetInstance.GetFocusRoom());
+
 		foreach (IAPItem item in Enum.GetValues(typeof(IAPItem)))
 			if (item != IAPItem.NoItem) Assert.Equal(0, save.GetIapItemCount(item));
 		Assert.Empty(EngineHost.Errors);
