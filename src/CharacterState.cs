@@ -2,14 +2,15 @@ using UnityEngine;
 
 /// <summary>
 /// 주인공(Ann)의 상태
-/// None is 0, the state before the heroine is placed. Plane, Browse, Stop and LadderMiss are the
-/// standing states in which rooms may be moved; Clear and Dead end the stage (GameField).
+/// None is 0, the state before the heroine is placed. She stands in Stop (Browse when idle a while);
+/// with Browse, Stop and LadderMiss her room shows its arrows (Room); Clear and Dead end the stage
+/// (GameField).
 /// </summary>
 public enum CharacterState
 {
     None,
-    Plane,          // 서있음
-    Idle,           // 대기 애니메이션
+    Plane,          // 서있음 (read by Room as standing; she stands in Stop)
+    Idle,           // 대기 (read by TutorialGearUI as standing)
     Browse,         // 둘러보기
     Move,           // 걷기
     Stop,           // 멈춤

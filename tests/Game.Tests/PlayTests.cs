@@ -3,8 +3,10 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 7-13 (playing a stage). The maps are data/map/theme1stage{01,02,03,11,22}: a 3x1 corridor
-// (03: 3x2) with the heroine's room A at (0,0) and the exit room B at (2,0), an empty cell between.
+// Jobs 7-13 (playing a stage) on the maps data/map/theme1stage{01,02,03,04,11,22}_{1-3} (written by
+// MapTemplate.CreateStage, the three variants alike). 02, 11 and 22: a 3x1 corridor, the heroine's
+// room A at (0,0), the exit room B at (2,0), an empty cell between. 03: the same on a 3x2 grid with
+// walls (A cracked above, gold on the left; B gold-locked on the left). 01 and 04: see their tests.
 // The test plays the engine: it loads the GamePlay scene as LoadingSceneAni does and builds, in the
 // SceneLoaded handler, the objects the code finds by name; prefabs carry the components looked for.
 public class PlayTests
@@ -117,6 +119,7 @@ public class PlayTests
 		gc.InitGameContext();
 
 		GameObject ann = Prefab("HeroCostume/InGame/Ann", typeof(Character), typeof(CharacterController));
+		ann.tag = "Player";
 		Go(ann.transform, "ann_ani", typeof(Animation), typeof(LODGroup));
 		GameObject costume = Prefab("HeroCostume/InGame/pajamas");
 		var body = costume.AddComponent<CostumeBody>();
@@ -141,6 +144,22 @@ public class PlayTests
 		Go(factory.RoomsObject[10].transform, "exit_ani", typeof(Animation));
 		factory.RoomsObject[10].AddComponent<Exit>();
 		factory.RoomsObject[11].AddComponent<Ladder>();
+		Go(factory.RoomsObject[1].transform, "closet_ani", typeof(Animation));
+		factory.RoomsObject[1].AddComponent<Closet>();
+		Go(factory.RoomsObject[3].transform, "key_glow_plane", typeof(MeshRenderer));
+		factory.RoomsObject[3].AddComponent<Key>().KeyType = 0;
+		GameObject vent = factory.RoomsObject[13], ventSwitch = factory.RoomsObject[14];
+		foreach (string lod in new[] { "LOD0", "LOD1" })
+		{
+			Go(vent.transform, "ventilator_ani/ventilator_" + lod, typeof(SkinnedMeshRenderer));
+			Go(ventSwitch.transform, "ventilator_02_ani/ventilator_" + lod, typeof(SkinnedMeshRenderer));
+		}
+		Go(vent.transform, "ventilator_ani", typeof(Animation));
+		Go(ventSwitch.transform, "ventilator_02_ani", typeof(Animation));
+		Go(vent.transform, "gas/gas2", typeof(ParticleSystem));
+		Go(vent.transform, "gas", typeof(ParticleSystem), typeof(BoxCollider), typeof(PoisonGas));
+		vent.AddComponent<Ventilator>().objectColors = new[] { Color.red };
+		ventSwitch.AddComponent<VentilatorSwitch>().objectColors = new[] { Color.red };
 		factory.InappObject = Blanks("inapp", 2);
 		Go(factory.InappObject[0].transform, "fx", typeof(ParticleSystem));
 		factory.InappObject[0].AddComponent<PotableMagnet>();
@@ -187,7 +206,7 @@ public class PlayTests
 		GameObject ui = Go(null, "UI");
 		ui.SetActive(false);
 		Transform u = ui.transform;
-		Go(u, "Camera", typeof(Camera));
+		Go(u, "Camera", typeof(Camera), typeof(UICamera));
 
 		// Popups and panels first: the managers find them in Awake.
 		Transform pop = Go(u, "PopUpMsgPanel").transform;
@@ -213,21 +232,26 @@ public class PlayTests
 			Label(clear, path);
 		foreach (string s in new[] { "Total", "RoomMove", "ObjectUse", "FootStep" })
 		{
-			Label(clear, "ScoreAnchor/ScorePanel/ScoreBoxes/TotalScore/Score_" + s);
+			Label(clear, "ScoreAnchor/ScorePanel/ScoreBoxes/TotalScore/Score_" + s).material = new Material(new Shader());
 			Label(clear, "ScoreAnchor/ScorePanel/ScoreBoxes/TotalScore/Article_" + s);
 		}
 		Go(null, "ScoreGear", typeof(UIAnimation)).transform.parent = u;
 		Go(null, "Clear_Lamp", typeof(UIAnimation)).transform.parent = u;
 		var gameClear = clear.gameObject.AddComponent<GameClear>();
-		gameClear.backdrop = Go(u, "Backdrop");
-		gameClear.puzzlePieceR = Go(u, "pieceR", typeof(MeshRenderer));
-		gameClear.puzzlePieceC = Go(u, "pieceC", typeof(MeshRenderer));
-		gameClear.puzzlePieceL = Go(u, "pieceL", typeof(MeshRenderer));
+		gameClear.backdrop = Go(u, "ClearBackdrop");
+		gameClear.puzzlePieceR = Go(u, "Pieces/gear01_puzzle_c", typeof(MeshRenderer));
+		gameClear.puzzlePieceC = Go(u, "Pieces/gear01_puzzle_b", typeof(MeshRenderer));
+		gameClear.puzzlePieceL = Go(u, "Pieces/gear01_puzzle_a", typeof(MeshRenderer));
 
 		Transform pause = Go(panels, "PauseMenuPanel").transform;
 		foreach (string b in new[] { "Resume_button", "Restart_button", "ItemShop_button", "Levels_button" }) Label(pause, b + "/Label");
 		Go(pause, "BottomBar");
-		pause.gameObject.AddComponent<PauseMenu>().backdrop = Go(u, "PauseBackdrop");
+		var pauseMenu = pause.gameObject.AddComponent<PauseMenu>();
+		pauseMenu.backdrop = Go(u, "Backdrop");
+		Transform replay = Go(u, "ReplayPopup").transform;
+		foreach (string label in new[] { "Message/DialogBox", "YesButton/Label", "NoButton/Label" }) Label(replay, label);
+		replay.gameObject.AddComponent<ReplayPopup>();
+		replay.gameObject.SetActive(false);
 
 		Transform failed = Go(panels, "FailedPanel").transform;
 		Go(u, "CharacterAnchor");
@@ -313,6 +337,7 @@ public class PlayTests
 		inGameUI.pm = panels.gameObject.AddComponent<InGameUIPanelManager>();
 		inGameUI.gPuzzle = puzzle;
 		inGameUI.pm.gearUI = inGameUI;
+		pauseMenu.UI_GearScript = inGameUI;
 		ui.SetActive(true);
 
 		new GameObject("RoomsStageMain").AddComponent<RoomsStageMain>();
@@ -333,6 +358,30 @@ public class PlayTests
 		return arrow.gameObject.activeSelf;
 	}
 
+	// Her room slides next to B, then she walks into B and out by the exit door.
+	static void ReachExit(GameContext gc)
+	{
+		Room a = RoomAt(gc, 0, 0), b = RoomAt(gc, 2, 0);
+		Assert.True(Arrow(a, RoomUIArrow.TYPEARROW.MOVE_RIGHT));
+		Settle(gc);
+		GameObject exit = b.GetRoomObject(RoomObject.ObjectType.Exit);
+		gc.stage.mainCharacter.TouchRoom(exit.transform.position, b, exit);
+		Assert.True(EngineHost.RunUntil(() => !gc.isGameStart, 900));
+	}
+
+	// After a clear: each trophy shown goes with a tap; then the clear panel's buttons wake.
+	static void ToClearPanel()
+	{
+		Assert.True(EngineHost.RunUntil(() =>
+		{
+			bool tap = GameObject.Find("TrophyPanel") != null && EngineHost.FrameCount % 2 == 0;
+			Input.SetMouseButton(0, tap);
+			GameObject clear = GameObject.Find("ClearPanel");
+			return clear != null && clear.GetComponent<GameClear>().enableButtons;
+		}, 1500));
+		Input.SetMouseButton(0, false);
+	}
+
 	// Play starts once the frame is open; the rooms show their arrows a frame later.
 	static void Started(GameContext gc)
 	{
@@ -350,29 +399,33 @@ public class PlayTests
 	[Fact]
 	public void StageIsPlayedToItsClearAndSaved()
 	{
+		// theme1stage01: A (0,0) with a ladder, C (0,1) above it, the exit room B at (2,1).
 		GameContext gc = Play(1);
 		SaveDataManager save = SaveDataManager.GetInstance;
 		save.AddRoomMoveCount(399);
-		Room a = RoomAt(gc, 0, 0), b = RoomAt(gc, 2, 0);
+		Room a = RoomAt(gc, 0, 0), c = RoomAt(gc, 0, 1), b = RoomAt(gc, 2, 1);
 		Character ann = gc.stage.mainCharacter;
+		GameObject exit = b.GetRoomObject(RoomObject.ObjectType.Exit);
 
-		// No room beside her: a touch on B takes her nowhere.
-		ann.TouchRoom(b.transform.position, b, null);
-		EngineHost.RunFrames(90);
+		// No passage leads to B yet: she finds no way there.
+		ann.TouchRoom(exit.transform.position, b, exit);
+		Assert.True(EngineHost.RunUntil(() => ann.State == CharacterState.LadderMiss, 300));
 		Assert.Same(a, RoomManager.GetInstance.GetFocusRoom());
 
-		// Her room may only slide into the empty cell: one move on the counter.
-		Assert.False(Arrow(a, RoomUIArrow.TYPEARROW.MOVE_LEFT, false));
-		Assert.True(Arrow(a, RoomUIArrow.TYPEARROW.MOVE_RIGHT));
+		// She climbs A's ladder into C; C may only slide into the empty cell beside it: one move.
+		ann.TouchRoom(c.transform.position, c, null);
+		Assert.True(EngineHost.RunUntil(() => ann.State == CharacterState.Stop && RoomManager.GetInstance.GetFocusRoom() == c, 600));
+		EngineHost.RunFrames(2);
+		Assert.False(Arrow(c, RoomUIArrow.TYPEARROW.MOVE_LEFT, false));
+		Assert.False(Arrow(c, RoomUIArrow.TYPEARROW.MOVE_DOWN, false));
+		Assert.True(Arrow(c, RoomUIArrow.TYPEARROW.MOVE_RIGHT));
 		Settle(gc);
-		Assert.Equal(1, a.positionX);
-		Assert.Equal(a.id, gc.stage.rooms[1, 0]);
-		Assert.Equal(0, gc.stage.rooms[0, 0]);
-		Assert.False(Arrow(a, RoomUIArrow.TYPEARROW.MOVE_RIGHT, false));
-		Assert.True(Arrow(a, RoomUIArrow.TYPEARROW.MOVE_LEFT, false));
+		Assert.Equal(1, c.positionX);
+		Assert.Equal(c.id, gc.stage.rooms[1, 1]);
+		Assert.Equal(0, gc.stage.rooms[0, 1]);
+		Assert.False(Arrow(c, RoomUIArrow.TYPEARROW.MOVE_RIGHT, false));
 
-		// The passage is open now: she walks into B and out by the exit door.
-		GameObject exit = b.GetRoomObject(RoomObject.ObjectType.Exit);
+		// The passage to B is open now: she walks through and out by the exit door.
 		ann.TouchRoom(exit.transform.position, b, exit);
 		Assert.True(EngineHost.RunUntil(() => ann.State == CharacterState.Exit, 600));
 		Assert.Same(b, RoomManager.GetInstance.GetFocusRoom());
@@ -385,6 +438,58 @@ public class PlayTests
 		Assert.Equal("1", data.GetData(GamePlayData.DATATYPE.STAGE_UNLOCK, 102));
 		Assert.True(EngineHost.RunUntil(() => GameObject.Find("TrophyPanel") != null, 600));
 		Assert.True(save.GetEarnedTrophy("RoomMoveOver400"));
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void KeyOpensItsDoorSwitchMovesTheGasAndClosetsLeadToTheirPair()
+	{
+		// theme1stage04: A (0,0) with a gold key and a fan switch; B (1,0) behind a gold-locked door,
+		// closed to the right, with a closet and a fan full of poison gas; their pairs are in the exit
+		// room D (2,0).
+		GameContext gc = Play(4);
+		Room a = RoomAt(gc, 0, 0), b = RoomAt(gc, 1, 0), d = RoomAt(gc, 2, 0);
+		Character ann = gc.stage.mainCharacter;
+		RoomManager rm = RoomManager.GetInstance;
+		GameObject exit = d.GetRoomObject(RoomObject.ObjectType.Exit);
+		Func<CharacterState, bool> becomes = state => EngineHost.RunUntil(() => ann.State == state, 600);
+
+		ann.TouchRoom(b.transform.position, b, null);
+		Assert.True(becomes(CharacterState.FeelAha));
+		Assert.Same(a, rm.GetFocusRoom());
+
+		GameObject key = a.GetRoomObject(RoomObject.ObjectType.Key);
+		ann.TouchRoom(key.transform.position, a, key);
+		Assert.True(EngineHost.RunUntil(() => ann.IsGetKey(0), 600));
+		EngineHost.RunFrames(2);
+		Assert.Null(a.GetRoomObject(RoomObject.ObjectType.Key));
+		Assert.True(GameObject.Find("keyHolder").GetComponent<KeyHolder>().keyGold.activeSelf);
+
+		// The switch blows B's gas over to D's fan.
+		GameObject ventSwitch = a.GetRoomObject(RoomObject.ObjectType.VentilatorSwitch);
+		Ventilator fanB = b.GetComponentInChildren<Ventilator>(), fanD = d.GetComponentInChildren<Ventilator>();
+		Assert.True(fanB.IsExistGas && !fanD.IsExistGas);
+		ann.TouchRoom(ventSwitch.transform.position, a, ventSwitch);
+		Assert.True(becomes(CharacterState.Ventilation));
+		Assert.True(!fanB.IsExistGas && fanD.IsExistGas);
+		Assert.True(becomes(CharacterState.Stop));
+
+		ann.TouchRoom(b.transform.position, b, null);
+		Assert.True(EngineHost.RunUntil(() => rm.GetFocusRoom() == b && ann.State == CharacterState.Stop, 600));
+		Assert.False(b.GetComponentInChildren<Door>().IsLock());
+
+		// The gold wall closes B to the right; the closet takes her through.
+		ann.TouchRoom(exit.transform.position, d, exit);
+		Assert.True(becomes(CharacterState.FeelAha));
+		GameObject closet = b.GetRoomObject(RoomObject.ObjectType.Closet);
+		ann.TouchRoom(closet.transform.position, b, closet);
+		Assert.True(becomes(CharacterState.ClosetEnter));
+		Assert.True(becomes(CharacterState.ClosetLeave));
+		Assert.Same(d, rm.GetFocusRoom());
+		Assert.True(becomes(CharacterState.Stop));
+
+		ann.TouchRoom(exit.transform.position, d, exit);
+		Assert.True(becomes(CharacterState.Clear));
 		Assert.Empty(EngineHost.Errors);
 	}
 
@@ -407,8 +512,29 @@ public class PlayTests
 		Assert.NotNull(popup);
 		Assert.Equal(InGameUIPanelManager.UIState.POPUP, pm.state);
 
-		// Declining extra moves fails the stage.
-		GameObject.Find("PopUpMsgPanel").SendMessage("ClickNoMoreChance", popup.transform.Find("NoButton").gameObject);
+		// Extra moves cost coins: with none the coin notice comes instead; with enough, the counter
+		// starts over and the room moves back.
+		GameObject popups = GameObject.Find("PopUpMsgPanel");
+		popups.SendMessage("ClickNoMoreChance", popup.transform.Find("YesButton").gameObject);
+		GameObject coinNotice = GameObject.Find("CoinNoticePopup");
+		Assert.NotNull(coinNotice);
+		popups.SendMessage("ClickCoinNotice", coinNotice.transform.Find("NoButton").gameObject);
+		Assert.Equal(InGameUIPanelManager.UIState.PLAY, pm.state);
+		save.AddCoindNumber(100);
+		Assert.True(Arrow(a, RoomUIArrow.TYPEARROW.MOVE_LEFT));
+		Settle(gc);
+		popups.SendMessage("ClickNoMoreChance", popup.transform.Find("YesButton").gameObject);
+		Assert.True(save.GetCoinNumber() < 100);
+		EngineHost.RunFrames(2);
+		Assert.True(Arrow(a, RoomUIArrow.TYPEARROW.MOVE_LEFT));
+		Settle(gc);
+		Assert.Equal(0, a.positionX);
+
+		// Out of moves again, declining extra moves fails the stage.
+		Assert.True(Arrow(a, RoomUIArrow.TYPEARROW.MOVE_RIGHT));
+		Settle(gc);
+		Assert.NotNull(GameObject.Find("ResetPopup"));
+		popups.SendMessage("ClickNoMoreChance", popup.transform.Find("NoButton").gameObject);
 		Assert.True(EngineHost.RunUntil(() => GameObject.Find("FailedPanel") != null, 600));
 		Assert.Equal(InGameUIPanelManager.UIState.FAILED, pm.state);
 		Assert.Equal(1, save.GetGameOverCount());
@@ -423,9 +549,9 @@ public class PlayTests
 		Settle(gc);
 		Assert.Equal(1, a.positionX);
 
-		// Poison gas: she holds her breath, then dies, which fails the stage too.
+		// Poison gas in her room: she holds her breath, then dies, which fails the stage too.
 		Character ann = gc.stage.mainCharacter;
-		ann.EnterPosiongasArea();
+		a.GetComponentInChildren<PoisonGas>().SendMessage("OnTriggerEnter", ann.collider);
 		Assert.True(EngineHost.RunUntil(() => ann.State == CharacterState.Die, 200));
 		Assert.True(EngineHost.RunUntil(() => GameObject.Find("FailedPanel") != null, 600));
 		Assert.Equal(2, save.GetGameOverCount());
@@ -509,8 +635,144 @@ public class PlayTests
 		Assert.True(EngineHost.RunUntil(() => RoomManager.GetInstance.GetFocusRoom() == b, 300));
 		Assert.False(b.GetComponentInChildren<Door>().IsLock());
 
+		// The phone again, from B: it rings the one set down in A and she comes out there; both go.
+		Assert.True(EngineHost.RunUntil(() => ann.State == CharacterState.Stop, 300));
+		PressItem(gc, "2_CellButton");
+		Assert.Equal(CharacterState.CallPutUp, ann.State);
+		Assert.Equal(2, CellPhone.GetInstallCellPhoneCount());
+		Assert.True(EngineHost.RunUntil(() => CellPhone.GetInstallCellPhoneCount() == 0, 300));
+		Assert.Same(a, RoomManager.GetInstance.GetFocusRoom());
+
 		foreach (IAPItem item in Enum.GetValues(typeof(IAPItem)))
 			if (item != IAPItem.NoItem) Assert.Equal(0, save.GetIapItemCount(item));
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void LampShowsTheMapAndPauseResumesOrLeaves()
+	{
+		GameContext gc = Play(3);
+		GameObject gear = GameObject.Find("Gear");
+		var pm = GameObject.Find("ControlPanels").GetComponent<InGameUIPanelManager>();
+		Character ann = gc.stage.mainCharacter;
+		Room a = RoomAt(gc, 0, 0);
+
+		// Held lamp: the walls hide, the goal guides show, she lifts the lamp; released, all back.
+		gear.SendMessage("ViewMap", true);
+		Assert.All(a.GetComponentsInChildren<WallState>(true), w => Assert.False(w.gameObject.activeSelf));
+		Assert.NotNull(GameObject.Find("EmptyBG00"));
+		Assert.Equal(CharacterState.UseLamp, ann.State);
+		gear.SendMessage("ViewMap", false);
+		Assert.All(a.GetComponentsInChildren<WallState>(true), w => Assert.True(w.gameObject.activeSelf));
+		Assert.Null(GameObject.Find("EmptyBG00"));
+
+		// Pause stops her and the game; resume gives them back.
+		Assert.True(EngineHost.RunUntil(() => gc.UIButtonController.ButtonEnabled, 600));
+		gear.SendMessage("Pause");
+		Assert.True(gc.IsPause);
+		Assert.False(ann.enabled);
+		Assert.NotNull(GameObject.Find("PauseMenuPanel"));
+		Assert.True(EngineHost.RunUntil(() => gc.UIButtonController.ButtonEnabled, 600));
+		pm.PauseMenuResume();
+		Assert.False(gc.IsPause);
+		Assert.True(ann.enabled);
+		Assert.Equal(InGameUIPanelManager.UIState.PLAY, pm.state);
+
+		// Paused, Restart (and Yes on its popup) builds the stage again.
+		Assert.True(EngineHost.RunUntil(() => gc.UIButtonController.ButtonEnabled, 600));
+		gear.SendMessage("Pause");
+		Assert.True(EngineHost.RunUntil(() => gc.UIButtonController.ButtonEnabled, 600));
+		GameObject replay = GameObject.Find("UI").transform.Find("ReplayPopup").gameObject;
+		replay.SetActive(true);
+		replay.SendMessage("ClickButton", replay.transform.Find("YesButton").gameObject);
+		Assert.False(gc.IsPause);
+		Started(gc);
+		Assert.NotSame(ann, gc.stage.mainCharacter);
+		Assert.Equal(RoomWallType.Crack, RoomAt(gc, 0, 0).GetWallType(0));
+		Assert.Equal(2, RoomManager.GetInstance.GetRoomCount());
+
+		// Paused again, she leaves to the level select: the stage goes and the menu loads.
+		Assert.True(EngineHost.RunUntil(() => gc.UIButtonController.ButtonEnabled, 600));
+		gear.SendMessage("Pause");
+		Assert.True(EngineHost.RunUntil(() => gc.UIButtonController.ButtonEnabled, 600));
+		pm.PaseMenuLevelSelect();
+		Assert.Null(gc.stage);
+		Assert.Equal(LoadingSceneAni.LoadScene.MAINMENU, LoadingSceneAni.nextLoadScene);
+		Assert.Equal(3, gc.PlayedStageLevel);
+		EngineHost.Frame();
+		Assert.Equal("Loading", Application.loadedLevelName);
+
+		// The lamp use was counted in the stage's log; it is kept with the others when a stage ends.
+		gc.playLog.ApplyGamePlayData();
+		Assert.Equal(1, SaveDataManager.GetInstance.GetLampCount());
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void ScriptedEventRunsWithItsDialogue()
+	{
+		GameContext gc = Play(1);
+		UILabel dialog = GameObject.Find("talk_bubble/DialogBox").GetComponent<UILabel>();
+		Room c = RoomAt(gc, 0, 1), b = RoomAt(gc, 2, 1);
+		Assert.Equal(101, GameObject.Find("Gear").GetComponent<EventManager>().levelEvent.levelIndex);
+
+		// events*.txt: when she comes into the exit room (event room 2), she says line 2 of dialog.txt.
+		gc.stage.mainCharacter.TouchRoom(c.transform.position, c, null);
+		Assert.True(EngineHost.RunUntil(() => RoomManager.GetInstance.GetFocusRoom() == c && gc.stage.mainCharacter.State == CharacterState.Stop, 600));
+		EngineHost.RunFrames(2);
+		Assert.True(Arrow(c, RoomUIArrow.TYPEARROW.MOVE_RIGHT));
+		Settle(gc);
+		Assert.Equal("", dialog.text);
+		gc.stage.mainCharacter.TouchRoom(b.transform.position, b, null);
+		Assert.True(EngineHost.RunUntil(() => dialog.text != "", 600));
+		Assert.Equal("I have to find the way out.", dialog.text);
+		Assert.Same(b, RoomManager.GetInstance.GetFocusRoom());
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void ClearFlowGoesOnRepeatsOrLeavesAndAsksForAReviewAfterStage22()
+	{
+		GameContext gc = Play(22);
+		SaveDataManager save = SaveDataManager.GetInstance;
+		GameObject panels = GameObject.Find("ControlPanels");
+		var pm = panels.GetComponent<InGameUIPanelManager>();
+
+		// Stage 22 cleared: the clear panel comes after the trophy panel; Next asks for a review first.
+		ReachExit(gc);
+		ToClearPanel();
+		Assert.Equal(InGameUIPanelManager.UIState.CLEARMENU, pm.state);
+		panels.SendMessage("NextStage");
+		GameObject review = GameObject.Find("ReviewNotice");
+		Assert.NotNull(review);
+		Assert.Equal(22, gc.stageLevel);
+		review.SendMessage("ClickButton", review.transform.Find("Cancel").gameObject);
+		Assert.Equal(1, save.GetReviewOffer());
+		Assert.Null(GameObject.Find("ReviewNotice"));
+
+		// Next again: after 22 comes 11, built and started in place.
+		EngineHost.RunUntil(() => gc.UIButtonController.ButtonEnabled, 600);
+		panels.SendMessage("NextStage");
+		Assert.Equal(11, gc.stageLevel);
+		Started(gc);
+		Assert.Equal(2, RoomManager.GetInstance.GetRoomCount());
+
+		// Stage 11 cleared, then replayed: the same stage starts over.
+		ReachExit(gc);
+		ToClearPanel();
+		panels.SendMessage("ReplayStage");
+		Started(gc);
+		Assert.Equal(11, gc.stageLevel);
+		Assert.Equal(0, RoomAt(gc, 0, 0).positionX);
+
+		// Cleared again (no first clear now): Level select goes back to the stage list.
+		ReachExit(gc);
+		ToClearPanel();
+		pm.SelectStage();
+		Assert.Equal(InGameUIPanelManager.UIState.CLEARSTAGESELECT, pm.state);
+		Assert.True(gc.NotFirstPlayed);
+		Assert.Null(gc.stage);
+		Assert.Equal(3, save.GetGoldenPuzzle(1, 11));
 		Assert.Empty(EngineHost.Errors);
 	}
 }
