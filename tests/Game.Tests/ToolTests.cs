@@ -254,7 +254,8 @@ public class ToolTests
 		bg.AddComponent<MeshRenderer>();
 		mapTool.BackGroundImage = bg.AddComponent<MapBG>();
 		mapTool.BackGroundImage.mapGoal = goal;
-		mapTool.BackGroundImage.BackgroundTheme1 = new Texture[] { new Texture2D(8, 8) };
+		var art = mapTool.BackGroundImage;
+		art.BackgroundTheme1 = art.BackgroundTheme2 = art.BackgroundTheme3 = art.BackgroundTheme4 = new Texture[] { new Texture2D(8, 8) };
 		mapTool.selectImage = Node("SelectMapBG", scene).AddComponent<SelectMapBG>();
 		mapTool.viewEditRoom = Node("RoomInfo", scene).AddComponent<RoomInfo>();
 		mapTool.viewEditRoom.map = mapTool;
@@ -408,8 +409,8 @@ public class ToolTests
 			Assert.Equal(new POINT(1, 0), map.GetRooms()[1].GetStartPoint());
 			Assert.Equal((int)RoomObject.ObjectType.Key * 100, map.GetRooms()[1].GetGeneralObject().Single().ID);
 
-			// Another map type and back: the tool reads the file and builds the rooms again.
-			Press("1", "4");
+			// Another theme and back: the tool reads the file and builds the rooms again.
+			Press("Theme 2", "Theme 1");
 			EngineHost.Frame();
 			Assert.Equal(2, mapTool.GetCreateRooms().Length);
 			Assert.Equal(2, mapTool.width);
@@ -460,7 +461,7 @@ public class ToolTests
 			Assert.Equal(new[] { 1, 0, 0, 0 }, map.GetRooms()[1].GetWall());
 
 			// The tutorial maps open in the tool: tutorial 1 (Remote) is the shipped 2x1 map.
-			Press("1", "Tutorial", "Remote");
+			Press("Tutorial", "1", "Remote");
 			Assert.Equal(2, mapTool.GetCreateRooms().Length);
 			Assert.Equal("Room01", mapTool.startRoom.name);
 			Assert.Equal("Room02", mapTool.exitRoom.name);
