@@ -251,7 +251,8 @@ public class InGameUI : MonoBehaviour
 		// Input stops while the panel is off screen. InsideMove turns it back on through
 		// EnableScript.
 		this.enabled = false;
-		iTween.MoveTo (this.gameObject, iTween.Hash ("position", this.outsidePosition, "time", 2.5f, "islocal", true, "easeType", iTween.EaseType.easeOutExpo));
+		// The easing key is spelled "esaeType" in this hash.
+		iTween.MoveTo (this.gameObject, iTween.Hash ("position", this.outsidePosition, "time", 2.5f, "islocal", true, "esaeType", iTween.EaseType.easeOutExpo));
 	}
 	
 	/// <summary>
@@ -314,7 +315,7 @@ public class InGameUI : MonoBehaviour
 		RemoveAllItweens();
 		// Any running slide is removed first, so an earlier OutsideMove cannot keep moving the
 		// panel or fight this one.
-		iTween.MoveTo (this.gameObject, iTween.Hash ("position", this.insidePostion, "time", 2.5f, "islocal", true, "easeType", iTween.EaseType.easeOutExpo, "oncomplete", "EnableScript"));
+		iTween.MoveTo (this.gameObject, iTween.Hash ("position", this.insidePostion, "time", 2.5f, "islocal", true, "esaeType", iTween.EaseType.easeOutExpo, "oncomplete", "EnableScript"));
 	}
 	
 	/// <summary>
