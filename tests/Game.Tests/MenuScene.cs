@@ -250,7 +250,7 @@ public static class MenuScene
 
 	/// <summary>
 	/// Loads GamePlay holding the stage UI the in-game shop reaches: the panel manager and its panels
-	/// with the shop's item and coin pages, the coin board, the back button and the popups.
+	/// with the shop's item and coin pages, the coin board, the back button and the popups (StageScene's).
 	/// </summary>
 	public static void OpenStageShop()
 	{
@@ -269,10 +269,7 @@ public static class MenuScene
 			CoinShopTree(panel);
 			WireAll(panel.GetComponent<InGameShopPanel>());
 			panel.GetComponent<InGameShopPanel>().backdrop.SetActive(false);
-			var pop = Make(ui, "PopUpMsgPanel");
-			foreach (string p in new[] { "UseItemPopup", "NoItemPopup", "ResetPopup", "NetworkPopup", "CheckBuyPopup", "ConfirmBuyNotice", "CoinNoticePopup", "ReviewNotice" })
-				Make(pop, p + "/YesButton", p + "/NoButton");
-			pop.AddComponent<PopupMessage>();
+			StageScene.Popups(ui.transform);
 			Make(ui, "ControlPanels:InGameUIPanelManager");
 			ui.SetActive(true);
 		};

@@ -149,14 +149,7 @@ public class MenuTests
 		Find("Stages").SendMessage("ClickStage", Door("T01S01"));
 		EngineHost.RunFrames(2);
 
-		EngineHost.SceneLoaded += name =>
-		{
-			if (name != "Loading") return;
-			var cam = new GameObject("Main Camera");
-			cam.tag = "MainCamera";
-			cam.AddComponent<Camera>();
-			new GameObject("LoadingScene").AddComponent<LoadingSceneAni>();
-		};
+		EngineHost.SceneLoaded += name => { if (name == "Loading") StageScene.Loading(); };
 		Find("Stages").SendMessage("ClickStartNotice", cp.stageStartNotice.transform.Find("YesButton").gameObject);
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "theme01", 100));
 		EngineHost.RunFrames(3);
@@ -223,9 +216,7 @@ public class MenuTests
 		EngineHost.SceneLoaded += name =>
 		{
 			if (name != "Credit") return;
-			var cam = new GameObject("Main Camera");
-			cam.tag = "MainCamera";
-			cam.AddComponent<Camera>();
+			StageScene.MainCamera(null, typeof(Camera));
 			var skip = Make(new GameObject("CreditRoot"), "SkipButton:CreditSkip,BoxCollider");
 			Make(skip, "Sprite:MeshRenderer");
 		};

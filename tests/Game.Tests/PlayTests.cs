@@ -2,110 +2,18 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static StageScene;
 
 // Jobs 7-13 (playing a stage) on the maps data/map/theme1stage{01,02,03,04,11,22}_{1-3} (written by
 // MapTemplate.CreateStage, the three variants alike). 02, 11 and 22: a 3x1 corridor, the heroine's
 // room A at (0,0), the exit room B at (2,0), an empty cell between. 03: the same on a 3x2 grid with
 // walls (A cracked above, gold on the left; B gold-locked on the left). 01 and 04: see their tests.
 // The test plays the engine: it loads the GamePlay scene as LoadingSceneAni does and builds, in the
-// SceneLoaded handler, the objects the code finds by name; prefabs carry the components looked for.
+// SceneLoaded handler, the objects the code finds by name; StageScene holds the boot objects, the
+// assets (each prefab with the components looked for), the Loading and theme01 scenes and the popups.
 public class PlayTests
 {
 	// ------------------------------------------------------------------ the engine's part
-
-	static GameObject Go(Transform parent, string path, params Type[] comps)
-	{
-		Transform t = parent;
-		foreach (string part in path.Split('/'))
-		{
-			Transform c = t == null ? null : t.Find(part);
-			if (c == null)
-			{
-				c = new GameObject(part).transform;
-				if (t != null) c.parent = t;
-			}
-			t = c;
-		}
-		foreach (Type type in comps) t.gameObject.AddComponent(type);
-		return t.gameObject;
-	}
-
-	static T C<T>(Transform parent, string path) where T : Component
-	{
-		GameObject g = Go(parent, path);
-		return g.GetComponent<T>() ?? g.AddComponent<T>();
-	}
-
-	// A localised label (SelectFont sets its font and text).
-	static UILabel Label(Transform parent, string path)
-	{
-		return Go(parent, path, typeof(UILabel), typeof(SelectFont)).GetComponent<UILabel>();
-	}
-
-	// An asset: out of the scene, so its scripts wake only in the copies.
-	static GameObject Prefab(string path, params Type[] comps)
-	{
-		var g = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
-		EngineHost.RegisterPrefab(path, g);
-		foreach (Type type in comps) g.AddComponent(type);
-		return g;
-	}
-
-	static GameObject[] Blanks(string name, int n)
-	{
-		return Enumerable.Range(0, n).Select(i => Prefab("test/" + name + i)).ToArray();
-	}
-
-	static GameObject RoomPrefab()
-	{
-		GameObject room = Prefab("test/room");
-		Transform r = room.transform;
-		Go(r, "Main");
-		var arrows = C<RoomControlArrow>(r, "Arrows");
-		var types = new[] { RoomUIArrow.TYPEARROW.MOVE_UP, RoomUIArrow.TYPEARROW.MOVE_RIGHT, RoomUIArrow.TYPEARROW.MOVE_DOWN,
-			RoomUIArrow.TYPEARROW.MOVE_LEFT, RoomUIArrow.TYPEARROW.ROTATE_RIGHT, RoomUIArrow.TYPEARROW.ROTATE_LEFT };
-		var all = types.Select(type =>
-		{
-			GameObject a = Go(arrows.transform, type.ToString(), typeof(BoxCollider));
-			if ((int)type < 4)
-				foreach (string part in new[] { "arrow1", "arrow2", "circle" }) Go(a.transform, part, typeof(MeshRenderer));
-			a.AddComponent<RoomUIArrow>().arrowType = type;
-			return a;
-		}).ToArray();
-		arrows.ArrowMove = all.Take(4).ToArray();
-		arrows.ArrowRotate = all.Skip(4).ToArray();
-		foreach (string part in new[] { "room_bg", "room_bg_side", "room_bg_exit", "room_bg_side_exit" })
-			Go(r, "BG/" + part, typeof(MeshRenderer));
-		C<RoomMainBG>(r, "BG");
-		var script = room.AddComponent<Room>();
-		script.roomArrow = arrows;
-		script.backGroundMeshRender = C<MeshRenderer>(r, "BG/room_bg");
-		script.exitBGMeshRender = C<MeshRenderer>(r, "BG/room_bg_exit");
-		script.upBarrierWall = Go(r, "barrierU");
-		script.rightBarrierWall = Go(r, "barrierR");
-		script.downBarrierWall = Go(r, "barrierD");
-		script.leftBarrierlWall = Go(r, "barrierL");
-		return room;
-	}
-
-	static GameObject WallPrefab(int index)
-	{
-		GameObject wall = Prefab("test/wall" + index);
-		for (int i = 0; i < 3; i++) Go(wall.transform, "wall_" + i, typeof(MeshRenderer));
-		wall.AddComponent<WallState>().wallType = (RoomWallType)((index - 1) % 3 + 1);
-		return wall;
-	}
-
-	static GameObject DoorPrefab(string name, float x)
-	{
-		GameObject door = Prefab("test/" + name);
-		door.transform.position = new Vector3(x, 0, 0);
-		Go(door.transform, "lock/lock_LOD0", typeof(MeshRenderer), typeof(Animation));
-		Go(door.transform, "lock/lock_LOD1", typeof(MeshRenderer));
-		Go(door.transform, "door_ani", typeof(Animation));
-		door.AddComponent<Door>();
-		return door;
-	}
 
 	/// <summary>
 	/// The boot scenes' part (ObjectFactory, FXFactory, TrophyFactory, Factories' GMSManager) and
@@ -117,88 +25,21 @@ public class PlayTests
 		Application.internetReachability = NetworkReachability.NotReachable;
 		GameContext gc = GameContext.GetInstance;
 		gc.InitGameContext();
-
-		GameObject ann = Prefab("HeroCostume/InGame/Ann", typeof(Character), typeof(CharacterController));
-		ann.tag = "Player";
-		Go(ann.transform, "ann_ani", typeof(Animation), typeof(LODGroup));
-		GameObject costume = Prefab("HeroCostume/InGame/pajamas");
-		var body = costume.AddComponent<CostumeBody>();
-		body.RenderBody = new Renderer[] { C<SkinnedMeshRenderer>(costume.transform, "body0"), C<SkinnedMeshRenderer>(costume.transform, "body1") };
-		body.RenderEye = new Renderer[] { C<SkinnedMeshRenderer>(costume.transform, "eye0"), C<SkinnedMeshRenderer>(costume.transform, "eye1") };
-		body.RendFace = C<SkinnedMeshRenderer>(costume.transform, "face");
-		Prefab("HeroCostume/ShopCostume/ann", typeof(Animation));
-		Go(Prefab("Camera(1-1)", typeof(Camera)).transform, "themeBackground", typeof(MeshRenderer)).transform.parent.gameObject.AddComponent<RenderCamera>();
-
-		var factory = new GameObject("ObjectFactory").AddComponent<ObjectFactory>();
-		factory.CharacterCore = new GameObject[3];
-		factory.RoomComponent = new GameObject[16];
-		factory.RoomComponent[0] = RoomPrefab();
-		for (int i = 1; i <= 12; i++) factory.RoomComponent[i] = WallPrefab(i);
-		factory.RoomComponent[13] = DoorPrefab("doorR", 8.5f);
-		factory.RoomComponent[14] = DoorPrefab("doorL", -8.5f);
-		factory.RoomComponent[15] = Prefab("test/chain");
-		factory.RoomsObject = Blanks("object", 15);
-		GameObject bomb = factory.RoomsObject[0];
-		Go(bomb.transform, "box"); Go(bomb.transform, "fuse");
-		bomb.AddComponent<InappBomb>();
-		Go(factory.RoomsObject[10].transform, "exit_ani", typeof(Animation));
-		factory.RoomsObject[10].AddComponent<Exit>();
-		factory.RoomsObject[11].AddComponent<Ladder>();
-		Go(factory.RoomsObject[1].transform, "closet_ani", typeof(Animation));
-		factory.RoomsObject[1].AddComponent<Closet>();
-		Go(factory.RoomsObject[3].transform, "key_glow_plane", typeof(MeshRenderer));
-		factory.RoomsObject[3].AddComponent<Key>().KeyType = 0;
-		GameObject vent = factory.RoomsObject[13], ventSwitch = factory.RoomsObject[14];
-		foreach (string lod in new[] { "LOD0", "LOD1" })
-		{
-			Go(vent.transform, "ventilator_ani/ventilator_" + lod, typeof(SkinnedMeshRenderer));
-			Go(ventSwitch.transform, "ventilator_02_ani/ventilator_" + lod, typeof(SkinnedMeshRenderer));
-		}
-		Go(vent.transform, "ventilator_ani", typeof(Animation));
-		Go(ventSwitch.transform, "ventilator_02_ani", typeof(Animation));
-		Go(vent.transform, "gas/gas2", typeof(ParticleSystem));
-		Go(vent.transform, "gas", typeof(ParticleSystem), typeof(BoxCollider), typeof(PoisonGas));
-		vent.AddComponent<Ventilator>().objectColors = new[] { Color.red };
-		ventSwitch.AddComponent<VentilatorSwitch>().objectColors = new[] { Color.red };
-		factory.InappObject = Blanks("inapp", 2);
-		Go(factory.InappObject[0].transform, "fx", typeof(ParticleSystem));
-		factory.InappObject[0].AddComponent<PotableMagnet>();
-		Go(factory.InappObject[1].transform, "phone"); Go(factory.InappObject[1].transform, "glow");
-		factory.InappObject[1].AddComponent<CellPhone>();
-		factory.WodenDoll = Blanks("doll", 7);
-
-		var fx = new GameObject("FXFactory").AddComponent<FXFactory>();
-		fx.RoomObjectEffects = Blanks("keyfx", 10);
-		fx.RoomEffects = Blanks("roomfx", 16);
-		fx.InGameUIEffects = Blanks("uifx", 16);
-		fx.RoomWalls = new[] { new Material((Shader)null), new Material((Shader)null) };
+		Assets();
 		new GameObject("TrophyFactory").AddComponent<TrophyFactory>().trophy = Blanks("trophy", 26);
 		new GameObject("GMSManager").AddComponent<GMSManager>();
-		new GameObject("FontFactory").AddComponent<LocalizeStringData>();
 
 		EngineHost.SceneLoaded += name =>
 		{
-			if (name == "theme01") Theme();
+			if (name == "theme01") Theme01();
 			if (name == "GamePlay") GamePlay();
 		};
 		gc.ThemeLevel = 1;
 		gc.stageLevel = stage;
 		LoadingSceneAni.nextLoadScene = LoadingSceneAni.LoadScene.INGAME;
-		var loading = Go(null, "Main Camera", typeof(Camera));
-		loading.tag = "MainCamera";
-		new GameObject("Loading").AddComponent<LoadingSceneAni>();
+		Loading();
 		Started(gc);
 		return gc;
-	}
-
-	static void Theme()
-	{
-		GameObject bg = Go(null, "BackGround");
-		bg.tag = "BackGround";
-		foreach (string side in new[] { "L", "R", "U", "D" }) Go(bg.transform, "BGWalls1/BGWall_" + side);
-		bg.AddComponent<BackGroundArt>();
-		GameObject cam = Go(null, "Main Camera", typeof(Camera), typeof(CameraControl));
-		cam.tag = "MainCamera";
 	}
 
 	static void GamePlay()
@@ -209,19 +50,7 @@ public class PlayTests
 		Go(u, "Camera", typeof(Camera), typeof(UICamera));
 
 		// Popups and panels first: the managers find them in Awake.
-		Transform pop = Go(u, "PopUpMsgPanel").transform;
-		foreach (string name in new[] { "UseItemPopup", "NoItemPopup", "ResetPopup", "NetworkPopup", "CheckBuyPopup", "ConfirmBuyNotice", "CoinNoticePopup", "ReviewNotice" })
-		{
-			Transform p = Go(pop, name).transform;
-			foreach (string label in new[] { "Message/DialogBox", "YesButton/DialogBox", "NoButton/DialogBox", "Confirm/DialogBox", "Cancel/DialogBox" })
-				Label(p, label);
-			p.gameObject.SetActive(false);
-		}
-		C<UsePopup>(pop, "UseItemPopup");
-		C<ItemPopup>(pop, "NoItemPopup");
-		C<ResetPopup>(pop, "ResetPopup");
-		C<ReviewNotice>(pop, "ReviewNotice");
-		pop.gameObject.AddComponent<PopupMessage>();
+		Popups(u);
 
 		Transform panels = Go(u, "ControlPanels").transform;
 		Transform clear = Go(panels, "ClearPanel").transform;
@@ -304,15 +133,7 @@ public class PlayTests
 		var inGameItems = items.gameObject.AddComponent<InGameItems>();
 		inGameItems.Remote = buttons[0]; inGameItems.Cell = buttons[1]; inGameItems.Key = buttons[2]; inGameItems.Bless = buttons[3];
 		inGameItems.Bomb = buttons[4]; inGameItems.Magnet = buttons[5]; inGameItems.Compasss = buttons[6]; inGameItems.Remover = buttons[7];
-		GameObject counter = Go(u, "Anchor/counter", typeof(UIAnimation));
-		var roomCounter = counter.AddComponent<RoomCounter>();
-		roomCounter.counter_oneDigit = Go(counter.transform, "one", typeof(MeshRenderer));
-		roomCounter.counter_twoDigit = Go(counter.transform, "two", typeof(MeshRenderer));
-		roomCounter.counter_deco = Go(counter.transform, "deco", typeof(MeshRenderer));
-		roomCounter.nomarlMaterial = new[] { new Material((Shader)null) };
-		roomCounter.moveFreeMaterial = new[] { new Material((Shader)null), new Material((Shader)null) };
-		Go(counter.transform, "nemo_plane");
-		Go(u, "Anchor/gears");
+		RoomCounter roomCounter = Counter(u.Find("Anchor"));
 		Go(u, "Anchor/gears_hide_button", typeof(InGameUIControl));
 		Label(u, "Anchor/LevelName/Label");
 		Go(u, "Anchor/LevelName", typeof(UIAnimation), typeof(LevelNamePanel));

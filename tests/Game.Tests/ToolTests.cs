@@ -5,6 +5,7 @@ using Scaleform.GFx;
 using UnityEngine;
 using Xunit;
 using static MenuScene;
+using static StageScene;
 
 // Issue 9: tutorials, story cut scenes, the map tool and the debug screens.
 public class ToolTests
@@ -95,239 +96,83 @@ public class ToolTests
 
 	// ------------------------------------------------------------------ the engine's part
 
-	static GameObject Node(string name, GameObject parent = null)
-	{
-		var go = new GameObject(name);
-		if (parent != null) go.transform.parent = parent.transform;
-		return go;
-	}
-
-	static GameObject Child(GameObject parent, string path, params Type[] components)
-	{
-		Transform t = parent.transform;
-		foreach (string part in path.Split('/'))
-			t = t.Find(part) ?? Node(part, t.gameObject).transform;
-		foreach (Type c in components) t.gameObject.AddComponent(c);
-		return t.gameObject;
-	}
-
-	/// <summary>An asset: registered first, so its scripts wake only in the copies.</summary>
-	static GameObject Prefab(string path, params Type[] components)
-	{
-		var go = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
-		EngineHost.RegisterPrefab(path, go);
-		foreach (Type c in components) go.AddComponent(c);
-		return go;
-	}
-
-	static GameObject[] Blanks(string name, int n)
-	{
-		return Enumerable.Range(0, n).Select(i => Prefab("test/" + name + i)).ToArray();
-	}
-
-	/// <summary>A stage room: its arrows, background pieces and barrier walls.</summary>
-	static GameObject RoomPrefab()
-	{
-		GameObject room = Prefab("test/room");
-		Child(room, "Main");
-		var arrows = Child(room, "Arrows", typeof(RoomControlArrow)).GetComponent<RoomControlArrow>();
-		var all = Enumerable.Range(0, 6).Select(i =>
-		{
-			var type = (RoomUIArrow.TYPEARROW)i;
-			GameObject a = Child(arrows.gameObject, type.ToString(), typeof(BoxCollider));
-			if (i < 4)
-				foreach (string part in new[] { "arrow1", "arrow2", "circle" }) Child(a, part, typeof(MeshRenderer));
-			a.AddComponent<RoomUIArrow>().arrowType = type;
-			return a;
-		}).ToArray();
-		arrows.ArrowMove = all.Take(4).ToArray();
-		arrows.ArrowRotate = all.Skip(4).ToArray();
-		foreach (string part in new[] { "room_bg", "room_bg_side", "room_bg_exit", "room_bg_side_exit" })
-			Child(room, "BG/" + part, typeof(MeshRenderer));
-		Child(room, "BG", typeof(RoomMainBG));
-		var script = room.AddComponent<Room>();
-		script.roomArrow = arrows;
-		script.backGroundMeshRender = Child(room, "BG/room_bg").GetComponent<MeshRenderer>();
-		script.exitBGMeshRender = Child(room, "BG/room_bg_exit").GetComponent<MeshRenderer>();
-		script.upBarrierWall = Child(room, "barrierU");
-		script.rightBarrierWall = Child(room, "barrierR");
-		script.downBarrierWall = Child(room, "barrierD");
-		script.leftBarrierlWall = Child(room, "barrierL");
-		return room;
-	}
-
-	/// <summary>
-	/// The boot objects a stage and the map tool are built from (ObjectFactory, FXFactory,
-	/// FontFactory) and their assets: the heroine and her costume, theme 1's render camera, a room,
-	/// the exit and the in-app phone.
-	/// </summary>
-	static void StageAssets()
-	{
-		GameObject ann = Prefab("HeroCostume/InGame/Ann", typeof(Character), typeof(CharacterController));
-		Child(ann, "ann_ani", typeof(Animation), typeof(LODGroup));
-		var body = Prefab("HeroCostume/InGame/pajamas", typeof(CostumeBody)).GetComponent<CostumeBody>();
-		body.RenderBody = new Renderer[] { Child(body.gameObject, "body0", typeof(SkinnedMeshRenderer)).renderer, Child(body.gameObject, "body1", typeof(SkinnedMeshRenderer)).renderer };
-		body.RenderEye = new Renderer[] { Child(body.gameObject, "eye0", typeof(SkinnedMeshRenderer)).renderer, Child(body.gameObject, "eye1", typeof(SkinnedMeshRenderer)).renderer };
-		body.RendFace = Child(body.gameObject, "face", typeof(SkinnedMeshRenderer)).renderer;
-		Child(Prefab("Camera(1-1)", typeof(Camera)), "themeBackground", typeof(MeshRenderer)).transform.parent.gameObject.AddComponent<RenderCamera>();
-
-		var factory = Boot<ObjectFactory>("ObjectFactory");
-		factory.CharacterCore = new GameObject[3];
-		factory.RoomComponent = new GameObject[16];
-		factory.RoomComponent[0] = RoomPrefab();
-		for (int i = 1; i <= 12; i++)
-		{
-			GameObject wall = Prefab("test/wall" + i);
-			for (int n = 0; n < 3; n++) Child(wall, "wall_" + n, typeof(MeshRenderer));
-			wall.AddComponent<WallState>().wallType = (RoomWallType)((i - 1) % 3 + 1);
-			factory.RoomComponent[i] = wall;
-		}
-		factory.RoomComponent[15] = Prefab("test/chain");
-		factory.RoomsObject = Blanks("object", 15);
-		for (int k = 0; k < 3; k++)
-		{
-			factory.RoomsObject[3 + k].AddComponent<BoxCollider>();
-			factory.RoomsObject[3 + k].AddComponent<Key>().KeyType = k;
-		}
-		Child(factory.RoomsObject[10], "exit_ani", typeof(Animation));
-		factory.RoomsObject[10].AddComponent<Exit>();
-		factory.InappObject = Blanks("inapp", 2);
-		Child(factory.InappObject[1], "phone");
-		Child(factory.InappObject[1], "glow");
-		factory.InappObject[1].AddComponent<BoxCollider>();
-		factory.InappObject[1].AddComponent<CellPhone>();
-		factory.WodenDoll = Blanks("doll", 7);
-
-		var fx = Boot<FXFactory>("FXFactory");
-		fx.RoomObjectEffects = Blanks("keyfx", 10);
-		fx.RoomEffects = Blanks("roomfx", 16);
-		fx.InGameUIEffects = Blanks("uifx", 16);
-		fx.RoomWalls = new[] { new Material((Shader)null), new Material((Shader)null) };
-		Boot<LocalizeStringData>("FontFactory");
-	}
-
-	/// <summary>A boot object, made unless the menu's boot objects (MenuScene.Factories) hold it already.</summary>
-	static T Boot<T>(string name) where T : Component
-	{
-		GameObject go = GameObject.Find(name) ?? Node(name);
-		return go.GetComponent<T>() ?? go.AddComponent<T>();
-	}
-
-	/// <summary>The room counter a stage scene holds ("counter", under "gears").</summary>
-	static void Counter(GameObject parent)
-	{
-		Child(parent, "gears");
-		GameObject counter = Child(parent, "counter", typeof(UIAnimation));
-		var roomCounter = counter.AddComponent<RoomCounter>();
-		roomCounter.counter_oneDigit = Child(counter, "one", typeof(MeshRenderer));
-		roomCounter.counter_twoDigit = Child(counter, "two", typeof(MeshRenderer));
-		roomCounter.counter_deco = Child(counter, "deco", typeof(MeshRenderer));
-		roomCounter.nomarlMaterial = new[] { new Material((Shader)null) };
-		roomCounter.moveFreeMaterial = new[] { new Material((Shader)null), new Material((Shader)null) };
-		Child(counter, "nemo_plane");
-	}
-
 	/// <summary>The MapTool scene: the tool, its room prefab, background, background picker and room window.</summary>
 	static void BuildMapTool()
 	{
-		var scene = Node("MapToolScene");
-		scene.SetActive(false);
+		Transform scene = Go(null, "MapToolScene").transform;
+		scene.gameObject.SetActive(false);
 
 		var room = Prefab("MapTool/Room", typeof(BoxCollider), typeof(RoomTool));
-		Child(room, "RoomBG", typeof(MeshRenderer));
+		Go(room.transform, "RoomBG", typeof(MeshRenderer));
 		var tool = room.GetComponent<RoomTool>();
-		Func<string, int, GameObject[]> walls = (side, n) => Enumerable.Range(0, n).Select(i => Child(room, side + i)).ToArray();
+		Func<string, int, GameObject[]> walls = (side, n) => Enumerable.Range(0, n).Select(i => Go(room.transform, side + i)).ToArray();
 		tool.wallObjUp = walls("up", 3);
 		tool.wallObjDown = walls("down", 3);
 		tool.wallObjRight = walls("right", 4);
 		tool.wallObjLeft = walls("left", 4);
 
-		var mapTool = Node("MapTool", scene).AddComponent<MapTool>();
-		mapTool.gameObject.AddComponent<GUIText>();
+		var mapTool = Go(scene, "MapTool", typeof(MapTool), typeof(GUIText)).GetComponent<MapTool>();
 		mapTool.objRoom = room;
-		mapTool.BackGroundObj = Node("BackGround", scene);
+		mapTool.BackGroundObj = Go(scene, "BackGround");
 		foreach (string w in new[] { "BGWall_U", "BGWall_D", "BGWall_L", "BGWall_R" })
-			Child(mapTool.BackGroundObj, "BGWalls/" + w);
-		var goal = Node("MapGoal", scene).AddComponent<MapGoal>();
-		goal.gameObject.AddComponent<MeshRenderer>();
-		var bg = Node("MapBG", scene);
-		bg.AddComponent<MeshRenderer>();
-		mapTool.BackGroundImage = bg.AddComponent<MapBG>();
-		mapTool.BackGroundImage.mapGoal = goal;
-		var art = mapTool.BackGroundImage;
+			Go(mapTool.BackGroundObj.transform, "BGWalls/" + w);
+		var goal = Go(scene, "MapGoal", typeof(MapGoal), typeof(MeshRenderer)).GetComponent<MapGoal>();
+		var art = mapTool.BackGroundImage = Go(scene, "MapBG", typeof(MeshRenderer), typeof(MapBG)).GetComponent<MapBG>();
+		art.mapGoal = goal;
 		art.BackgroundTheme1 = art.BackgroundTheme2 = art.BackgroundTheme3 = art.BackgroundTheme4 = new Texture[] { new Texture2D(8, 8) };
-		mapTool.selectImage = Node("SelectMapBG", scene).AddComponent<SelectMapBG>();
-		mapTool.viewEditRoom = Node("RoomInfo", scene).AddComponent<RoomInfo>();
+		mapTool.selectImage = C<SelectMapBG>(scene, "SelectMapBG");
+		mapTool.viewEditRoom = C<RoomInfo>(scene, "RoomInfo");
 		mapTool.viewEditRoom.map = mapTool;
 		mapTool.viewEditRoom.goal = goal;
-		scene.SetActive(true);
+		scene.gameObject.SetActive(true);
 	}
 
 	/// <summary>The MapTest scene: the frame (tagged BackGround), the counter, the speech bubbles, cameras, the handle.</summary>
 	static void BuildMapTest()
 	{
-		var scene = Node("MapTestScene");
-		scene.SetActive(false);
-		var cam = Node("Main Camera", scene);
-		cam.tag = "MainCamera";
-		cam.AddComponent<Camera>();
-		cam.AddComponent<CameraControl>();
-		Child(scene, "UI/Camera", typeof(Camera));
-		var frame = Node("MapTestFrame", scene);
+		Transform scene = Go(null, "MapTestScene").transform;
+		scene.gameObject.SetActive(false);
+		MainCamera(scene, typeof(Camera), typeof(CameraControl));
+		Go(scene, "UI/Camera", typeof(Camera));
+		GameObject frame = Go(scene, "MapTestFrame");
 		frame.tag = "BackGround";
 		foreach (string w in new[] { "BGWall_L", "BGWall_R", "BGWall_U", "BGWall_D" })
-			Child(frame, "BGWalls/" + w);
+			Go(frame.transform, "BGWalls/" + w);
 		frame.AddComponent<MapTestFrame>().BGWalls = frame.transform.Find("BGWalls");
 		Counter(scene);
 		var font = Prefab("Languages/font_English", typeof(UIFont)).GetComponent<UIFont>();
 		font.size = 30;
 		foreach (string bubble in new[] { "Anne_bubble", "Lamp_bubble" })
 		{
-			var art = Child(scene, bubble + "/bubble");
+			Transform art = Go(scene, bubble + "/bubble").transform;
 			foreach (string piece in new[] { "down_l", "down_mid", "down_r", "mid_l", "mid_mid", "mid_r", "up_l", "up_mid", "up_r" })
-				Child(art, piece, typeof(MeshRenderer));
-			Child(art, "DialogBox", typeof(UILabel)).GetComponent<UILabel>().font = font;
-			art.AddComponent<BubbleLineTest>();
+				Go(art, piece, typeof(MeshRenderer));
+			Go(art, "DialogBox", typeof(UILabel)).GetComponent<UILabel>().font = font;
+			art.gameObject.AddComponent<BubbleLineTest>();
 		}
-		Node("MapTestHandle", scene).AddComponent<MapTestHandle>();
-		scene.SetActive(true);
+		C<MapTestHandle>(scene, "MapTestHandle");
+		scene.gameObject.SetActive(true);
 	}
 
-	/// <summary>Loading (its camera and LoadingSceneAni), theme01 (the frame art tagged BackGround) and the Tutorial scene.</summary>
+	/// <summary>Loading, theme01 and the Tutorial scene.</summary>
 	static void BuildTutorialScenes(string name)
 	{
-		if (name == "Loading")
-		{
-			var cam = Node("Main Camera");
-			cam.tag = "MainCamera";
-			cam.AddComponent<Camera>();
-			Node("LoadingScene").AddComponent<LoadingSceneAni>();
-		}
-		if (name == "theme01")
-		{
-			var bg = Node("BackGround");
-			bg.tag = "BackGround";
-			foreach (string side in new[] { "L", "R", "U", "D" }) Child(bg, "BGWalls1/BGWall_" + side);
-			bg.AddComponent<BackGroundArt>();
-			var cam = Node("Main Camera");
-			cam.tag = "MainCamera";
-			cam.AddComponent<Camera>();
-			cam.AddComponent<CameraControl>();
-		}
+		if (name == "Loading") Loading();
+		if (name == "theme01") Theme01();
 		if (name == "Tutorial")
 		{
-			var scene = Node("TutorialScene");
-			scene.SetActive(false);
-			Child(scene, "UI/Camera", typeof(Camera));
-			var panels = Child(scene, "ControlPanels");
-			Child(panels, "PauseMenuPanel");
-			var popup = Child(panels, "RewardPopup");
-			Child(popup, "Item/Sprite", typeof(UISprite));
-			Child(popup, "DialogBox", typeof(UILabel), typeof(SelectFont));
-			Child(popup, "Confirm/DialogBox", typeof(UILabel), typeof(SelectFont));
-			panels.AddComponent<TutorialUI>().rewardPopup = popup;
-			Child(scene, "TutorialMain", typeof(TutorialMain));
-			scene.SetActive(true);
+			Transform scene = Go(null, "TutorialScene").transform;
+			scene.gameObject.SetActive(false);
+			Go(scene, "UI/Camera", typeof(Camera));
+			Transform panels = Go(scene, "ControlPanels").transform;
+			Go(panels, "PauseMenuPanel");
+			GameObject popup = Go(panels, "RewardPopup");
+			Go(popup.transform, "Item/Sprite", typeof(UISprite));
+			Label(popup.transform, "DialogBox");
+			Label(popup.transform, "Confirm/DialogBox");
+			panels.gameObject.AddComponent<TutorialUI>().rewardPopup = popup;
+			Go(scene, "TutorialMain", typeof(TutorialMain));
+			scene.gameObject.SetActive(true);
 		}
 	}
 
@@ -358,7 +203,7 @@ public class ToolTests
 		GameHost.NewGame();
 		Natives.Install();
 		MapTool.editMapTypeIndex = 3;
-		StageAssets();
+		Assets();
 		EngineHost.SceneLoaded += name =>
 		{
 			if (name == "MapTool") BuildMapTool();
@@ -479,7 +324,7 @@ public class ToolTests
 		GameHost.NewGame();
 		Natives.Install();
 		Factories();
-		StageAssets();
+		Assets();
 		MenuTests.EnterMenu(false);
 		GameContext gc = GameContext.GetInstance;
 		SaveDataManager save = SaveDataManager.GetInstance;
