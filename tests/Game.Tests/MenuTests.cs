@@ -36,9 +36,9 @@ public class MenuTests
 	static void Wait(float seconds) { EngineHost.RunFrames((int)(seconds * 30) + 2); }
 
 	/// <summary>From the title to the theme strip and into theme 1's stage doors (layer 1).</summary>
-	public static ControlUIPanel EnterStages()
+	public static ControlUIPanel EnterStages(bool firstEntry = true)
 	{
-		var cp = EnterMenu();
+		var cp = EnterMenu(firstEntry);
 		Click("ControlUIPanels", "MainToThemeSelect");
 		Wait(1.1f);
 		Find("Mansions").SendMessage("ChangeThemeByClick", "Theme01_exterior");
@@ -88,12 +88,7 @@ public class MenuTests
 		sdm.SetStageScore(1, 1, 1234);
 		GameContext.GetInstance.stageLevel = 1;
 		sdm.SetGoldenPuzzle(2);
-		var cp = EnterMenu(false);
-		Click("ControlUIPanels", "MainToThemeSelect");
-		Wait(1.1f);
-		Find("Mansions").SendMessage("ChangeThemeByClick", "Theme01_exterior");
-		EngineHost.RunFrames(2);
-		Assert.Equal(State.STAGES, cp.GetSceneState());
+		var cp = EnterStages(false);
 
 		// Layer 1: stage 1 is open, 2 locked; layer 2's doors stay down.
 		Assert.True(Door("T01S01").activeSelf && Door("TB01S21").activeSelf);

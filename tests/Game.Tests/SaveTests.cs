@@ -12,6 +12,26 @@ public class SaveTests
 		return data;
 	}
 
+	/// <summary>A start of the game (a new process) over the saves in that folder (null: new ones); returns the folder.</summary>
+	static string Started(string saves = null)
+	{
+		saves = GameHost.NewGame(saves);
+		GameHost.Boot();
+		return saves;
+	}
+
+	/// <summary>The stage (theme * 100 + stage) played and cleared as the game records it: its score, golden pieces, the doors it opens.</summary>
+	static void Cleared(int stage, int puzzles, int score = 0)
+	{
+		GameContext gc = GameContext.GetInstance;
+		SaveDataManager sdm = SaveDataManager.GetInstance;
+		gc.ThemeLevel = stage / 100;
+		gc.stageLevel = stage % 100;
+		if (score > 0) sdm.SetStageScore(gc.ThemeLevel, gc.stageLevel, score);
+		sdm.SetGoldenPuzzle(puzzles);
+		sdm.SetUnLockStage(0);
+	}
+
 	[Fact]
 	public void StartReachesIntroWithTheLanguageChosenOnceAndItsTexts()
 	{
@@ -39,8 +59,7 @@ public class SaveTests
 	[Fact]
 	public void PauseOutsideTheBootScenesAndQuitSaveProgressThatANewStartReadsBack()
 	{
-		string saves = GameHost.NewGame();
-		GameHost.Boot();
+		string saves = Started();
 		SaveDataManager sdm = SaveDataManager.GetInstance;
 		sdm.AddRoomMoveCount(7);
 		EngineHost.ApplicationPause(true);
@@ -48,19 +67,13 @@ public class SaveTests
 
 		Application.LoadLevel("MainMenu_working");
 		EngineHost.Frame();
-		GameContext gc = GameContext.GetInstance;
-		gc.ThemeLevel = 1;
-		gc.stageLevel = 5;
 		sdm.AddCoindNumber(150);
-		sdm.SetStageScore(1, 5, 420);
-		sdm.SetGoldenPuzzle(2);
-		sdm.SetUnLockStage(0);
+		Cleared(105, 2, 420);
 		sdm.AddRoomMoveCount(5);
-		gc.Audio.MuteBGM = true;
+		GameContext.GetInstance.Audio.MuteBGM = true;
 		EngineHost.ApplicationPause(true);
 
-		GameHost.NewGame(saves);
-		GameHost.Boot();
+		Started(saves);
 		sdm = SaveDataManager.GetInstance;
 		Assert.Equal(150, sdm.GetCoinNumber());
 		Assert.Equal(420, sdm.GetStageScore(1, 5));
@@ -72,16 +85,14 @@ public class SaveTests
 
 		sdm.AddRoomMoveCount(1);
 		EngineHost.ApplicationQuit();	// quit saves from any scene
-		GameHost.NewGame(saves);
-		GameHost.Boot();
+		Started(saves);
 		Assert.Equal(13, SaveDataManager.GetInstance.GetRoomMoveCount());
 	}
 
 	[Fact]
 	public void DamagedOrMissingSavesStartANewGame()
 	{
-		string saves = GameHost.NewGame();
-		GameHost.Boot();
+		string saves = Started();
 		SaveDataManager.GetInstance.AddCoindNumber(90);
 		SaveDataManager.GetInstance.UserName = "ann";
 		EngineHost.ApplicationQuit();
@@ -90,8 +101,7 @@ public class SaveTests
 		File.WriteAllText(rooms, text.Substring(0, 20) + (text[20] == 'A' ? 'B' : 'A') + text.Substring(21));
 		File.Delete(Path.Combine(saves, "SYSTEM.SAV"));
 
-		GameHost.NewGame(saves);
-		GameHost.Boot();
+		Started(saves);
 		SaveDataManager sdm = SaveDataManager.GetInstance;
 		Assert.Equal(0, sdm.GetCoinNumber());
 		Assert.Equal("GUEST", sdm.UserName);
@@ -116,16 +126,10 @@ public class SaveTests
 	[Fact]
 	public void ResetProgressConfirmClearsStagesAndKeepsCoinsAndSettings()
 	{
-		GameHost.NewGame();
-		GameHost.Boot();
+		Started();
 		SaveDataManager sdm = SaveDataManager.GetInstance;
-		GameContext gc = GameContext.GetInstance;
-		gc.ThemeLevel = 1;
-		gc.stageLevel = 1;
 		sdm.AddCoindNumber(70);
-		sdm.SetStageScore(1, 1, 300);
-		sdm.SetGoldenPuzzle(3);
-		sdm.SetUnLockStage(0);
+		Cleared(101, 3, 300);
 		sdm.SetPushState(false);
 		sdm.UserName = "ann";
 
@@ -180,17 +184,12 @@ public class SaveTests
 	[Fact]
 	public void StageResultsOpenTheNextDoorAndKeepTheBestScore()
 	{
-		GameHost.NewGame();
-		GameHost.Boot();
+		Started();
 		SaveDataManager sdm = SaveDataManager.GetInstance;
-		GameContext gc = GameContext.GetInstance;
 		GamePlayData saved = null;
 		foreach (int stage in new[] { 105, 121, 424 })
 		{
-			gc.ThemeLevel = stage / 100;
-			gc.stageLevel = stage % 100;
-			sdm.SetGoldenPuzzle(stage == 105 ? 3 : 1);
-			sdm.SetUnLockStage(0);
+			Cleared(stage, stage == 105 ? 3 : 1);
 			saved = SavedPlayData();
 			if (stage == 105)
 				Assert.Equal("1", saved.GetData(GamePlayData.DATATYPE.STAGE_UNLOCK, 121));	// 5 opens bonus door 21
@@ -211,8 +210,7 @@ public class SaveTests
 	[Fact]
 	public void TutorialBonusGivesItsItemOnlyOnce()
 	{
-		GameHost.NewGame();
-		GameHost.Boot();
+		Started();
 		SaveDataManager sdm = SaveDataManager.GetInstance;
 		Assert.True(sdm.SetTutorialBonusItem(IAPItem.Bomb));
 		Assert.False(sdm.SetTutorialBonusItem(IAPItem.Bomb));

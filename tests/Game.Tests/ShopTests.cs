@@ -39,6 +39,14 @@ public class ShopTests
 
 	static GameObject Child(GameObject parent, string path) { return parent.transform.Find(path).gameObject; }
 
+	/// <summary>A shop page, a frame after the button that opens it was pressed (target's handler).</summary>
+	static GameObject Page(string page, string target, string method, GameObject button = null)
+	{
+		Click(target, method, button);
+		EngineHost.RunFrames(1);
+		return Find(page);
+	}
+
 	/// <summary>Answers the buy-confirm notice as the player would.</summary>
 	static void Confirm(ControlUIPanel cp, bool yes)
 	{
@@ -52,9 +60,7 @@ public class ShopTests
 	{
 		var cp = ShopMenu();
 		var sdm = SaveDataManager.GetInstance;
-		Click("CoinBoard", "ClickCoinBoard");
-		EngineHost.RunFrames(1);
-		var coinShop = Find("CoinShop");
+		var coinShop = Page("CoinShop", "CoinBoard", "ClickCoinBoard");
 		coinShop.SendMessage("ClickCoins", Find("Coin3"));
 		Assert.Equal("$2.99", Label("ControlUIPanels/ShopPanel/CoinShop/CoinDescription/CoinPrice/DialogBox"));
 
@@ -81,9 +87,7 @@ public class ShopTests
 	public void OfflineTheStoreIsNotAskedAndACancelledPurchaseFreesTheCoinShop()
 	{
 		var cp = ShopMenu();
-		Click("CoinBoard", "ClickCoinBoard");
-		EngineHost.RunFrames(1);
-		var coinShop = Find("CoinShop");
+		var coinShop = Page("CoinShop", "CoinBoard", "ClickCoinBoard");
 		coinShop.SendMessage("ClickCoins", Find("Coin2"));
 		Application.internetReachability = NetworkReachability.NotReachable;
 		coinShop.SendMessage("ClickCoinBuy");
@@ -108,9 +112,7 @@ public class ShopTests
 		var cp = ShopMenu(1000);
 		var sdm = SaveDataManager.GetInstance;
 		var iap = IAPManager.GetInstance;
-		Click("ShopPanel", "ClickItemShop", Find("ShopButton"));
-		EngineHost.RunFrames(1);
-		var shop = Find("ItemShop");
+		var shop = Page("ItemShop", "ShopPanel", "ClickItemShop", Find("ShopButton"));
 		var plus = Child(shop, "ItemDescription/ItemQuantity/QuantityPlus");
 		int price = iap.GetIAPGoodsPrice(IAPGoods.Item_Compass);
 		shop.SendMessage("ClickCompass");
@@ -161,13 +163,12 @@ public class ShopTests
 	{
 		var cp = ShopMenu(1000);
 		var sdm = SaveDataManager.GetInstance;
-		Click("ShopPanel", "ClickSpecialShop");
-		EngineHost.RunFrames(1);
-		Find("SpecialShop").SendMessage("BuySpecial");
+		var shop = Page("SpecialShop", "ShopPanel", "ClickSpecialShop");
+		shop.SendMessage("BuySpecial");
 		Confirm(cp, true);
 		Assert.True(sdm.GetBuyMoveFree());
 		Assert.Equal(1000 - IAPManager.GetInstance.GetIAPGoodsPrice(IAPGoods.InfiniteMove), sdm.GetCoinNumber());
-		Assert.False(Find("SpecialShop").transform.Find("SpecialDescription/SpecialBuy").GetComponent<BoxCollider>().enabled);
+		Assert.False(Child(shop, "SpecialDescription/SpecialBuy").GetComponent<BoxCollider>().enabled);
 		Assert.Empty(EngineHost.Errors);
 	}
 
@@ -178,9 +179,7 @@ public class ShopTests
 		var sdm = SaveDataManager.GetInstance;
 		var gc = GameContext.GetInstance;
 		sdm.SetUnLockStage(104);	// opens 1-5, where the engineer's remote gear comes
-		Click("ShopPanel", "ClickCostumeShop");
-		EngineHost.RunFrames(1);
-		var shop = Find("CostumeShop");
+		var shop = Page("CostumeShop", "ShopPanel", "ClickCostumeShop");
 
 		// Not yet offered: the coming-soon notice names its stage.
 		shop.SendMessage("ClickCostume", Find("THIEF"));
@@ -246,9 +245,7 @@ public class ShopTests
 		OpenStageShop();
 		var pop = Find("PopUpMsgPanel");
 
-		Find("InGameShopPanel").SendMessage("ClickShop");
-		EngineHost.RunFrames(1);
-		var shop = Find("ItemShop");
+		var shop = Page("ItemShop", "InGameShopPanel", "ClickShop");
 		shop.SendMessage("ClickBlessingPowder");
 		shop.SendMessage("ClickItemBuy");
 		EngineHost.RunFrames(1);
@@ -260,9 +257,7 @@ public class ShopTests
 		Assert.Equal(500 - IAPManager.GetInstance.GetItemPrice(IAPItem.Bless), sdm.GetCoinNumber());
 		Assert.Equal(sdm.GetCoinNumber().ToString(), Find("InGameCoinBoard").GetComponentInChildren<UILabel>().text);
 
-		Click("InGameCoinBoard", "ClickCoinBoard");
-		EngineHost.RunFrames(1);
-		Assert.True(Find("CoinShop").activeSelf);
+		Assert.True(Page("CoinShop", "InGameCoinBoard", "ClickCoinBoard").activeSelf);
 		Assert.False(shop.activeSelf);
 		Assert.Equal(InGameUIPanelManager.UIState.SHOP, Get<InGameUIPanelManager>("ControlPanels").state);
 		Assert.Empty(EngineHost.Errors);
