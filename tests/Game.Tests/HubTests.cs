@@ -167,7 +167,7 @@ public class HubTests
 		sdm.SetStageScore(1, 1, 500);
 		ControlUIPanel cp = Launch.OpenMenu();
 		Launch.PassNotices(cp);
-		OpenSettings(cp);
+		OpenSettings();
 		GameObject confirm = cp.QuitNotice.transform.Find("QuitConfirm").gameObject;
 
 		MenuScene.Click("SettingPanel", "ClickSave");
@@ -195,7 +195,7 @@ public class HubTests
 		Launch.Run(menu: true);
 		ControlUIPanel cp = Launch.OpenMenu();
 		Launch.PassNotices(cp);
-		OpenSettings(cp);
+		OpenSettings();
 		MenuScene.Click("SettingPanel", "ClickSave");
 		EngineHost.RunFrames(2);
 		Assert.True(cp.networkNotice.activeSelf);
@@ -311,12 +311,9 @@ public class HubTests
 		Assert.Contains("[C2SHub] ShowDialog home", EngineHost.Log);
 	}
 
-	/// <summary>Settings, whose buttons (and their sprites) carry the colliders SettingPanel switches off under a notice.</summary>
-	static void OpenSettings(ControlUIPanel cp)
+	/// <summary>Settings (MenuScene's buttons carry the colliders SettingPanel switches off under a notice).</summary>
+	static void OpenSettings()
 	{
-		foreach (string b in new[] { "CreditButton", "PushButton", "MusicButton", "SEButton", "LanguageButton", "SaveButton", "LoadButton",
-			"InitializeButton", "LogoutButton", "QAButton", "TermsButton" })
-			MenuScene.Make(cp.gameObject, "SettingPanel/" + b + ":BoxCollider", "SettingPanel/" + b + "/Sprite:BoxCollider");
 		MenuScene.Click("ControlUIPanels", "MainToSetting");
 		EngineHost.RunFrames(40);
 	}

@@ -172,7 +172,7 @@ public static class MenuScene
 			Make(ui, b + ":UIAnimation,UIImageButton,BoxCollider", b + "/Sprite:UISprite");
 		foreach (string b in new[] { "CreditButton", "PushButton", "MusicButton", "SEButton", "LanguageButton", "SaveButton", "LoadButton",
 			"InitializeButton", "LogoutButton", "QAButton", "TermsButton" })
-			Make(ui, "ControlUIPanels/SettingPanel/" + b + ":UIAnimation", "ControlUIPanels/SettingPanel/" + b + "/Sprite:UISprite",
+			Make(ui, "ControlUIPanels/SettingPanel/" + b + ":UIAnimation,BoxCollider", "ControlUIPanels/SettingPanel/" + b + "/Sprite:UISprite,BoxCollider",
 				"ControlUIPanels/SettingPanel/" + b + "/Label:UILabel");
 		var title = ui.transform.Find("TitlePanel").gameObject;
 		title.GetComponent<RoomsTitle>().copyright = title.transform.Find("Copyright").gameObject;
@@ -303,8 +303,9 @@ public static class MenuScene
 		p.GMSNotice = notice("GMSNotice:GMSNotice", new[] { "GMSTitle:UILabel", "GMSConfirm/Label:UILabel", "GMS:UILabel" });
 		p.trophyPanel = notice("TrophyPanel:TrophyPanel", new[] { "TrophyList", "TrophyScrollAnchorRD", "TrophyScrollAnchorLU",
 			"TrophyTitle:UILabel", "TrophyDescription:UILabel" });
+		p.InitNotice = notice("InitNotice:InitNotice", new[] { "DialogBox:UILabel", "Title:UILabel" }.Concat(Labelled("Confirm", "Cancel")).ToArray());
 		p.itemUnlockNotice = notice("ItemUnlockNotice", new string[0]);
-		foreach (string n in new[] { "highScore", "CSNotice", "unServiceNotice", "dataSwitchNotice", "gameCenterButton", "InitNotice", "InviteNotice" })
+		foreach (string n in new[] { "highScore", "CSNotice", "unServiceNotice", "dataSwitchNotice", "gameCenterButton", "InviteNotice" })
 			typeof(ControlUIPanel).GetField(n).SetValue(p, notice(n, new string[0]));
 
 		// The leaderboard the first menu entry opens after the server notices.

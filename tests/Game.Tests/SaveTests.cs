@@ -1,6 +1,7 @@
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static MenuScene;
 
 // The start, the saved game and its reset, through StartScene, GameContext and SaveDataManager.
 public class SaveTests
@@ -111,66 +112,29 @@ public class SaveTests
 		Assert.Equal("Intro", Application.loadedLevelName);
 	}
 
-	static GameObject Child(string name, Transform parent, bool label = false)
-	{
-		var go = new GameObject(name);
-		if (parent != null) go.transform.parent = parent;
-		if (label)
-		{
-			go.AddComponent<UILabel>();
-			go.AddComponent<SelectFont>();
-		}
-		return go;
-	}
-
 	[Fact]
 	public void ResetProgressConfirmClearsStagesAndKeepsCoinsAndSettings()
 	{
-		Started();
+		GameHost.NewGame();
+		Factories();
 		SaveDataManager sdm = SaveDataManager.GetInstance;
 		sdm.AddCoindNumber(70);
 		Cleared(101, 3, 300);
 		sdm.SetPushState(false);
 		sdm.UserName = "ann";
 
-		// The settings screen of the main menu, as far as the reset notice uses it. ControlUIPanel's
-		// own Awake and Start need the rest of the menu (themes, title, shops) and fail here; the
-		// notice only sets its scene state.
-		Child("FontFactory", null).AddComponent<LocalizeStringData>();
-		Child("ControlUIPanels", null).AddComponent<ControlUIPanel>();
-		foreach (string button in new[] { "CreditButton", "PushButton", "MusicButton", "SEButton", "LanguageButton", "SaveButton",
-			"LoadButton", "InitializeButton", "LogoutButton", "QAButton", "TermsButton" })
-		{
-			GameObject b = Child(button, null);
-			b.AddComponent<UIAnimation>();
-			b.AddComponent<BoxCollider>();
-			GameObject sprite = Child("Sprite", b.transform);
-			sprite.AddComponent<UISprite>();
-			sprite.AddComponent<BoxCollider>();
-			Child("Label", b.transform, true);
-		}
-		Child("SettingPanel", null).AddComponent<SettingPanel>();
-		Child("Stages", null).AddComponent<StageSelectNew>();
-		Child("Label", Child("PuzzleBoard", null).transform, true);
-		GameObject.Find("PuzzleBoard").AddComponent<PuzzleBoard>();
-
-		GameObject notice = Child("InitNotice", null);
-		notice.SetActive(false);
-		Child("DialogBox", notice.transform, true);
-		Child("Title", notice.transform, true);
-		GameObject confirm = Child("Confirm", notice.transform);
-		Child("DialogBox", confirm.transform, true);
-		Child("DialogBox", Child("Cancel", notice.transform).transform, true);
-		notice.AddComponent<InitNotice>();
-		notice.SetActive(true);	// ControlUIPanel.OpenInitNotice
+		// The menu as MenuScene builds it: settings, their reset button, Confirm on the notice it opens.
+		ControlUIPanel cp = MenuTests.EnterMenu(false);
+		Click("ControlUIPanels", "MainToSetting");
+		EngineHost.RunFrames(2);
+		Click("SettingPanel", "ClickInitialize");
 		EngineHost.Frame();
+		cp.InitNotice.SendMessage("ClickButton", cp.InitNotice.transform.Find("Confirm").gameObject);
 
-		notice.SendMessage("ClickButton", confirm);
-
-		Assert.All(EngineHost.Errors, e => Assert.Contains("ControlUIPanel.", e.StackTrace));
-		Assert.Equal(ControlUIPanel.SceneState.SETTING, GameObject.Find("ControlUIPanels").GetComponent<ControlUIPanel>().GetSceneState());
-		Assert.False(notice.activeSelf);
-		Assert.Equal("00/72", GameObject.Find("PuzzleBoard").GetComponentInChildren<UILabel>().text);
+		Assert.Empty(EngineHost.Errors);
+		Assert.Equal(ControlUIPanel.SceneState.SETTING, cp.GetSceneState());
+		Assert.False(cp.InitNotice.activeSelf);
+		Assert.Equal("00/72", Find("PuzzleBoard").GetComponentInChildren<UILabel>().text);
 		Assert.Equal(0, sdm.GetStageScore(1, 1));
 		Assert.Equal(0, sdm.GetTotalStageClearCount());
 		Assert.Equal(70, sdm.GetCoinNumber());
