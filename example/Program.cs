@@ -12,7 +12,7 @@ public static class Program
 	{
 		if (args.Length > 0)
 			EngineHost.DataFolder = Path.GetFullPath(args[0]);
-		string saves = args.Length > 1 ? args[1] : Path.Combine(Path.GetTempPath(), "rooms-example-saves");
+		string saves = args.Length > 1 ? args[1] : Path.Combine(Path.GetTempPath(), "game-example-saves");
 		Directory.CreateDirectory(saves);
 		Application.persistentDataPath = Path.GetFullPath(saves);
 		Console.WriteLine("data folder: " + EngineHost.DataFolder);
