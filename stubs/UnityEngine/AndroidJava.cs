@@ -18,8 +18,8 @@ namespace UnityEngine
 
 		public static void RegisterNative(string javaClassName, Func<object[], object> factory) { s_Natives[javaClassName] = factory; }
 
-		protected readonly string m_ClassName;
-		protected object m_Target;
+		internal readonly string m_ClassName;
+		internal object m_Target;
 
 		public AndroidJavaObject(string className, params object[] args)
 		{
@@ -29,7 +29,7 @@ namespace UnityEngine
 			else Debug.Log("AndroidJavaObject " + className + Describe(args));
 		}
 
-		protected static Func<object[], object> Factory(string className)
+		internal static Func<object[], object> Factory(string className)
 		{
 			Func<object[], object> factory;
 			return s_Natives.TryGetValue(className, out factory) ? factory : null;
@@ -49,7 +49,7 @@ namespace UnityEngine
 		}
 
 		// For AndroidJavaClass: no instance is made here.
-		protected AndroidJavaObject(string className, bool isClass) { m_ClassName = className; }
+		internal AndroidJavaObject(string className, bool isClass) { m_ClassName = className; }
 
 		static string Describe(object[] args)
 		{

@@ -1,14 +1,13 @@
 // Stand-in for UnityEngine's legacy animation (Animation, AnimationState, AnimationClip, AnimationEvent,
 // WrapMode): nothing moves; the named states are kept and play in simulated time (Time.time). A state is
-// made on first use of its name with an empty clip (length 0); a host gives one a length with
-// AddClip(clip, name). A state that does not loop stops once its length (over |speed|) has passed.
-// Clip events are kept, not sent.
+// made on first use of its name with an empty clip (length 0). A state that does not loop stops once its
+// length (over |speed|) has passed. Clip events are kept, not sent.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
+	public enum WrapMode { Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
 
 	public class AnimationEvent
 	{
@@ -20,9 +19,7 @@ namespace UnityEngine
 	public class AnimationClip : Object
 	{
 		readonly List<AnimationEvent> m_Events = new List<AnimationEvent>();
-		// Settable here so a host can give a clip its length.
-		public float length { get; set; }
-		public AnimationEvent[] events { get { return m_Events.ToArray(); } }
+		public float length { get; }
 		public void AddEvent(AnimationEvent evt) { m_Events.Add(evt); }
 	}
 
@@ -38,7 +35,7 @@ namespace UnityEngine
 		public WrapMode wrapMode = WrapMode.Default;
 		public float speed = 1f;
 		public float length { get { return clip.length; } }
-		public float time { get { return m_Time; } set { m_Time = value; } }
+		public float time { set { m_Time = value; } }
 
 		internal bool Loops { get { return wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong || wrapMode == WrapMode.ClampForever; } }
 
@@ -104,11 +101,6 @@ namespace UnityEngine
 
 		Dictionary<string, AnimationState> States { get { return Set.states; } }
 		List<string> m_Queue { get { return Set.queue; } }
-
-		public void AddClip(AnimationClip clip, string newName)
-		{
-			States[newName] = new AnimationState(clip);
-		}
 
 		AnimationState State(string name)
 		{

@@ -31,15 +31,11 @@ namespace UnityEngine
 		German = 15,
 		Japanese = 22,
 		Korean = 23,
-		ChineseSimplified = 40,
-		ChineseTraditional = 41,
-		Unknown = 42,
 	}
 
 	public enum NetworkReachability
 	{
 		NotReachable = 0,
-		ReachableViaCarrierDataNetwork = 1,
 		ReachableViaLocalAreaNetwork = 2,
 	}
 
@@ -51,8 +47,8 @@ namespace UnityEngine
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
-		/// <summary>The last scene loaded non-additively ("" after EngineHost.Reset). The host may set it.</summary>
-		public static string loadedLevelName { get; set; } = "";
+		/// <summary>The last scene loaded non-additively ("" after EngineHost.Reset).</summary>
+		public static string loadedLevelName { get; internal set; } = "";
 
 		/// <summary>Defaults to a fresh folder under the system temp folder, made on first use.</summary>
 		public static string persistentDataPath
@@ -104,7 +100,7 @@ namespace UnityEngine
 		internal static double now, realNow;
 		internal static float step = DefaultStep;
 
-		public static float time { get { return (float)now; } }
+		internal static float time { get { return (float)now; } }
 
 		/// <summary>Reads the frame step scaled by timeScale; setting it sets the unscaled step.</summary>
 		public static float deltaTime
@@ -132,13 +128,12 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Lines go to EngineHost.Log and the console; errors and warnings carry a prefix.</summary>
+	/// <summary>Lines go to EngineHost.Log and the console; errors carry a prefix.</summary>
 	public sealed class Debug
 	{
-		public static bool isDebugBuild { get; set; }
+		public static bool isDebugBuild { get; }
 
 		public static void Log(object message) { EngineHost.Note(Text(message)); }
-		public static void LogWarning(object message) { EngineHost.Note("Warning: " + Text(message)); }
 		public static void LogError(object message) { EngineHost.Note("Error: " + Text(message)); }
 
 		static string Text(object message) { return message == null ? "Null" : message.ToString(); }

@@ -34,7 +34,7 @@ namespace UnityEngine
 			public int dueFrame;
 		}
 
-		/// <summary>Every Debug.Log / LogWarning / LogError line and the engine's notes ("Application.Quit"...).</summary>
+		/// <summary>Every Debug.Log / LogError line and the engine's notes ("Application.Quit"...).</summary>
 		public static List<string> Log { get; } = new List<string>();
 
 		/// <summary>Exceptions thrown by game scripts called by the engine (logged as Unity does, and kept here).</summary>

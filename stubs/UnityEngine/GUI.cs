@@ -9,10 +9,10 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum EventType { MouseDown = 0, MouseUp = 1, Repaint = 7, Layout = 8, Used = 12 }
-	public enum FocusType { Native = 0, Keyboard = 1, Passive = 2 }
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum TextAlignment { Left, Center, Right }
+	public enum EventType { MouseDown = 0, Repaint = 7 }
+	public enum FocusType { Passive = 2 }
+	public enum TextAnchor { UpperLeft = 0, MiddleCenter = 4 }
+	public enum TextAlignment { Center = 1 }
 
 	public static class GUI
 	{
@@ -23,7 +23,7 @@ namespace UnityEngine
 		static GUISkin s_Skin;
 
 		public static bool enabled = true;
-		public static GUISkin skin { get { return s_Skin ?? (s_Skin = new GUISkin()); } set { s_Skin = value; } }
+		public static GUISkin skin { get { return s_Skin ?? (s_Skin = new GUISkin()); } }
 
 		// Host: the control with this label acts as clicked during the next frame's OnGUI.
 		public static void Press(string label) { s_Pending.Add(label); }
@@ -31,7 +31,7 @@ namespace UnityEngine
 		static int s_BegunFrame = -1;
 
 		// Called once per frame; a second call in the same frame changes nothing.
-		public static void BeginFrame()
+		internal static void BeginFrame()
 		{
 			if (s_BegunFrame == EngineHost.frame) return;
 			s_BegunFrame = EngineHost.frame;
@@ -40,9 +40,9 @@ namespace UnityEngine
 			GUIUtility.s_NextId = 1;
 		}
 
-		public static void EndFrame() { s_Active.Clear(); }
+		internal static void EndFrame() { s_Active.Clear(); }
 
-		public static void ResetState()
+		internal static void ResetState()
 		{
 			s_Pending.Clear();
 			s_Active.Clear();
@@ -101,13 +101,13 @@ namespace UnityEngine
 	{
 		static readonly Event s_Current = new Event();
 		public static Event current { get { return s_Current; } }
-		public EventType type { get { return GUI.Clicking ? EventType.MouseDown : EventType.Repaint; } }
+		internal EventType type { get { return GUI.Clicking ? EventType.MouseDown : EventType.Repaint; } }
 		public EventType GetTypeForControl(int controlID) { return type; }
 	}
 
 	public class GUIContent
 	{
-		public string text;
+		internal string text;
 		public GUIContent(string text) { this.text = text; }
 	}
 
@@ -123,7 +123,7 @@ namespace UnityEngine
 		public bool stretchWidth = true;
 		public GUIStyleState normal = new GUIStyleState();
 
-		public GUIStyle() { }
+		internal GUIStyle() { }
 
 		public GUIStyle(GUIStyle other)
 		{

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.GameObject (Unity 4): a named object holding its Transform and components, with
 // the active flag (activeSelf / activeInHierarchy), layer and tag, AddComponent / GetComponent(s)(InChildren),
-// SendMessage / BroadcastMessage, and the static Find (name or "a/b" path) and FindGameObjectWithTag over
+// SendMessage, and the static Find (name or "a/b" path) and FindGameObjectWithTag over
 // the live scene. Life-cycle calls go through EngineHost.
 using System;
 using System.Collections.Generic;
@@ -32,13 +32,13 @@ namespace UnityEngine
 
 		public string tag
 		{
-			get { return tagName; }
+			internal get { return tagName; }
 			set { tagName = value ?? "Untagged"; }
 		}
 
 		public bool activeSelf { get { return activeFlag; } }
 
-		public bool activeInHierarchy
+		internal bool activeInHierarchy
 		{
 			get { return activeFlag && (tr.parentT is null || tr.parentT.go.activeInHierarchy); }
 		}
@@ -135,11 +135,7 @@ namespace UnityEngine
 		public void SendMessage(string methodName) { EngineHost.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver, false); }
 		public void SendMessage(string methodName, object value) { EngineHost.Send(this, methodName, value, true, SendMessageOptions.RequireReceiver, false); }
 		public void SendMessage(string methodName, SendMessageOptions options) { EngineHost.Send(this, methodName, null, false, options, false); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { EngineHost.Send(this, methodName, value, true, options, false); }
-		public void BroadcastMessage(string methodName) { EngineHost.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver, true); }
-		public void BroadcastMessage(string methodName, object parameter) { EngineHost.Send(this, methodName, parameter, true, SendMessageOptions.RequireReceiver, true); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { EngineHost.Send(this, methodName, null, false, options, true); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { EngineHost.Send(this, methodName, parameter, true, options, true); }
+		internal void SendMessage(string methodName, object value, SendMessageOptions options) { EngineHost.Send(this, methodName, value, true, options, false); }
 
 		/// <summary>An active scene object by name, or by path "a/b" (a leading '/' means from a root).</summary>
 		public static GameObject Find(string name) { return EngineHost.FindByPath(name); }

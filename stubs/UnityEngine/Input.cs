@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine's input and device classes (Input, Touch, TouchPhase, KeyCode, Screen,
-// SystemInfo): the host sets the state; nothing is read from a device.
+// SystemInfo): the host sets the input state and the screen size; SystemInfo gives fixed values; nothing
+// is read from a device.
 // Host side: Input.mousePosition is settable; Input.SetMouseButton(button, down) holds or lets go a button
 // (GetMouseButtonDown/Up are true for the frame it changes); Input.SetTouches(touches) sets the touches on
 // screen; Input.PressKey(key) makes GetKeyDown(key) true for one frame. The player loop calls
@@ -14,19 +15,14 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
-		F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
-		Menu = 319, Mouse0 = 323, Mouse1 = 324, Mouse2 = 325
+		Escape = 27, F1 = 282, F2 = 283, F3 = 284, F6 = 287, F12 = 293
 	}
 
 	public struct Touch
 	{
 		public Touch(Vector2 position, TouchPhase phase) { this.position = position; this.phase = phase; }
-		public Vector2 position { get; set; }
-		public TouchPhase phase { get; set; }
+		public Vector2 position { get; private set; }
+		public TouchPhase phase { get; private set; }
 	}
 
 	public static class Input
@@ -68,7 +64,7 @@ namespace UnityEngine
 		static int s_EndedFrame = -1;
 
 		// Called once per frame; a second call in the same frame changes nothing.
-		public static void EndFrame()
+		internal static void EndFrame()
 		{
 			if (s_EndedFrame == EngineHost.frame) return;
 			s_EndedFrame = EngineHost.frame;
@@ -84,7 +80,7 @@ namespace UnityEngine
 			s_Touches = left.ToArray();
 		}
 
-		public static void ResetState()
+		internal static void ResetState()
 		{
 			Array.Clear(s_Held, 0, 3);
 			Array.Clear(s_Down, 0, 3);
@@ -104,8 +100,8 @@ namespace UnityEngine
 
 	public static class SystemInfo
 	{
-		public static string deviceModel { get; set; } = "Stand-in device";
-		public static string graphicsDeviceName { get; set; } = "Stand-in renderer";
-		public static string operatingSystem { get; set; } = System.Runtime.InteropServices.RuntimeInformation.OSDescription;
+		public static string deviceModel { get; } = "Stand-in device";
+		public static string graphicsDeviceName { get; } = "Stand-in renderer";
+		public static string operatingSystem { get; } = System.Runtime.InteropServices.RuntimeInformation.OSDescription;
 	}
 }

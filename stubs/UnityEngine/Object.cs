@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Object (Unity 4): the base of every engine object, with Unity's null rule
 // (a destroyed object compares equal to null and is false as a bool), Destroy at the end of the frame,
-// DontDestroyOnLoad, Instantiate and FindObjectOfType. Also ScriptableObject, SendMessageOptions and the
+// DontDestroyOnLoad, Instantiate and FindObjectOfType. Also SendMessageOptions and the
 // HideInInspector / ExecuteInEditMode attributes. The work is done by EngineHost (EngineHost.cs).
 using System;
 
@@ -60,10 +60,6 @@ namespace UnityEngine
 		}
 
 		public static Object FindObjectOfType(Type type) { return EngineHost.FindObjectOfType(type); }
-	}
-
-	public class ScriptableObject : Object
-	{
 	}
 
 	public enum SendMessageOptions

@@ -31,8 +31,8 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		public Vector3 point { get; set; }
-		public Collider collider { get; set; }
+		public Vector3 point { get; }
+		public Collider collider { get; }
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 

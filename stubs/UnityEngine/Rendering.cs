@@ -44,7 +44,7 @@ namespace UnityEngine
 		public void SetColor(string propertyName, Color color) { m_Colors[propertyName] = color; }
 		public Color GetColor(string propertyName) { Color v; return m_Colors.TryGetValue(propertyName, out v) ? v : Color.clear; }
 		public void SetTexture(string propertyName, Texture texture) { m_Textures[propertyName] = texture; }
-		public Texture GetTexture(string propertyName) { Texture v; return m_Textures.TryGetValue(propertyName, out v) ? v : null; }
+		internal Texture GetTexture(string propertyName) { Texture v; return m_Textures.TryGetValue(propertyName, out v) ? v : null; }
 		public void SetTextureOffset(string propertyName, Vector2 offset) { m_Offsets[propertyName] = offset; }
 		public void SetTextureScale(string propertyName, Vector2 scale) { m_Scales[propertyName] = scale; }
 		public Vector2 GetTextureScale(string propertyName) { Vector2 v; return m_Scales.TryGetValue(propertyName, out v) ? v : new Vector2(1f, 1f); }
@@ -55,7 +55,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, object> s_Globals = new Dictionary<string, object>();
 
 		public static int globalMaximumLOD { get; set; } = int.MaxValue;
-		public int renderQueue { get; set; } = 2000;
+		public int renderQueue { get; } = 2000;
 
 		public static void SetGlobalColor(string propertyName, Color color) { s_Globals[propertyName] = color; }
 		public static void SetGlobalFloat(string propertyName, float value) { s_Globals[propertyName] = value; }
@@ -73,9 +73,9 @@ namespace UnityEngine
 		Shader m_ReplacementShader;
 
 		[Obsolete("use Camera.nearClipPlane")]
-		public float near { get { return nearClipPlane; } set { nearClipPlane = value; } }
+		public float near { get { return nearClipPlane; } }
 		[Obsolete("use Camera.farClipPlane")]
-		public float far { get { return farClipPlane; } set { farClipPlane = value; } }
+		public float far { get { return farClipPlane; } }
 
 		// The first enabled camera of an active live object tagged "MainCamera", else the first such camera
 		// with any tag.
@@ -180,8 +180,8 @@ namespace UnityEngine
 
 	public struct LOD
 	{
-		public float screenRelativeTransitionHeight;
-		public Renderer[] renderers;
+		internal float screenRelativeTransitionHeight;
+		internal Renderer[] renderers;
 		public LOD(float screenRelativeTransitionHeight, Renderer[] renderers)
 		{
 			this.screenRelativeTransitionHeight = screenRelativeTransitionHeight;
@@ -219,7 +219,7 @@ namespace UnityEngine
 		public bool loop = true;
 		public bool enableEmission = true;
 		public float emissionRate = 10f;
-		public float duration = 5f;
+		internal float duration = 5f;
 
 		public bool isPlaying { get { return m_Playing && (loop || Time.time - m_StartTime < duration); } }
 

@@ -7,11 +7,11 @@ using System.IO.Compression;
 
 namespace UnityEngine
 {
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7 }
+	public enum TextureFormat { ARGB32 = 5 }
 
 	public class Texture : Object
 	{
-		protected int m_Width, m_Height;
+		internal int m_Width, m_Height;
 		// Only a render texture can be resized.
 		public virtual int width { get { return m_Width; } set { throw new Exception("not implemented"); } }
 		public virtual int height { get { return m_Height; } set { throw new Exception("not implemented"); } }
@@ -19,10 +19,10 @@ namespace UnityEngine
 
 	public class RenderTexture : Texture
 	{
-		public int depth;
+		internal int depth;
 		public RenderTexture(int width, int height, int depth) { m_Width = width; m_Height = height; this.depth = depth; }
-		public override int width { get { return m_Width; } set { m_Width = value; } }
-		public override int height { get { return m_Height; } set { m_Height = value; } }
+		public override int width { set { m_Width = value; } }
+		public override int height { set { m_Height = value; } }
 	}
 
 	public class Cubemap : Texture

@@ -18,7 +18,7 @@ namespace UnityEngine
 		internal Transform() { }
 
 		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
-		public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
+		public Quaternion localRotation { internal get { return localRot; } set { localRot = value; } }
 		public Vector3 localScale { get { return localScl; } set { localScl = value; } }
 
 		public Vector3 localEulerAngles
@@ -27,10 +27,9 @@ namespace UnityEngine
 			set { localRot = FromEuler(value); }
 		}
 
-		public Vector3 eulerAngles
+		internal Vector3 eulerAngles
 		{
 			get { return ToEuler(rotation); }
-			set { rotation = FromEuler(value); }
 		}
 
 		public Vector3 position
@@ -291,6 +290,6 @@ namespace UnityEngine
 
 	public class UnityException : Exception
 	{
-		public UnityException(string message) : base(message) { }
+		internal UnityException(string message) : base(message) { }
 	}
 }
