@@ -19,15 +19,16 @@ using System.Threading;
 
 public static class GameServer
 {
-	public static string Key = "YOUR_AES_KEY_16B";
-	public static string IV = "YOUR_AES_IV_16BY";
+	internal static string Key = "YOUR_AES_KEY_16B";
+	internal static string IV = "YOUR_AES_IV_16BY";
 
 	public class User
 	{
 		public int UserNo;
-		public string Name = "";
-		public int TotalScore, MaxClearStage;
-		public bool Ranked;   // sent a rank record
+		internal string Name = "";
+		public int TotalScore;
+		internal int MaxClearStage;
+		internal bool Ranked;   // sent a rank record
 		public Dictionary<int, int> StageScores = new Dictionary<int, int>();   // theme*100+stage -> best score
 		public HashSet<int> GiftsReceived = new HashSet<int>();
 	}

@@ -14,13 +14,13 @@ namespace C2SHub2Plugin
 		static readonly List<Pending> queue = new List<Pending>();
 
 		/// <summary>Answers the given object (by reference, as the hub SDK keeps it).</summary>
-		public static void Send(GameObject target, string method, string message)
+		internal static void Send(GameObject target, string method, string message)
 		{
 			Add(new Pending { target = target, method = method, message = message });
 		}
 
 		/// <summary>Answers the object found by name at delivery time, as UnitySendMessage does.</summary>
-		public static void Send(string objectName, string method, string message)
+		internal static void Send(string objectName, string method, string message)
 		{
 			Add(new Pending { objectName = objectName, method = method, message = message });
 		}

@@ -23,7 +23,6 @@ public class JSONObject
 	public float n
 	{
 		get { return (float)number; }
-		set { number = value; }
 	}
 
 	public JSONObject(Type t)

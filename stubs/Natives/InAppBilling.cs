@@ -12,7 +12,7 @@ using UnityEngine;
 
 public class InAppBilling
 {
-	public const string JavaClass = "com.galrarex.module.inapp.unityplugin.InAppUnityPlugin";
+	internal const string JavaClass = "com.galrarex.module.inapp.unityplugin.InAppUnityPlugin";
 
 	public enum Answer { Fail, Cancel, Pay }
 

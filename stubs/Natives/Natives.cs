@@ -12,7 +12,7 @@ public static partial class Natives
 	/// <summary>Local reminders the push service holds, by push id (kept across plugin instances, as the OS keeps them).</summary>
 	public static readonly Dictionary<int, string> LocalPushes = new Dictionary<int, string>();
 	/// <summary>The device's push registration id, given on the first ask.</summary>
-	public static string PushRegistrationId;
+	internal static string PushRegistrationId;
 
 	public static ChartboostNative Chartboost { get; private set; }
 	public static NewsBannerNative NewsBanner { get; private set; }

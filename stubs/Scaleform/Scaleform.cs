@@ -20,9 +20,9 @@ namespace Scaleform
 
 	public class SFMovieCreationParams
 	{
-		public string MovieName;
+		internal string MovieName;
 
-		public SFMovieCreationParams(string movieName)
+		internal SFMovieCreationParams(string movieName)
 		{
 			MovieName = movieName;
 		}
