@@ -107,6 +107,8 @@ namespace UnityEngine
 						mb.started = true;
 						CallMessage(mb, "Start");
 					}
+				Physics.SendTriggerMessages();
+				Physics.SendMouseMessages();
 				UpdatePass("Update");
 				Scheduler.RunPass(false);
 				Scheduler.RunInvokes();

@@ -1,6 +1,6 @@
 // Not part of Unity: ties the GUI and Input stand-ins to the player loop of EngineHost (GUI.BeginFrame /
 // GUI.EndFrame around the OnGUI pass, Input.EndFrame at the end of each frame, their ResetState on
-// EngineHost.Reset).
+// EngineHost.Reset; the physics stand-in's state too).
 using System.Runtime.CompilerServices;
 
 namespace UnityEngine
@@ -16,6 +16,7 @@ namespace UnityEngine
 			EngineHost.FrameEnding += Input.EndFrame;
 			EngineHost.Resetting += GUI.ResetState;
 			EngineHost.Resetting += Input.ResetState;
+			EngineHost.Resetting += Physics.ResetState;
 		}
 	}
 }

@@ -163,13 +163,13 @@ namespace UnityEngine
 			parentT = null;
 		}
 
-		Vector3 PointToWorld(Vector3 local)
+		internal Vector3 PointToWorld(Vector3 local)
 		{
 			Vector3 p = localPos + Rotate(localRot, Scale(localScl, local));
 			return parentT is null ? p : parentT.PointToWorld(p);
 		}
 
-		Vector3 PointToLocal(Vector3 world)
+		internal Vector3 PointToLocal(Vector3 world)
 		{
 			Vector3 p = (parentT is null ? world : parentT.PointToLocal(world)) - localPos;
 			p = Rotate(Inverse(localRot), p);
