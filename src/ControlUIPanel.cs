@@ -110,6 +110,11 @@ public class ControlUIPanel : MonoBehaviour {
 		if(sceneChangeProcess) {
 			CameraZoomInOut();
 		}
+		// The Android back key: on the title it opens the quit notice, elsewhere it steps back.
+		if(Input.GetKeyDown(KeyCode.Escape)) {
+			if(_state == SceneState.MAIN) PopupQuitNotice();
+			else AndroidBack();
+		}
 	}
 	void OnEnable()
 	{

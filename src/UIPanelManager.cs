@@ -15,6 +15,12 @@ public class UIPanelManager : MonoBehaviour, IQuitAction
 
 	}
 
+	// The Android back key goes to the scene's handler.
+	void Update()
+	{
+		if (Input.GetKeyDown(KeyCode.Escape)) Escape();
+	}
+
     public void ActivateUiPanel(string panelName, bool setRecursive)
     {
         ActivateUiPanel(panelName, setRecursive, false);

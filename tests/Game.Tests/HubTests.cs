@@ -248,9 +248,10 @@ public class HubTests
 		Assert.Equal(1, SaveDataManager.GetInstance.GetInviteToFriendNumber());
 		Assert.Equal(",700000003", PlayerPrefs.GetString(MemberUid + "invitedHubFriend"));
 
-		// Back closes the page and the notice, and shows the leaderboard again.
+		// The back key closes the page and the notice, and shows the leaderboard again.
 		EngineHost.RunFrames(40);
-		cp.AndroidBack();
+		Input.PressKey(KeyCode.Escape);
+		EngineHost.Frame();
 		Assert.False(page.activeSelf);
 		Assert.False(cp.InviteNotice.activeSelf);
 		Assert.True(cp.leaderBoard.leaderBoard.activeSelf);

@@ -245,8 +245,9 @@ public class MenuTests
 	[Fact]
 	public void QuitNoticeConfirmQuitsAndMoreGamesOpensItsPage()
 	{
+		// On the title, the back key opens the quit notice.
 		var cp = EnterMenu();
-		cp.PopupQuitNotice(false);
+		Input.PressKey(KeyCode.Escape);
 		EngineHost.RunFrames(1);
 		Assert.True(cp.QuitNotice.activeSelf);
 		cp.QuitNotice.SendMessage("ClickButton", cp.QuitNotice.transform.Find("MoreGames").gameObject);

@@ -487,9 +487,10 @@ public class PlayTests
 		Assert.All(a.GetComponentsInChildren<WallState>(true), w => Assert.True(w.gameObject.activeSelf));
 		Assert.Null(GameObject.Find("EmptyBG00"));
 
-		// Pause stops her and the game; resume gives them back.
+		// The back key pauses, which stops her and the game; resume gives them back.
 		Assert.True(EngineHost.RunUntil(() => gc.UIButtonController.ButtonEnabled, 600));
-		gear.SendMessage("Pause");
+		Input.PressKey(KeyCode.Escape);
+		EngineHost.Frame();
 		Assert.True(gc.IsPause);
 		Assert.False(ann.enabled);
 		Assert.NotNull(GameObject.Find("PauseMenuPanel"));
