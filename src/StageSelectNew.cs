@@ -141,7 +141,9 @@ public class StageSelectNew : MonoBehaviour {
 	
 	/// <summary>
 	/// StageStartNotice's buttons. Yes plays the chosen stage: the context takes its theme, stage
-	/// and layer, and the Loading scene loads theme0N with GamePlay. No closes the notice.
+	/// and layer, and the Loading scene loads theme0N with GamePlay. A theme's first stage and its
+	/// bonus stages 21-24, while not yet cleared, first play their story in "CutScene0N", whose end
+	/// loads Loading. No closes the notice.
 	/// </summary>
 	private void ClickStartNotice (GameObject btn) {
 		Initialization();
@@ -157,7 +159,8 @@ public class StageSelectNew : MonoBehaviour {
 				gc.LayerLevel = layerLevel;
 				gc.Audio.PlaySound("snd_MainUI_enter");
 				LoadingSceneAni.nextLoadScene = LoadingSceneAni.LoadScene.INGAME;
-				Application.LoadLevel("Loading");
+				bool story = (selectedStage == 1 || selectedStage > 20) && SaveDataManager.GetInstance.GetUnLockStage(themeLevel, selectedStage) != -1;
+				Application.LoadLevel(story ? "CutScene0" + themeLevel : "Loading");
 				gc.UIButtonController.SetButtonEnabled(true, false, 1f);
 				break;
 			case "NoButton":

@@ -140,6 +140,8 @@ public class MenuTests
 	public void YesOnTheStartNoticeLoadsTheThemeAndGamePlayWithTheChosenStage()
 	{
 		var cp = EnterStages();
+		// Stage 1 is cleared, so its story does not play again.
+		SaveDataManager.GetInstance.SetUnLockStage(101);
 		Wait(2f);
 		Find("Stages").SendMessage("ClickStage", Door("T01S01"));
 		EngineHost.RunFrames(2);

@@ -20,16 +20,26 @@ public class ToolTests
 	}
 
 	[Fact]
-	public void StoryCutScenePlaysTheMarionettePageTurnsOnSwipesAndLoadsLoadingAtTheEnd()
+	public void YesOnAnUnclearedBonusStagePlaysItsMarionettePageWhichTurnsOnSwipesThenTheStageLoads()
 	{
-		GameContext gc = NewGame();
-		gc.ThemeLevel = 2;
-		gc.stageLevel = 22;
+		// Stage 10 cleared opens bonus stage 22, not yet cleared. The Scaleform camera is Intro's, kept across scenes.
+		var cp = MenuTests.EnterStages();
+		SaveDataManager.GetInstance.SetUnLockStage(110);
 		var camera = new GameObject("ScaleformCamera").AddComponent<ScaleformCamera>();
-		new GameObject("StoryCutScene").AddComponent<StoryCutScene>();
-		EngineHost.Frame();
+		EngineHost.SceneLoaded += name =>
+		{
+			if (name == "CutScene01") new GameObject("StoryCutScene").AddComponent<StoryCutScene>().gameObject.AddComponent<MainBGMInitializer>();
+			if (name == "Loading") Loading();
+		};
+		EngineHost.RunFrames(62);
+		var stages = Find("Stages");
+		stages.SendMessage("ClickStage", stages.transform.Find("TB01S22").gameObject);
+		EngineHost.RunFrames(2);
+		stages.SendMessage("ClickStartNotice", cp.stageStartNotice.transform.Find("YesButton").gameObject);
+		EngineHost.RunFrames(2);
+		Assert.Equal("CutScene01", Application.loadedLevelName);
 		var movie = (StoryMovie)camera.GetSFManager().SFMovieList.Single();
-		Assert.Equal("theme02_Marionette.swf", movie.MovieName);
+		Assert.Equal("theme01_Marionette.swf", movie.MovieName);
 
 		// Flash registers its names: the language and the page, and the root that takes the swipes.
 		var names = new Value();
@@ -52,6 +62,8 @@ public class ToolTests
 		EngineHost.Frame();
 		Assert.Equal("Loading", Application.loadedLevelName);
 		Assert.Empty(camera.GetSFManager().SFMovieList);
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "theme01", 100));
+		Assert.Equal(22, GameContext.GetInstance.stageLevel);
 		Assert.Empty(EngineHost.Errors);
 	}
 
