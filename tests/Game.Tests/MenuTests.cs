@@ -214,14 +214,19 @@ public class MenuTests
 		{
 			if (name != "Credit") return;
 			StageScene.MainCamera(null, typeof(Camera));
-			var skip = Make(new GameObject("CreditRoot"), "SkipButton:CreditSkip,BoxCollider");
+			var skip = Make(new GameObject("CreditRoot").AddComponent<CreditRoot>().gameObject, "SkipButton:CreditSkip,BoxCollider");
 			Make(skip, "Sprite:MeshRenderer");
 		};
 		Click("SettingPanel", "ClickCredit");
 		EngineHost.RunFrames(2);
 		Assert.Equal("Credit", Application.loadedLevelName);
-		// The credits' animation ends by calling GOTOMainMenu, as its event does in the scene.
-		Find("SkipButton").GetComponent<CreditSkip>().StartCoroutine("GOTOMainMenu");
+		// A tap shows the skip button; its release on the button is the mouse's OnMouseUp.
+		Input.SetMouseButton(0, true);
+		EngineHost.Frame();
+		Input.SetMouseButton(0, false);
+		EngineHost.Frame();
+		Assert.True(Find("SkipButton").collider.enabled);
+		Find("SkipButton").SendMessage("OnMouseUp"); // the mouse would send it
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "MainMenu_working", 1000));
 	}
 
