@@ -140,6 +140,8 @@ public class MenuTests
 	public void YesOnTheStartNoticeLoadsTheThemeAndGamePlayWithTheChosenStage()
 	{
 		var cp = EnterStages();
+		// Stage 1 is cleared, so its story does not play again.
+		SaveDataManager.GetInstance.SetUnLockStage(101);
 		Wait(2f);
 		Find("Stages").SendMessage("ClickStage", Door("T01S01"));
 		EngineHost.RunFrames(2);
@@ -212,14 +214,19 @@ public class MenuTests
 		{
 			if (name != "Credit") return;
 			StageScene.MainCamera(null, typeof(Camera));
-			var skip = Make(new GameObject("CreditRoot"), "SkipButton:CreditSkip,BoxCollider");
+			var skip = Make(new GameObject("CreditRoot").AddComponent<CreditRoot>().gameObject, "SkipButton:CreditSkip,BoxCollider");
 			Make(skip, "Sprite:MeshRenderer");
 		};
 		Click("SettingPanel", "ClickCredit");
 		EngineHost.RunFrames(2);
 		Assert.Equal("Credit", Application.loadedLevelName);
-		// The credits' animation ends by calling GOTOMainMenu, as its event does in the scene.
-		Find("SkipButton").GetComponent<CreditSkip>().StartCoroutine("GOTOMainMenu");
+		// A tap shows the skip button; its release on the button is the mouse's OnMouseUp.
+		Input.SetMouseButton(0, true);
+		EngineHost.Frame();
+		Input.SetMouseButton(0, false);
+		EngineHost.Frame();
+		Assert.True(Find("SkipButton").collider.enabled);
+		Find("SkipButton").SendMessage("OnMouseUp"); // the mouse would send it
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "MainMenu_working", 1000));
 	}
 
@@ -245,8 +252,9 @@ public class MenuTests
 	[Fact]
 	public void QuitNoticeConfirmQuitsAndMoreGamesOpensItsPage()
 	{
+		// On the title, the back key opens the quit notice.
 		var cp = EnterMenu();
-		cp.PopupQuitNotice(false);
+		Input.PressKey(KeyCode.Escape);
 		EngineHost.RunFrames(1);
 		Assert.True(cp.QuitNotice.activeSelf);
 		cp.QuitNotice.SendMessage("ClickButton", cp.QuitNotice.transform.Find("MoreGames").gameObject);
