@@ -216,17 +216,21 @@ public class MenuTests
 			StageScene.MainCamera(null, typeof(Camera));
 			var skip = Make(new GameObject("CreditRoot").AddComponent<CreditRoot>().gameObject, "SkipButton:CreditSkip,BoxCollider");
 			Make(skip, "Sprite:MeshRenderer");
+			skip.transform.position = new Vector3(6f, -4f, 10f);
 		};
 		Click("SettingPanel", "ClickCredit");
 		EngineHost.RunFrames(2);
 		Assert.Equal("Credit", Application.loadedLevelName);
-		// A tap shows the skip button; its release on the button is the mouse's OnMouseUp.
-		Input.SetMouseButton(0, true);
-		EngineHost.Frame();
-		Input.SetMouseButton(0, false);
-		EngineHost.Frame();
-		Assert.True(Find("SkipButton").collider.enabled);
-		Find("SkipButton").SendMessage("OnMouseUp"); // the mouse would send it
+		// A tap shows the skip button; a tap on the button skips.
+		Input.mousePosition = Camera.main.WorldToScreenPoint(Find("SkipButton").transform.position);
+		for (int tap = 0; tap < 2; tap++)
+		{
+			Assert.Equal(tap == 1, Find("SkipButton").collider.enabled);
+			Input.SetMouseButton(0, true);
+			EngineHost.Frame();
+			Input.SetMouseButton(0, false);
+			EngineHost.Frame();
+		}
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "MainMenu_working", 1000));
 	}
 
