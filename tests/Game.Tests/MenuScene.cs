@@ -145,6 +145,10 @@ public static class MenuScene
 			string ext = "Theme0" + t + "_exterior";
 			Make(world, ext + ":MeshRenderer,BoxCollider", ext + "/plane_glow:MeshRenderer", ext + "/plane_back:MeshRenderer",
 				ext + "/Theme0" + t + "_light");
+			// On the strip, 350 apart with theme 1 before the camera; its box takes the tap.
+			Transform house = world.transform.Find(ext);
+			house.position = new Vector3(350 * (t - 1), 0, 0);
+			house.GetComponent<BoxCollider>().size = new Vector3(200, 200, 20);
 			for (int s = 1; s <= 24; s++)
 			{
 				string door = "Stages/" + (s <= 20 ? "T" : "TB") + t.ToString("00") + "S" + s.ToString("00");

@@ -41,7 +41,11 @@ public class MenuTests
 		var cp = EnterMenu(firstEntry);
 		Click("ControlUIPanels", "MainToThemeSelect");
 		Wait(1.1f);
-		Find("Mansions").SendMessage("ChangeThemeByClick", "Theme01_exterior");
+		// A finger taps theme 1's mansion where the main camera shows it.
+		Vector3 at = Camera.main.WorldToScreenPoint(Find("Theme01_exterior").transform.position);
+		Input.SetTouches(new Touch(new Vector2(at.x, at.y), TouchPhase.Began));
+		EngineHost.Frame();
+		Input.SetTouches(new Touch(new Vector2(at.x, at.y), TouchPhase.Ended));
 		EngineHost.RunFrames(2);
 		Assert.Equal(State.STAGES, cp.GetSceneState());
 		return cp;
