@@ -96,13 +96,19 @@ public class ToolTests
 
 	// ------------------------------------------------------------------ the engine's part
 
-	/// <summary>The MapTool scene: the tool, its room prefab, background, background picker and room window.</summary>
+	/// <summary>The MapTool scene: the main camera, the tool, its room prefab, background, background picker and room window.</summary>
 	static void BuildMapTool()
 	{
 		Transform scene = Go(null, "MapToolScene").transform;
 		scene.gameObject.SetActive(false);
 
+		GameObject camera = MainCamera(scene, typeof(Camera));
+		camera.transform.position = new Vector3(0, 0, -80);
+		camera.GetComponent<Camera>().orthographicSize = 40;
 		var room = Prefab("MapTool/Room", typeof(BoxCollider), typeof(RoomTool));
+		// The room's box covers its cell, on the layer the tool's ray for items leaves out.
+		room.layer = LayerMask.NameToLayer("room");
+		room.GetComponent<BoxCollider>().size = new Vector3(Room.ROOMWIDTH, Room.ROOMHEIGHT, 1);
 		Go(room.transform, "RoomBG", typeof(MeshRenderer));
 		var tool = room.GetComponent<RoomTool>();
 		Func<string, int, GameObject[]> walls = (side, n) => Enumerable.Range(0, n).Select(i => Go(room.transform, side + i)).ToArray();
@@ -243,7 +249,14 @@ public class ToolTests
 			var mapTool = OpenMapTool(out file);
 
 			// Two rooms side by side: Ann in room 1 under a wall, the exit and a gold key in room 2.
-			Press("+", "0,0", "X", " ANN", "Create", "1,0", " EXIT", "Key", "Create", "Save");
+			Press("+", "0,0", "X", " ANN", "Create", "1,0", " EXIT", "Create");
+			// Room 2, clicked with the mouse (clear of its phone), opens in the room window for its key.
+			Input.mousePosition = Camera.main.WorldToScreenPoint(GameObject.Find("Room02").transform.position + new Vector3(4, 4, 0));
+			Input.SetMouseButton(0, true);
+			EngineHost.Frame();
+			Input.SetMouseButton(0, false);
+			EngineHost.Frame();
+			Press("Key", "X ", "Save");
 			byte[] saved = File.ReadAllBytes(file);
 			var map = new MapTemplate(1, 1, 4);
 			Assert.True(map.LoadStage());
