@@ -73,6 +73,7 @@ public static class StageScene
 	{
 		GameObject ann = Prefab("HeroCostume/InGame/Ann", typeof(Character), typeof(CharacterController));
 		ann.tag = "Player";
+		ann.layer = LayerMask.NameToLayer("character");
 		Go(ann.transform, "ann_ani", typeof(Animation), typeof(LODGroup));
 		Transform costume = Prefab("HeroCostume/InGame/pajamas").transform;
 		var body = costume.gameObject.AddComponent<CostumeBody>();
@@ -98,7 +99,6 @@ public static class StageScene
 		for (int k = 0; k < 3; k++)	// the gold, silver and bronze keys
 		{
 			Go(objects[3 + k].transform, "key_glow_plane", typeof(MeshRenderer));
-			objects[3 + k].AddComponent<BoxCollider>();
 			objects[3 + k].AddComponent<Key>().KeyType = k;
 		}
 		Go(objects[10].transform, "exit_ani", typeof(Animation));
@@ -113,7 +113,15 @@ public static class StageScene
 		Go(vent, "ventilator_ani", typeof(Animation));
 		Go(ventSwitch, "ventilator_02_ani", typeof(Animation));
 		Go(vent, "gas/gas2", typeof(ParticleSystem));
-		Go(vent, "gas", typeof(ParticleSystem), typeof(BoxCollider), typeof(PoisonGas));
+		BoxCollider gas = Go(vent, "gas", typeof(ParticleSystem), typeof(BoxCollider), typeof(PoisonGas)).GetComponent<BoxCollider>();
+		gas.isTrigger = true;	// a room's size; PoisonGas.Start puts it at the room's centre
+		gas.size = new Vector3(Room.ROOMWIDTH, Room.ROOMHEIGHT, 6);
+		// Each object is touched on the touchObject layer, inside its room's box.
+		foreach (GameObject o in objects)
+		{
+			o.AddComponent<BoxCollider>().size = new Vector3(3, 5, 2);
+			o.layer = LayerMask.NameToLayer("touchObject");
+		}
 		vent.gameObject.AddComponent<Ventilator>().objectColors = new[] { Color.red };
 		ventSwitch.gameObject.AddComponent<VentilatorSwitch>().objectColors = new[] { Color.red };
 		factory.InappObject = Blanks("inapp", 2);
@@ -138,18 +146,27 @@ public static class StageScene
 		return go.GetComponent<T>() ?? go.AddComponent<T>();
 	}
 
-	/// <summary>A stage room: its arrows (moves in the order up, right, down, left), background pieces and barrier walls.</summary>
+	/// <summary>
+	/// A stage room: its box on the room layer (its objects and the heroine inside it), its arrows in
+	/// front of it (moves in the order up, right, down, left, by their sides; the rotations by the top
+	/// corners), background pieces and barrier walls.
+	/// </summary>
 	static GameObject RoomPrefab()
 	{
 		GameObject room = Prefab("test/room");
+		room.layer = LayerMask.NameToLayer("room");
+		room.AddComponent<BoxCollider>().size = new Vector3(Room.ROOMWIDTH, Room.ROOMHEIGHT, 10);
 		Transform r = room.transform;
 		Go(r, "Main");
 		var arrows = C<RoomControlArrow>(r, "Arrows");
 		var types = new[] { RoomUIArrow.TYPEARROW.MOVE_UP, RoomUIArrow.TYPEARROW.MOVE_RIGHT, RoomUIArrow.TYPEARROW.MOVE_DOWN,
 			RoomUIArrow.TYPEARROW.MOVE_LEFT, RoomUIArrow.TYPEARROW.ROTATE_RIGHT, RoomUIArrow.TYPEARROW.ROTATE_LEFT };
-		var all = types.Select(type =>
+		var at = new[] { new Vector3(0, 7, -6), new Vector3(6.5f, 0, -6), new Vector3(0, -7, -6), new Vector3(-6.5f, 0, -6), new Vector3(6, 7, -6), new Vector3(-6, 7, -6) };
+		var all = types.Select((type, i) =>
 		{
 			GameObject a = Go(arrows.transform, type.ToString(), typeof(BoxCollider));
+			a.transform.localPosition = at[i];
+			a.GetComponent<BoxCollider>().size = new Vector3(3, 3, 1);
 			if ((int)type < 4)
 				foreach (string part in new[] { "arrow1", "arrow2", "circle" }) Go(a.transform, part, typeof(MeshRenderer));
 			a.AddComponent<RoomUIArrow>().arrowType = type;
@@ -171,9 +188,15 @@ public static class StageScene
 		return room;
 	}
 
+	// A wall tagged Wall, its box along its side (up, right, down, left by index).
 	static GameObject WallPrefab(int index)
 	{
 		GameObject wall = Prefab("test/wall" + index);
+		wall.tag = "Wall";
+		int side = (index - 1) / 3;
+		var box = wall.AddComponent<BoxCollider>();
+		box.center = side % 2 == 0 ? new Vector3(0, side == 0 ? 9 : -9, 0) : new Vector3(side == 1 ? 8 : -8, 0, 0);
+		box.size = side % 2 == 0 ? new Vector3(Room.ROOMWIDTH, 1, 10) : new Vector3(1, Room.ROOMHEIGHT, 10);
 		for (int i = 0; i < 3; i++) Go(wall.transform, "wall_" + i, typeof(MeshRenderer));
 		wall.AddComponent<WallState>().wallType = (RoomWallType)((index - 1) % 3 + 1);
 		return wall;
@@ -197,14 +220,19 @@ public static class StageScene
 		new GameObject("LoadingScene").AddComponent<LoadingSceneAni>();
 	}
 
-	/// <summary>theme01: the frame art (tagged BackGround) and the stage's camera.</summary>
+	/// <summary>
+	/// theme01: the frame art (tagged BackGround) and the stage's camera, in front of the map's centre
+	/// (the rooms stand about z 0) with the whole map in view.
+	/// </summary>
 	public static void Theme01()
 	{
 		GameObject bg = Go(null, "BackGround");
 		bg.tag = "BackGround";
 		foreach (string side in new[] { "L", "R", "U", "D" }) Go(bg.transform, "BGWalls1/BGWall_" + side);
 		bg.AddComponent<BackGroundArt>();
-		MainCamera(null, typeof(Camera), typeof(CameraControl));
+		GameObject cam = MainCamera(null, typeof(Camera), typeof(CameraControl));
+		cam.transform.position = new Vector3(0, 0, -100);
+		cam.camera.orthographicSize = 40;
 	}
 
 	/// <summary>GamePlay's popups (inactive, with their labels) under ui, and PopupMessage, which finds them.</summary>
