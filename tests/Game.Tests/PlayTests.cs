@@ -47,7 +47,7 @@ public class PlayTests
 		GameObject ui = Go(null, "UI");
 		ui.SetActive(false);
 		Transform u = ui.transform;
-		Go(u, "Camera", typeof(Camera), typeof(UICamera));
+		Go(u, "Camera", typeof(Camera), typeof(UICamera)).transform.localPosition = new Vector3(0, 0, -10);
 
 		// Popups and panels first: the managers find them in Awake.
 		Popups(u);
@@ -148,10 +148,12 @@ public class PlayTests
 		Label(u, "talk_bubble/DialogBox");
 		C<Talk_Bubble>(u, "talk_bubble");
 
-		GameObject gear = Go(u, "Anchor/Gear", typeof(EventManager));
+		// The pause gear and the lamp, in the top corners.
+		GameObject gear = Button(u, "Anchor/Gear", "UI_Pause", 7, typeof(EventManager));
+		Go(gear.transform, "gear03_highlight", typeof(MeshRenderer));
 		var inGameUI = gear.AddComponent<InGameUI>();
 		inGameUI.uiCamera = u.Find("Camera").camera;
-		inGameUI.buttonLamp = Go(u, "Anchor/lamp", typeof(Animation));
+		inGameUI.buttonLamp = Button(u, "Anchor/lamp", "UI_Lamp", -7, typeof(Animation));
 		inGameUI.uiKeyHolder = keyHolder;
 		inGameUI.uiCouter = roomCounter;
 		inGameUI.lightMesh = Go(u, "Anchor/light", typeof(MeshRenderer)).renderer;
@@ -164,19 +166,45 @@ public class PlayTests
 		new GameObject("RoomsStageMain").AddComponent<RoomsStageMain>();
 	}
 
+	// A UI button: its box on the UI layer, tagged as InGameUI reads it, at the top of the UI camera's view.
+	static GameObject Button(Transform ui, string path, string tag, float x, Type comp)
+	{
+		GameObject b = Go(ui, path, comp, typeof(BoxCollider));
+		b.tag = tag;
+		b.layer = LayerMask.NameToLayer("UI");
+		b.transform.localPosition = new Vector3(x, 4, 0);
+		b.GetComponent<BoxCollider>().size = new Vector3(2, 2, 1);
+		return b;
+	}
+
 	// ------------------------------------------------------------------ helpers
+
+	// A finger on the screen point of a spot, through the stage's camera unless another is given.
+	static void Finger(Vector3 spot, TouchPhase phase, Camera cam = null)
+	{
+		Vector3 p = (cam ?? Camera.main).WorldToScreenPoint(spot);
+		Input.SetTouches(new Touch(new Vector2(p.x, p.y), phase));
+		EngineHost.Frame();
+	}
+
+	static void Tap(Vector3 spot, Camera cam = null)
+	{
+		Finger(spot, TouchPhase.Began, cam);
+		Finger(spot, TouchPhase.Ended, cam);
+	}
 
 	static Room RoomAt(GameContext gc, int x, int y)
 	{
 		return RoomManager.GetInstance[gc.stage.rooms[x, y]];
 	}
 
-	// The room's arrow of that kind: shown or not (Room's grid rule), and pressed when shown.
+	// The room's arrow of that kind: shown or not (Room's grid rule), and tapped when shown.
 	static bool Arrow(Room room, RoomUIArrow.TYPEARROW type, bool press = true)
 	{
 		RoomUIArrow arrow = room.roomArrow.GetComponentsInChildren<RoomUIArrow>(true).First(a => a.arrowType == type);
-		if (arrow.gameObject.activeSelf && press) arrow.RoomArrow();
-		return arrow.gameObject.activeSelf;
+		bool shown = arrow.gameObject.activeSelf;
+		if (shown && press) Tap(arrow.transform.position);
+		return shown;
 	}
 
 	// Her room slides next to B, then she walks into B and out by the exit door.
@@ -185,8 +213,7 @@ public class PlayTests
 		Room a = RoomAt(gc, 0, 0), b = RoomAt(gc, 2, 0);
 		Assert.True(Arrow(a, RoomUIArrow.TYPEARROW.MOVE_RIGHT));
 		Settle(gc);
-		GameObject exit = b.GetRoomObject(RoomObject.ObjectType.Exit);
-		gc.stage.mainCharacter.TouchRoom(exit.transform.position, b, exit);
+		Tap(b.GetRoomObject(RoomObject.ObjectType.Exit).transform.position);
 		Assert.True(EngineHost.RunUntil(() => !gc.isGameStart, 900));
 	}
 
