@@ -253,15 +253,15 @@ public class PlayTests
 		save.AddRoomMoveCount(399);
 		Room a = RoomAt(gc, 0, 0), c = RoomAt(gc, 0, 1), b = RoomAt(gc, 2, 1);
 		Character ann = gc.stage.mainCharacter;
-		GameObject exit = b.GetRoomObject(RoomObject.ObjectType.Exit);
+		Vector3 exit = b.GetRoomObject(RoomObject.ObjectType.Exit).transform.position;
 
 		// No passage leads to B yet: she finds no way there.
-		ann.TouchRoom(exit.transform.position, b, exit);
+		Tap(exit);
 		Assert.True(EngineHost.RunUntil(() => ann.State == CharacterState.LadderMiss, 300));
 		Assert.Same(a, RoomManager.GetInstance.GetFocusRoom());
 
 		// She climbs A's ladder into C; C may only slide into the empty cell beside it: one move.
-		ann.TouchRoom(c.transform.position, c, null);
+		Tap(c.transform.position);
 		Assert.True(EngineHost.RunUntil(() => ann.State == CharacterState.Stop && RoomManager.GetInstance.GetFocusRoom() == c, 600));
 		EngineHost.RunFrames(2);
 		Assert.False(Arrow(c, RoomUIArrow.TYPEARROW.MOVE_LEFT, false));
@@ -274,7 +274,7 @@ public class PlayTests
 		Assert.False(Arrow(c, RoomUIArrow.TYPEARROW.MOVE_RIGHT, false));
 
 		// The passage to B is open now: she walks through and out by the exit door.
-		ann.TouchRoom(exit.transform.position, b, exit);
+		Tap(exit);
 		Assert.True(EngineHost.RunUntil(() => ann.State == CharacterState.Exit, 600));
 		Assert.Same(b, RoomManager.GetInstance.GetFocusRoom());
 		Assert.True(EngineHost.RunUntil(() => !gc.isGameStart, 300));
