@@ -500,23 +500,30 @@ public class PlayTests
 	public void LampShowsTheMapAndPauseResumesOrLeaves()
 	{
 		GameContext gc = Play(3);
-		GameObject gear = GameObject.Find("Gear");
+		var gear = GameObject.Find("Gear").GetComponent<InGameUI>();
+		Vector3 lamp = gear.buttonLamp.transform.position;
 		var pm = GameObject.Find("ControlPanels").GetComponent<InGameUIPanelManager>();
 		Character ann = gc.stage.mainCharacter;
 		Room a = RoomAt(gc, 0, 0);
+		// The gear, once it is back in place and its buttons wake.
+		Action pause = () =>
+		{
+			Assert.True(EngineHost.RunUntil(() => gc.UIButtonController.ButtonEnabled && gear.enabled, 600));
+			Tap(gear.transform.position, gear.uiCamera);
+		};
 
 		// Held lamp: the walls hide, the goal guides show, she lifts the lamp; released, all back.
-		gear.SendMessage("ViewMap", true);
+		Finger(lamp, TouchPhase.Began, gear.uiCamera);
+		EngineHost.RunFrames(5);
 		Assert.All(a.GetComponentsInChildren<WallState>(true), w => Assert.False(w.gameObject.activeSelf));
 		Assert.NotNull(GameObject.Find("EmptyBG00"));
 		Assert.Equal(CharacterState.UseLamp, ann.State);
-		gear.SendMessage("ViewMap", false);
+		Finger(lamp, TouchPhase.Ended, gear.uiCamera);
 		Assert.All(a.GetComponentsInChildren<WallState>(true), w => Assert.True(w.gameObject.activeSelf));
 		Assert.Null(GameObject.Find("EmptyBG00"));
 
 		// Pause stops her and the game; resume gives them back.
-		Assert.True(EngineHost.RunUntil(() => gc.UIButtonController.ButtonEnabled, 600));
-		gear.SendMessage("Pause");
+		pause();
 		Assert.True(gc.IsPause);
 		Assert.False(ann.enabled);
 		Assert.NotNull(GameObject.Find("PauseMenuPanel"));
@@ -527,8 +534,7 @@ public class PlayTests
 		Assert.Equal(InGameUIPanelManager.UIState.PLAY, pm.state);
 
 		// Paused, Restart (and Yes on its popup) builds the stage again.
-		Assert.True(EngineHost.RunUntil(() => gc.UIButtonController.ButtonEnabled, 600));
-		gear.SendMessage("Pause");
+		pause();
 		Assert.True(EngineHost.RunUntil(() => gc.UIButtonController.ButtonEnabled, 600));
 		GameObject replay = GameObject.Find("UI").transform.Find("ReplayPopup").gameObject;
 		replay.SetActive(true);
@@ -540,8 +546,7 @@ public class PlayTests
 		Assert.Equal(2, RoomManager.GetInstance.GetRoomCount());
 
 		// Paused again, she leaves to the level select: the stage goes and the menu loads.
-		Assert.True(EngineHost.RunUntil(() => gc.UIButtonController.ButtonEnabled, 600));
-		gear.SendMessage("Pause");
+		pause();
 		Assert.True(EngineHost.RunUntil(() => gc.UIButtonController.ButtonEnabled, 600));
 		pm.PaseMenuLevelSelect();
 		Assert.Null(gc.stage);
