@@ -397,10 +397,14 @@ public class PlayTests
 		Settle(gc);
 		Assert.Equal(1, a.positionX);
 
-		// Poison gas in her room: she holds her breath, then dies, which fails the stage too.
+		// Poison gas fills her room A from before play began: she steps into B (away from its exit)
+		// and back into the gas; she holds her breath, then dies, which fails the stage too.
 		Character ann = gc.stage.mainCharacter;
-		a.GetComponentInChildren<PoisonGas>().SendMessage("OnTriggerEnter", ann.collider);
-		Assert.True(EngineHost.RunUntil(() => ann.State == CharacterState.Die, 200));
+		Room b = RoomAt(gc, 2, 0);
+		Tap(b.transform.position - new Vector3(5, 0, 0));
+		Assert.True(EngineHost.RunUntil(() => RoomManager.GetInstance.GetFocusRoom() == b && ann.State == CharacterState.Stop, 600));
+		Tap(a.transform.position);
+		Assert.True(EngineHost.RunUntil(() => ann.State == CharacterState.Die, 300));
 		Assert.True(EngineHost.RunUntil(() => GameObject.Find("FailedPanel") != null, 600));
 		Assert.Equal(2, save.GetGameOverCount());
 		Assert.Empty(EngineHost.Errors);
