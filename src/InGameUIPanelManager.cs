@@ -62,6 +62,7 @@ public class InGameUIPanelManager : UIPanelManager
             {
                 DeactivateUiPanel("PauseMenuPanel");
                 instance.IsPause = false;
+                instance.stage.mainCharacter.enabled = true;
                 // Camera tweens were paused when the menu opened, so they must be resumed here or
                 // the camera stays frozen after the pause closes.
                 iTween.Resume(Camera.main.gameObject);

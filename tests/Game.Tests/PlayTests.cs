@@ -47,7 +47,7 @@ public class PlayTests
 		GameObject ui = Go(null, "UI");
 		ui.SetActive(false);
 		Transform u = ui.transform;
-		Go(u, "Camera", typeof(Camera), typeof(UICamera));
+		Go(u, "Camera", typeof(Camera), typeof(UICamera)).transform.localPosition = new Vector3(0, 0, -10);
 
 		// Popups and panels first: the managers find them in Awake.
 		Popups(u);
@@ -148,10 +148,12 @@ public class PlayTests
 		Label(u, "talk_bubble/DialogBox");
 		C<Talk_Bubble>(u, "talk_bubble");
 
-		GameObject gear = Go(u, "Anchor/Gear", typeof(EventManager));
+		// The pause gear and the lamp, in the top corners.
+		GameObject gear = Button(u, "Anchor/Gear", "UI_Pause", 7, typeof(EventManager));
+		Go(gear.transform, "gear03_highlight", typeof(MeshRenderer));
 		var inGameUI = gear.AddComponent<InGameUI>();
 		inGameUI.uiCamera = u.Find("Camera").camera;
-		inGameUI.buttonLamp = Go(u, "Anchor/lamp", typeof(Animation));
+		inGameUI.buttonLamp = Button(u, "Anchor/lamp", "UI_Lamp", -7, typeof(Animation));
 		inGameUI.uiKeyHolder = keyHolder;
 		inGameUI.uiCouter = roomCounter;
 		inGameUI.lightMesh = Go(u, "Anchor/light", typeof(MeshRenderer)).renderer;
@@ -164,19 +166,45 @@ public class PlayTests
 		new GameObject("RoomsStageMain").AddComponent<RoomsStageMain>();
 	}
 
+	// A UI button: its box on the UI layer, tagged as InGameUI reads it, at the top of the UI camera's view.
+	static GameObject Button(Transform ui, string path, string tag, float x, Type comp)
+	{
+		GameObject b = Go(ui, path, comp, typeof(BoxCollider));
+		b.tag = tag;
+		b.layer = LayerMask.NameToLayer("UI");
+		b.transform.localPosition = new Vector3(x, 4, 0);
+		b.GetComponent<BoxCollider>().size = new Vector3(2, 2, 1);
+		return b;
+	}
+
 	// ------------------------------------------------------------------ helpers
+
+	// A finger on the screen point of a spot, through the stage's camera unless another is given.
+	static void Finger(Vector3 spot, TouchPhase phase, Camera cam = null)
+	{
+		Vector3 p = (cam ?? Camera.main).WorldToScreenPoint(spot);
+		Input.SetTouches(new Touch(new Vector2(p.x, p.y), phase));
+		EngineHost.Frame();
+	}
+
+	static void Tap(Vector3 spot, Camera cam = null)
+	{
+		Finger(spot, TouchPhase.Began, cam);
+		Finger(spot, TouchPhase.Ended, cam);
+	}
 
 	static Room RoomAt(GameContext gc, int x, int y)
 	{
 		return RoomManager.GetInstance[gc.stage.rooms[x, y]];
 	}
 
-	// The room's arrow of that kind: shown or not (Room's grid rule), and pressed when shown.
+	// The room's arrow of that kind: shown or not (Room's grid rule), and tapped when shown.
 	static bool Arrow(Room room, RoomUIArrow.TYPEARROW type, bool press = true)
 	{
 		RoomUIArrow arrow = room.roomArrow.GetComponentsInChildren<RoomUIArrow>(true).First(a => a.arrowType == type);
-		if (arrow.gameObject.activeSelf && press) arrow.RoomArrow();
-		return arrow.gameObject.activeSelf;
+		bool shown = arrow.gameObject.activeSelf;
+		if (shown && press) Tap(arrow.transform.position);
+		return shown;
 	}
 
 	// Her room slides next to B, then she walks into B and out by the exit door.
@@ -185,8 +213,7 @@ public class PlayTests
 		Room a = RoomAt(gc, 0, 0), b = RoomAt(gc, 2, 0);
 		Assert.True(Arrow(a, RoomUIArrow.TYPEARROW.MOVE_RIGHT));
 		Settle(gc);
-		GameObject exit = b.GetRoomObject(RoomObject.ObjectType.Exit);
-		gc.stage.mainCharacter.TouchRoom(exit.transform.position, b, exit);
+		Tap(b.GetRoomObject(RoomObject.ObjectType.Exit).transform.position);
 		Assert.True(EngineHost.RunUntil(() => !gc.isGameStart, 900));
 	}
 
@@ -226,15 +253,15 @@ public class PlayTests
 		save.AddRoomMoveCount(399);
 		Room a = RoomAt(gc, 0, 0), c = RoomAt(gc, 0, 1), b = RoomAt(gc, 2, 1);
 		Character ann = gc.stage.mainCharacter;
-		GameObject exit = b.GetRoomObject(RoomObject.ObjectType.Exit);
+		Vector3 exit = b.GetRoomObject(RoomObject.ObjectType.Exit).transform.position;
 
 		// No passage leads to B yet: she finds no way there.
-		ann.TouchRoom(exit.transform.position, b, exit);
+		Tap(exit);
 		Assert.True(EngineHost.RunUntil(() => ann.State == CharacterState.LadderMiss, 300));
 		Assert.Same(a, RoomManager.GetInstance.GetFocusRoom());
 
 		// She climbs A's ladder into C; C may only slide into the empty cell beside it: one move.
-		ann.TouchRoom(c.transform.position, c, null);
+		Tap(c.transform.position);
 		Assert.True(EngineHost.RunUntil(() => ann.State == CharacterState.Stop && RoomManager.GetInstance.GetFocusRoom() == c, 600));
 		EngineHost.RunFrames(2);
 		Assert.False(Arrow(c, RoomUIArrow.TYPEARROW.MOVE_LEFT, false));
@@ -247,7 +274,7 @@ public class PlayTests
 		Assert.False(Arrow(c, RoomUIArrow.TYPEARROW.MOVE_RIGHT, false));
 
 		// The passage to B is open now: she walks through and out by the exit door.
-		ann.TouchRoom(exit.transform.position, b, exit);
+		Tap(exit);
 		Assert.True(EngineHost.RunUntil(() => ann.State == CharacterState.Exit, 600));
 		Assert.Same(b, RoomManager.GetInstance.GetFocusRoom());
 		Assert.True(EngineHost.RunUntil(() => !gc.isGameStart, 300));
@@ -370,10 +397,14 @@ public class PlayTests
 		Settle(gc);
 		Assert.Equal(1, a.positionX);
 
-		// Poison gas in her room: she holds her breath, then dies, which fails the stage too.
+		// Poison gas fills her room A from before play began: she steps into B (away from its exit)
+		// and back into the gas; she holds her breath, then dies, which fails the stage too.
 		Character ann = gc.stage.mainCharacter;
-		a.GetComponentInChildren<PoisonGas>().SendMessage("OnTriggerEnter", ann.collider);
-		Assert.True(EngineHost.RunUntil(() => ann.State == CharacterState.Die, 200));
+		Room b = RoomAt(gc, 2, 0);
+		Tap(b.transform.position - new Vector3(5, 0, 0));
+		Assert.True(EngineHost.RunUntil(() => RoomManager.GetInstance.GetFocusRoom() == b && ann.State == CharacterState.Stop, 600));
+		Tap(a.transform.position);
+		Assert.True(EngineHost.RunUntil(() => ann.State == CharacterState.Die, 300));
 		Assert.True(EngineHost.RunUntil(() => GameObject.Find("FailedPanel") != null, 600));
 		Assert.Equal(2, save.GetGameOverCount());
 		Assert.Empty(EngineHost.Errors);
@@ -473,24 +504,30 @@ public class PlayTests
 	public void LampShowsTheMapAndPauseResumesOrLeaves()
 	{
 		GameContext gc = Play(3);
-		GameObject gear = GameObject.Find("Gear");
+		var gear = GameObject.Find("Gear").GetComponent<InGameUI>();
+		Vector3 lamp = gear.buttonLamp.transform.position;
 		var pm = GameObject.Find("ControlPanels").GetComponent<InGameUIPanelManager>();
 		Character ann = gc.stage.mainCharacter;
 		Room a = RoomAt(gc, 0, 0);
+		// The gear, once it is back in place and its buttons wake.
+		Action pause = () =>
+		{
+			Assert.True(EngineHost.RunUntil(() => gc.UIButtonController.ButtonEnabled && gear.enabled, 600));
+			Tap(gear.transform.position, gear.uiCamera);
+		};
 
 		// Held lamp: the walls hide, the goal guides show, she lifts the lamp; released, all back.
-		gear.SendMessage("ViewMap", true);
+		Finger(lamp, TouchPhase.Began, gear.uiCamera);
+		EngineHost.RunFrames(5);
 		Assert.All(a.GetComponentsInChildren<WallState>(true), w => Assert.False(w.gameObject.activeSelf));
 		Assert.NotNull(GameObject.Find("EmptyBG00"));
 		Assert.Equal(CharacterState.UseLamp, ann.State);
-		gear.SendMessage("ViewMap", false);
+		Finger(lamp, TouchPhase.Ended, gear.uiCamera);
 		Assert.All(a.GetComponentsInChildren<WallState>(true), w => Assert.True(w.gameObject.activeSelf));
 		Assert.Null(GameObject.Find("EmptyBG00"));
 
-		// The back key pauses, which stops her and the game; resume gives them back.
-		Assert.True(EngineHost.RunUntil(() => gc.UIButtonController.ButtonEnabled, 600));
-		Input.PressKey(KeyCode.Escape);
-		EngineHost.Frame();
+		// Pause stops her and the game; resume gives them back.
+		pause();
 		Assert.True(gc.IsPause);
 		Assert.False(ann.enabled);
 		Assert.NotNull(GameObject.Find("PauseMenuPanel"));
@@ -500,9 +537,18 @@ public class PlayTests
 		Assert.True(ann.enabled);
 		Assert.Equal(InGameUIPanelManager.UIState.PLAY, pm.state);
 
+		// The back key pauses too, and pressed again resumes.
+		Assert.True(EngineHost.RunUntil(() => gc.UIButtonController.ButtonEnabled && gear.enabled, 600));
+		Input.PressKey(KeyCode.Escape);
+		EngineHost.Frame();
+		Assert.True(gc.IsPause && !ann.enabled);
+		Input.PressKey(KeyCode.Escape);
+		EngineHost.Frame();
+		Assert.False(gc.IsPause);
+		Assert.True(ann.enabled);
+
 		// Paused, Restart (and Yes on its popup) builds the stage again.
-		Assert.True(EngineHost.RunUntil(() => gc.UIButtonController.ButtonEnabled, 600));
-		gear.SendMessage("Pause");
+		pause();
 		Assert.True(EngineHost.RunUntil(() => gc.UIButtonController.ButtonEnabled, 600));
 		GameObject replay = GameObject.Find("UI").transform.Find("ReplayPopup").gameObject;
 		replay.SetActive(true);
@@ -514,8 +560,7 @@ public class PlayTests
 		Assert.Equal(2, RoomManager.GetInstance.GetRoomCount());
 
 		// Paused again, she leaves to the level select: the stage goes and the menu loads.
-		Assert.True(EngineHost.RunUntil(() => gc.UIButtonController.ButtonEnabled, 600));
-		gear.SendMessage("Pause");
+		pause();
 		Assert.True(EngineHost.RunUntil(() => gc.UIButtonController.ButtonEnabled, 600));
 		pm.PaseMenuLevelSelect();
 		Assert.Null(gc.stage);
