@@ -60,6 +60,9 @@ public class WodenDoll : MonoBehaviour
 		yield return new WaitForSeconds(awakeTime);
 
 		DollInitialAnimation = false;
+		// The focus room and the heroine, turned off when the parts joined (WodenDollBody), take input again.
+		RoomManager.GetInstance.GetFocusRoom().enabled = true;
+		GameContext.GetInstance.stage.mainCharacter.enabled = true;
 		if (state == WodenDollState.Awake)
 		{
 			state = WodenDollState.Idle;
