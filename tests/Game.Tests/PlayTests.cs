@@ -4,10 +4,11 @@ using UnityEngine;
 using Xunit;
 using static StageScene;
 
-// Jobs 7-13 (playing a stage) on the maps data/map/theme1stage{01,02,03,04,11,22}_{1-3} (written by
+// Jobs 7-13 (playing a stage) on the maps data/map/theme1stage{01,02,03,04,05,11,22}_{1-3} (written by
 // MapTemplate.CreateStage, the three variants alike). 02, 11 and 22: a 3x1 corridor, the heroine's
 // room A at (0,0), the exit room B at (2,0), an empty cell between. 03: the same on a 3x2 grid with
-// walls (A cracked above, gold on the left; B gold-locked on the left). 01 and 04: see their tests.
+// walls (A cracked above, gold on the left; B gold-locked on the left). 05: 02 with the six doll parts
+// in A. 01 and 04: see their tests.
 // The test plays the engine: it loads the GamePlay scene as LoadingSceneAni does and builds, in the
 // SceneLoaded handler, the objects the code finds by name; StageScene holds the boot objects, the
 // assets (each prefab with the components looked for), the Loading and theme01 scenes and the popups.
@@ -151,7 +152,7 @@ public class PlayTests
 		GameObject gear = Go(u, "Anchor/Gear", typeof(EventManager));
 		var inGameUI = gear.AddComponent<InGameUI>();
 		inGameUI.uiCamera = u.Find("Camera").camera;
-		inGameUI.buttonLamp = Go(u, "Anchor/lamp", typeof(Animation));
+		inGameUI.buttonLamp = Go(u, "Anchor/lamp", typeof(Animation), typeof(BoxCollider));
 		inGameUI.uiKeyHolder = keyHolder;
 		inGameUI.uiCouter = roomCounter;
 		inGameUI.lightMesh = Go(u, "Anchor/light", typeof(MeshRenderer)).renderer;
@@ -548,6 +549,27 @@ public class PlayTests
 		Assert.True(EngineHost.RunUntil(() => dialog.text != "", 600));
 		Assert.Equal("I have to find the way out.", dialog.text);
 		Assert.Same(b, RoomManager.GetInstance.GetFocusRoom());
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void CompletedDollRisesAndTheStageGoesOnToItsClear()
+	{
+		// theme1stage05: stage 02's corridor with the six doll parts in her room A.
+		GameContext gc = Play(5);
+		Character ann = gc.stage.mainCharacter;
+
+		// The parts join on the body and the doll rises; till it stands she and her room take no input.
+		Assert.True(EngineHost.RunUntil(() => gc.stage.marionette != null, 600));
+		Assert.Null(gc.stage.dollBody);
+		Assert.False(ann.enabled);
+		WodenDoll doll = gc.stage.marionette.GetComponent<WodenDoll>();
+		Assert.True(EngineHost.RunUntil(() => doll.State == WodenDollState.Idle, 600));
+		EngineHost.RunFrames(2);
+
+		// Then she goes on: her room slides to the exit room and she leaves by its door.
+		ReachExit(gc);
+		ToClearPanel();
 		Assert.Empty(EngineHost.Errors);
 	}
 

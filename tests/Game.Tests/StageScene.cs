@@ -123,6 +123,10 @@ public static class StageScene
 		factory.InappObject[1].AddComponent<BoxCollider>();
 		factory.InappObject[1].AddComponent<CellPhone>();
 		factory.WodenDoll = Blanks("doll", 7);
+		// The six doll parts (the body, part 2, pulls the others onto the frame, index 6) and the doll they rise as.
+		for (int p = 0; p < 6; p++)
+			factory.WodenDoll[p].AddComponent(p == 1 ? typeof(WodenDollBody) : typeof(WodenDollParts));
+		Go(Prefab("marionette", typeof(WodenDoll)).transform, "marionette_ani", typeof(Animation));
 
 		var fx = Boot<FXFactory>("FXFactory");
 		fx.RoomObjectEffects = Blanks("keyfx", 10);
