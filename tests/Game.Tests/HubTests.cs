@@ -244,7 +244,7 @@ public class HubTests
 		Assert.True(cp.InviteNotice.activeSelf);
 		Assert.False(page.GetComponent<InviteFriend>().ConfirmButton.activeSelf);
 		EngineHost.RunFrames(2);
-		Assert.Contains(EngineHost.Log, l => l.StartsWith("[C2SHub] AsyncRequest message/write") && l.Contains("700000003"));
+		Assert.Contains(EngineHost.Log, l => l.StartsWith("[C2SHub] AsyncRequest message/write") && l.Contains("700000003") && l.Contains("Alice invites you"));
 		Assert.Equal(1, SaveDataManager.GetInstance.GetInviteToFriendNumber());
 		Assert.Equal(",700000003", PlayerPrefs.GetString(MemberUid + "invitedHubFriend"));
 
