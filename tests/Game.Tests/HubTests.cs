@@ -199,6 +199,7 @@ public class HubTests
 		MenuScene.Click("SettingPanel", "ClickSave");
 		EngineHost.RunFrames(2);
 		Assert.True(cp.networkNotice.activeSelf);
+		Assert.Contains("hub account", cp.networkNotice.transform.Find("DialogBox").GetComponent<UILabel>().text);
 		Assert.DoesNotContain(EngineHost.Log, l => l.Contains("savedata"));
 	}
 
