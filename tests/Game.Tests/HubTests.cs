@@ -87,7 +87,6 @@ public static class Launch
 	public static ControlUIPanel OpenMenu()
 	{
 		if (GameServer.Notices.Count == 0) GameServer.Notices.Add(new[] { "Welcome to the mansion", "2026-12-13" });
-		EngineHost.Errors.Clear();   // the launch is checked on its own; Open checks the menu's load
 		MenuScene.Open();
 		ControlUIPanel cp = MenuScene.Get<ControlUIPanel>("ControlUIPanels");
 		MenuScene.Make(cp.CSNotice, "CSTitle:UILabel,SelectFont", "CSConfirm/Label:UILabel,SelectFont", "CS:UILabel");

@@ -97,7 +97,9 @@ public static class MenuScene
 		var fx = Named("FXFactory").AddComponent<FXFactory>();
 		fx.MainMenuUIEffects = new[] { Named("vanish"), Named("appear") };
 		foreach (var e in fx.MainMenuUIEffects) EngineHost.RegisterPrefab("fx/" + e.name, e);
-		Named("ObjectFactory").AddComponent<ObjectFactory>();
+		var objects = Named("ObjectFactory").AddComponent<ObjectFactory>();
+		// Its prefab arrays are empty, as a scene holds them where none is set.
+		objects.CharacterCore = objects.RoomComponent = objects.RoomsObject = objects.WodenDoll = objects.InappObject = new GameObject[0];
 		Named("PushManager").AddComponent<PushManager>();
 		Named("GMSManager").AddComponent<GMSManager>();
 		var tf = Named("TrophyFactory").AddComponent<TrophyFactory>();
