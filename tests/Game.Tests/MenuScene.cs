@@ -113,18 +113,14 @@ public static class MenuScene
 		EngineHost.RunFrames(1);
 	}
 
-	/// <summary>Loads MainMenu_working and builds it as it loads; runs frames until its Start calls ran.</summary>
+	/// <summary>Loads MainMenu_working and builds it as it loads; runs frames until its Start calls ran, with no engine error logged.</summary>
 	public static void Open()
 	{
 		EngineHost.SceneLoaded -= OnLoaded;
 		EngineHost.SceneLoaded += OnLoaded;
 		Application.LoadLevel("MainMenu_working");
 		EngineHost.RunFrames(3);
-		// ControlUIPanel's Awake starts GeneralPanel's bar fade, which needs GeneralPanel awake. The
-		// stand-in engine wakes a parent before its children, so that one fade finds no bar; it is
-		// the only error the load may give.
-		Xunit.Assert.All(EngineHost.Errors, e => Xunit.Assert.Contains("GeneralPanel.FadeBar", e.StackTrace));
-		EngineHost.Errors.Clear();
+		Xunit.Assert.Empty(EngineHost.Errors);
 	}
 
 	static void OnLoaded(string name) { if (name == "MainMenu_working") Build(); }
@@ -155,7 +151,13 @@ public static class MenuScene
 			}
 		}
 
+		// ControlUIPanel's Awake starts GeneralPanel's bar fade, and the engine wakes a parent before its
+		// children: GeneralPanel wakes first, with the bar, buttons and boards it reads in Awake; the rest is
+		// built under the root made inactive, and wakes with it.
 		var ui = Named("UI Root");
+		Make(ui, "UICamera", "ControlUIPanels", "BackButton:UIAnimation", "BackButton/Label:UILabel", "ShopButton:UIAnimation",
+			"ShopButton/GlowSprite", "CoinBoard:UIAnimation", "MainUI_bar:UIAnimation", "PuzzleBoard:UIAnimation",
+			"ControlUIPanels/GeneralPanel:GeneralPanel");
 		ui.SetActive(false);
 		Make(ui, "UICamera:Camera", "ControlUIPanels:ControlUIPanel", "ControlUIPanels/ThemePanel:ThemePanel",
 			"ControlUIPanels/ThemePanel/Mansions:ThemeSelect,UIAnimation", "ControlUIPanels/StageSelectPanel:StageSelectPanel",

@@ -371,7 +371,6 @@ public class ToolTests
 		Assert.True(EngineHost.RunUntil(() => (shown |= popup && popup.activeSelf) || backInTheItemShop(), 900));
 		Assert.False(shown);
 		Assert.Equal(remotes + 1, save.GetIapItemCount(IAPItem.RemoteGear));
-		// The menu's loads give the bar fade's one error each, as MenuScene.Open says.
-		Assert.All(EngineHost.Errors, e => Assert.Contains("GeneralPanel.FadeBar", e.StackTrace));
+		Assert.Empty(EngineHost.Errors);
 	}
 }
