@@ -62,14 +62,13 @@ public static class GameHost
 
 	/// <summary>
 	/// The game's start: the first scene, "Start", holds a GameObject with StartScene; frames run
-	/// until Intro is loaded. (StartScene is found by name, so that this helper builds while the
-	/// start path is still listed out of src/Game.csproj.)
+	/// until Intro is loaded.
 	/// </summary>
 	public static void Boot()
 	{
 		Application.LoadLevel("Start");
 		EngineHost.Frame();
-		new GameObject("StartScene").AddComponent(typeof(Singleton<>).Assembly.GetType("StartScene", true));
+		new GameObject("StartScene").AddComponent<StartScene>();
 		if (!EngineHost.RunUntil(() => Application.loadedLevelName == "Intro", 1000))
 			throw new InvalidOperationException("Intro was not reached: " + Application.loadedLevelName);
 	}
