@@ -87,7 +87,6 @@ public static class Launch
 	public static ControlUIPanel OpenMenu()
 	{
 		if (GameServer.Notices.Count == 0) GameServer.Notices.Add(new[] { "Welcome to the mansion", "2026-12-13" });
-		EngineHost.Errors.Clear();   // the launch is checked on its own; Open checks the menu's load
 		MenuScene.Open();
 		ControlUIPanel cp = MenuScene.Get<ControlUIPanel>("ControlUIPanels");
 		MenuScene.Make(cp.CSNotice, "CSTitle:UILabel,SelectFont", "CSConfirm/Label:UILabel,SelectFont", "CS:UILabel");
@@ -199,6 +198,7 @@ public class HubTests
 		MenuScene.Click("SettingPanel", "ClickSave");
 		EngineHost.RunFrames(2);
 		Assert.True(cp.networkNotice.activeSelf);
+		Assert.Contains("hub account", cp.networkNotice.transform.Find("DialogBox").GetComponent<UILabel>().text);
 		Assert.DoesNotContain(EngineHost.Log, l => l.Contains("savedata"));
 	}
 
@@ -244,7 +244,7 @@ public class HubTests
 		Assert.True(cp.InviteNotice.activeSelf);
 		Assert.False(page.GetComponent<InviteFriend>().ConfirmButton.activeSelf);
 		EngineHost.RunFrames(2);
-		Assert.Contains(EngineHost.Log, l => l.StartsWith("[C2SHub] AsyncRequest message/write") && l.Contains("700000003"));
+		Assert.Contains(EngineHost.Log, l => l.StartsWith("[C2SHub] AsyncRequest message/write") && l.Contains("700000003") && l.Contains("Alice invites you"));
 		Assert.Equal(1, SaveDataManager.GetInstance.GetInviteToFriendNumber());
 		Assert.Equal(",700000003", PlayerPrefs.GetString(MemberUid + "invitedHubFriend"));
 
