@@ -188,7 +188,7 @@ public class PlayTests
 		EngineHost.Frame();
 	}
 
-	static void Tap(Vector3 spot, Camera cam = null)
+	internal static void Tap(Vector3 spot, Camera cam = null)
 	{
 		Finger(spot, TouchPhase.Began, cam);
 		Finger(spot, TouchPhase.Ended, cam);
@@ -303,12 +303,12 @@ public class PlayTests
 		GameObject exit = d.GetRoomObject(RoomObject.ObjectType.Exit);
 		Func<CharacterState, bool> becomes = state => EngineHost.RunUntil(() => ann.State == state, 600);
 
-		ann.TouchRoom(b.transform.position, b, null);
+		Tap(b.transform.position);
 		Assert.True(becomes(CharacterState.FeelAha));
 		Assert.Same(a, rm.GetFocusRoom());
 
 		GameObject key = a.GetRoomObject(RoomObject.ObjectType.Key);
-		ann.TouchRoom(key.transform.position, a, key);
+		Tap(key.transform.position);
 		Assert.True(EngineHost.RunUntil(() => ann.IsGetKey(0), 600));
 		EngineHost.RunFrames(2);
 		Assert.Null(a.GetRoomObject(RoomObject.ObjectType.Key));
@@ -318,26 +318,26 @@ public class PlayTests
 		GameObject ventSwitch = a.GetRoomObject(RoomObject.ObjectType.VentilatorSwitch);
 		Ventilator fanB = b.GetComponentInChildren<Ventilator>(), fanD = d.GetComponentInChildren<Ventilator>();
 		Assert.True(fanB.IsExistGas && !fanD.IsExistGas);
-		ann.TouchRoom(ventSwitch.transform.position, a, ventSwitch);
+		Tap(ventSwitch.transform.position);
 		Assert.True(becomes(CharacterState.Ventilation));
 		Assert.True(!fanB.IsExistGas && fanD.IsExistGas);
 		Assert.True(becomes(CharacterState.Stop));
 
-		ann.TouchRoom(b.transform.position, b, null);
+		Tap(b.transform.position);
 		Assert.True(EngineHost.RunUntil(() => rm.GetFocusRoom() == b && ann.State == CharacterState.Stop, 600));
 		Assert.False(b.GetComponentInChildren<Door>().IsLock());
 
 		// The gold wall closes B to the right; the closet takes her through.
-		ann.TouchRoom(exit.transform.position, d, exit);
+		Tap(exit.transform.position);
 		Assert.True(becomes(CharacterState.FeelAha));
 		GameObject closet = b.GetRoomObject(RoomObject.ObjectType.Closet);
-		ann.TouchRoom(closet.transform.position, b, closet);
+		Tap(closet.transform.position);
 		Assert.True(becomes(CharacterState.ClosetEnter));
 		Assert.True(becomes(CharacterState.ClosetLeave));
 		Assert.Same(d, rm.GetFocusRoom());
 		Assert.True(becomes(CharacterState.Stop));
 
-		ann.TouchRoom(exit.transform.position, d, exit);
+		Tap(exit.transform.position);
 		Assert.True(becomes(CharacterState.Clear));
 		Assert.Empty(EngineHost.Errors);
 	}
@@ -484,7 +484,7 @@ public class PlayTests
 		PressItem(gc, "3_MasterKeyButton");
 		Assert.True(Arrow(a, RoomUIArrow.TYPEARROW.MOVE_RIGHT));
 		Settle(gc);
-		ann.TouchRoom(b.transform.position, b, null);
+		Tap(b.transform.position - new Vector3(4, 0, 0));	// clear of its exit
 		Assert.True(EngineHost.RunUntil(() => RoomManager.GetInstance.GetFocusRoom() == b, 300));
 		Assert.False(b.GetComponentInChildren<Door>().IsLock());
 
@@ -585,13 +585,13 @@ public class PlayTests
 		Assert.Equal(101, GameObject.Find("Gear").GetComponent<EventManager>().levelEvent.levelIndex);
 
 		// events*.txt: when she comes into the exit room (event room 2), she says line 2 of dialog.txt.
-		gc.stage.mainCharacter.TouchRoom(c.transform.position, c, null);
+		Tap(c.transform.position);
 		Assert.True(EngineHost.RunUntil(() => RoomManager.GetInstance.GetFocusRoom() == c && gc.stage.mainCharacter.State == CharacterState.Stop, 600));
 		EngineHost.RunFrames(2);
 		Assert.True(Arrow(c, RoomUIArrow.TYPEARROW.MOVE_RIGHT));
 		Settle(gc);
 		Assert.Equal("", dialog.text);
-		gc.stage.mainCharacter.TouchRoom(b.transform.position, b, null);
+		Tap(b.transform.position - new Vector3(4, 0, 0));	// clear of its exit
 		Assert.True(EngineHost.RunUntil(() => dialog.text != "", 600));
 		Assert.Equal("I have to find the way out.", dialog.text);
 		Assert.Same(b, RoomManager.GetInstance.GetFocusRoom());

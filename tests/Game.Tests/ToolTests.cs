@@ -150,7 +150,10 @@ public class ToolTests
 	{
 		Transform scene = Go(null, "MapTestScene").transform;
 		scene.gameObject.SetActive(false);
-		MainCamera(scene, typeof(Camera), typeof(CameraControl));
+		// The stage's camera, in front of the map's centre with the whole map in view.
+		GameObject camera = MainCamera(scene, typeof(Camera), typeof(CameraControl));
+		camera.transform.position = new Vector3(0, 0, -100);
+		camera.GetComponent<Camera>().orthographicSize = 40;
 		Go(scene, "UI/Camera", typeof(Camera));
 		GameObject frame = Go(scene, "MapTestFrame");
 		frame.tag = "BackGround";
@@ -306,7 +309,10 @@ public class ToolTests
 			Assert.True(EngineHost.RunUntil(() => gc.isGameStart, 2000));
 			Room exitRoom = RoomManager.GetInstance[stage.rooms[1, 0]];
 			GameObject exit = exitRoom.GetRoomObject(RoomObject.ObjectType.Exit);
-			stage.mainCharacter.TouchRoom(exit.transform.position, exitRoom, exit);
+			// The key stands in front of the exit: a tap there takes the key, the next one leads her out.
+			PlayTests.Tap(exit.transform.position);
+			Assert.True(EngineHost.RunUntil(() => stage.mainCharacter.IsGetKey(0), 600));
+			PlayTests.Tap(exit.transform.position);
 			Assert.True(EngineHost.RunUntil(() => stage.IsStageClear(), 600));
 			EngineHost.Frame();
 			Assert.Equal(0f, Time.timeScale);
@@ -372,7 +378,7 @@ public class ToolTests
 			Assert.Equal(2, stage.Width);
 			Room exitRoom = RoomManager.GetInstance[stage.rooms[1, 0]];
 			GameObject exit = exitRoom.GetRoomObject(RoomObject.ObjectType.Exit);
-			stage.mainCharacter.TouchRoom(exit.transform.position, exitRoom, exit);
+			PlayTests.Tap(exit.transform.position);
 			return GameObject.Find("ControlPanels").GetComponent<TutorialUI>().rewardPopup;
 		};
 		Func<bool> backInTheItemShop = () => Application.loadedLevelName == "MainMenu_working" && Find("ItemShop") != null;
