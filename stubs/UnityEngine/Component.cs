@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.Component, Behaviour and MonoBehaviour (Unity 4): a component reaches its
 // GameObject, Transform and sibling components; Behaviour has the enabled flag (OnEnable / OnDisable);
 // MonoBehaviour has coroutines, Invoke and print. The engine calls a MonoBehaviour's Awake, OnEnable, Start,
-// Update, LateUpdate, OnGUI, OnDisable, OnDestroy... by name through reflection (see EngineHost).
+// FixedUpdate, Update, LateUpdate, OnGUI, OnDisable, OnDestroy... by name through reflection (see EngineHost).
 using System.Collections;
 
 namespace UnityEngine

@@ -1,6 +1,7 @@
 // Not part of Unity: the host side of the UnityEngine stand-in. It holds the live scene (every GameObject and
 // MonoBehaviour), runs the player loop one frame at a time for the example program and the tests, sends the
-// life-cycle messages by reflection, destroys objects at the end of the frame, copies trees for Instantiate,
+// life-cycle messages by reflection (Awake, OnEnable, Start, then each frame one fixed step of FixedUpdate before
+// Update, LateUpdate and OnGUI), destroys objects at the end of the frame, copies trees for Instantiate,
 // loads (empty) scenes and keeps the registered Resources assets.
 using System;
 using System.Collections;
@@ -107,6 +108,7 @@ namespace UnityEngine
 						mb.started = true;
 						CallMessage(mb, "Start");
 					}
+				UpdatePass("FixedUpdate");
 				Physics.SendTriggerMessages();
 				Physics.SendMouseMessages();
 				UpdatePass("Update");

@@ -448,11 +448,6 @@ public class PlayTests
 		Assert.Equal(0, save.GetIapItemCount(IAPItem.Phone));
 		Assert.Equal(1, CellPhone.GetInstallCellPhoneCount());
 
-		// Remover: the gold wall of her room can be taken away.
-		PressItem(gc, "8_RemoverButton");
-		Assert.Equal(0, save.GetIapItemCount(IAPItem.Remover));
-		Assert.True(a.GetComponentsInChildren<WallState>().Single(w => w.wallType == RoomWallType.Gold).activeTouching);
-
 		// Bomb: it blows after its fuse and breaks the cracked wall above her.
 		PressItem(gc, "5_BombButton");
 		Assert.Equal(0, save.GetIapItemCount(IAPItem.Bomb));
@@ -467,6 +462,21 @@ public class PlayTests
 		Assert.Equal(RoomWallType.Gold, a.GetWallType(0));
 		Assert.Equal(RoomWallType.None, a.GetWallType(3));
 		Assert.False(ann.iapCompass);
+
+		// Remover: the gold wall that came up is taken away by a press and release over it.
+		PressItem(gc, "8_RemoverButton");
+		Assert.Equal(0, save.GetIapItemCount(IAPItem.Remover));
+		WallState gold = a.GetComponentsInChildren<WallState>().Single(w => w.wallType == RoomWallType.Gold);
+		Assert.True(gold.activeTouching);
+		var goldBox = gold.GetComponent<BoxCollider>();
+		Input.mousePosition = Camera.main.WorldToScreenPoint(gold.transform.position + gold.transform.rotation * goldBox.center);
+		Input.SetMouseButton(0, true);
+		EngineHost.Frame();
+		Input.SetMouseButton(0, false);
+		EngineHost.Frame();
+		Assert.Equal(RoomWallType.None, a.GetWallType(0));
+		Assert.False(ann.iapRemover);
+		Assert.All(a.GetComponentsInChildren<WallState>(), w => Assert.False(w.activeTouching));
 
 		// Remote gear: another room moves by its arrow.
 		PressItem(gc, "1_RemoteButton");
