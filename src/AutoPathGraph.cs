@@ -147,7 +147,7 @@ public class AutoPathGraph : RoomGraph
 
 			// When the walk reaches the end column, the ladder there takes priority over one found
 			// earlier.
-			if(goalNode != null)
+			if(goalNode != null && goalNode.linkRoom[(int)RoomLink.LINK_UP] != null)
 			{
 				Room room = rms[goalNode.roomID];
 				
