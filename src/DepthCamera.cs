@@ -118,8 +118,10 @@ public class DepthCamera : MonoBehaviour {
 			// Step is a tenth of the gap, so the shrink takes about ten frames; the final
 			// assignment clears any overshoot.
 			float fullVal = Mathf.Abs(myCamera.orthographicSize - fullZoomSize) / 10f;
-			while(myCamera.orthographicSize > fullZoomSize) {
-				myCamera.orthographicSize -= fullVal;
+			float fullCur = myCamera.orthographicSize;
+			while(fullCur > fullZoomSize) {
+				fullCur -= fullVal;
+				myCamera.orthographicSize = fullCur;
 				yield return new WaitForEndOfFrame();
 			}
 			QualitySettings.maximumLODLevel = 0;
