@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Reads one level's event list from text data and, once play has started, checks those events
@@ -600,8 +601,8 @@ public class EventManager : MonoBehaviour
                         if (tempText[1] != "null")
                         {
                             string[] temp = tempText[1].Split(' ');
-                            levelEvent.events[step].actions[actionCount].guideTarget.x = float.Parse(temp[0]);
-                            levelEvent.events[step].actions[actionCount].guideTarget.y = float.Parse(temp[1]);
+                            levelEvent.events[step].actions[actionCount].guideTarget.x = float.Parse(temp[0], CultureInfo.InvariantCulture);
+                            levelEvent.events[step].actions[actionCount].guideTarget.y = float.Parse(temp[1], CultureInfo.InvariantCulture);
                         }
                     }
                     else if (textContent.StartsWith("ActionObjectType"))
@@ -677,7 +678,7 @@ public class EventManager : MonoBehaviour
                         string[] tempText = textContent.Split('=');
                         if (tempText[1] != "null" && levelEvent != null && levelEvent.events[step] != null)
                         {
-                            levelEvent.events[step].actions[actionCount].time = float.Parse(tempText[1]);
+                            levelEvent.events[step].actions[actionCount].time = float.Parse(tempText[1], CultureInfo.InvariantCulture);
                         }
 
                     }
