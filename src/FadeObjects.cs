@@ -81,7 +81,11 @@ public class FadeObjects : MonoBehaviour {
 		
 		if(inout)
 		{
-			while(nowTime < endTime);
+			while(nowTime < endTime)
+			{
+				yield return 0;
+				nowTime += Time.deltaTime;
+			}
 		}
 
 		yield return 0;
