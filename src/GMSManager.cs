@@ -65,7 +65,7 @@ public class GMSManager : MonoBehaviour
             sdm.GMS_SendAssetVarLog();
             if (sdm.GMS_SendFailExist() == true) //if server connect fail -> retrytransmitte
             {
-                sdm.GMS_SendUserRankData(true);
+                sdm.GMS_SendUserRankNotTransmittedData();
             }
         }
     }
