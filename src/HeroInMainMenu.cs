@@ -150,7 +150,7 @@ public class HeroInMainMenu : MonoBehaviour
 		}
 		else
 		{
-			this.StopCoroutine("SetPosition");
+			this.StopAllCoroutines();
 			StartCoroutine(ResetPosition());
 		}
 	}
@@ -160,6 +160,7 @@ public class HeroInMainMenu : MonoBehaviour
 	/// </summary>
 	IEnumerator ResetPosition()
 	{
+		currentHeroPosition = -1;
 		myTrans.position = awayPosition;
 		yield return new WaitForSeconds(0.5f);
 		myTrans.position = annPosition;
