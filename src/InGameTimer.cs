@@ -66,8 +66,8 @@ public class InGameTimer : MonoBehaviour
 	}
 	private void MinusMinute()
 	{
-		// Once the count goes below zero it is clamped to 0 and Update stops calling TimerWorks.
-		if(--totalMin < 0)
+		// Once the count reaches zero it is held at 0 and Update stops calling TimerWorks.
+		if(--totalMin <= 0)
 		{
 			timerStop = true;
 			totalMin = 0;
