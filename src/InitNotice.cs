@@ -13,8 +13,8 @@ public class InitNotice : MonoBehaviour {
 	SettingPanel sPanel;
 	ControlUIPanel cUIPanel;
 	/// <summary>
-	/// Once set by Logout() it is never cleared here, so later confirms on this instance keep
-	/// taking the logout path.
+	/// Set by Logout() and cleared when the prompt is cancelled, so only confirms on the logout
+	/// prompt take the logout path.
 	/// </summary>
 	bool extraNotice;
 
@@ -67,6 +67,7 @@ public class InitNotice : MonoBehaviour {
 			}
 			break;
 		case "Cancel":
+			extraNotice = false;
 			break;
 		}
 		cUIPanel.SetSceneState(ControlUIPanel.SceneState.SETTING,true);

@@ -136,10 +136,26 @@ public class HubTests
 	{
 		GameHost.NewGame();
 		C2SHub.SignInMember(MemberUid, "Alice");
-		HubManager hub = Launch.Run();
+		HubManager hub = Launch.Run(menu: true);
 		Assert.False(hub.IsGuest());
 		Assert.Equal(MemberUid, hub.hubuid);
 		Assert.Equal("Alice", SaveDataManager.GetInstance.UserName);
+
+		// A logout prompt that is cancelled leaves the notice a plain reset prompt: Confirm resets, no logout.
+		SaveDataManager.GetInstance.SetStageScore(1, 1, 500);
+		ControlUIPanel cp = Launch.OpenMenu();
+		Launch.PassNotices(cp);
+		OpenSettings();
+		MenuScene.Click("SettingPanel", "ClickLogout");
+		EngineHost.Frame();
+		cp.InitNotice.SendMessage("ClickButton", cp.InitNotice.transform.Find("Cancel").gameObject);
+		MenuScene.Click("SettingPanel", "ClickInitialize");
+		EngineHost.Frame();
+		cp.InitNotice.SendMessage("ClickButton", cp.InitNotice.transform.Find("Confirm").gameObject);
+		EngineHost.RunFrames(10);
+		Assert.Equal(0, SaveDataManager.GetInstance.GetStageScore(1, 1));
+		Assert.Equal(MemberUid, hub.hubuid);
+		Assert.Equal("MainMenu_working", Application.loadedLevelName);
 
 		// InitNotice.LogoutProcess, once the upload is done
 		SaveDataManager.GetInstance.LogoutData();
