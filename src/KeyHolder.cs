@@ -48,13 +48,12 @@ public class KeyHolder : MonoBehaviour {
 			}
 			if ( !keySilver.activeSelf && character.IsGetKey(1) ) {
 				keySilver.SetActive(true);
-				// Every key effect spawns at the gold key's position. Only the key index passed
-				// differs.
-				fxFactory.CreateKeyEffect(keyGold.transform.position, 1, 2);
+				// Each key effect spawns at its own key's position, with that key's index.
+				fxFactory.CreateKeyEffect(keySilver.transform.position, 1, 2);
 			}
 			if ( !keyBronze.activeSelf && character.IsGetKey(2) ) {
 				keyBronze.SetActive(true);
-				fxFactory.CreateKeyEffect(keyGold.transform.position, 2, 2);
+				fxFactory.CreateKeyEffect(keyBronze.transform.position, 2, 2);
 			}
 		}
 	}
