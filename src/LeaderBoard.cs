@@ -387,6 +387,7 @@ public class LeaderBoard : MonoBehaviour
             // contents afterwards.
             if( users.Length == (dum.Length) )
             {
+                rankInit = true;
                 return;
             }
             else
