@@ -148,9 +148,9 @@ public class MainMenu : MonoBehaviour
 
 	private IEnumerator DeactivatePanel()
 	{
-		// The loop keeps waiting only while all five are moving, so the panel is switched off once
-		// any one of them stops.
-		while (this.ani_backButton.IsMove && (this.ani_mansionName.IsMove && (this.ani_coinBoard.IsMove && (this.ani_settingButton.IsMove && this.ani_trophyButton.IsMove))))
+		// The loop keeps waiting while any of the five is moving, so the panel is switched off once
+		// all of them stop.
+		while (this.ani_backButton.IsMove || (this.ani_mansionName.IsMove || (this.ani_coinBoard.IsMove || (this.ani_settingButton.IsMove || this.ani_trophyButton.IsMove))))
 		{
 			yield return 0;
 		}
