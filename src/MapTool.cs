@@ -336,7 +336,7 @@ public class MapTool : MonoBehaviour {
 			int gridValue = GUI.SelectionGrid(tutorialRect, 8, new string[8] { "Remote", "Phone", "Key", "Bless", "Bomb", "Magnet", "Compass", "Remover" }, 8);
 			GUI.EndGroup();
 			if(eventType == EventType.MouseDown) {
-				if(gridValue != stageNumber) {
+				if(gridValue != stageNumber && gridValue != 8) {
 					stageNumber = gridValue;
 					Load();
 				}
