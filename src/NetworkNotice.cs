@@ -34,10 +34,9 @@ public class NetworkNotice : MonoBehaviour {
 
 	void OnEnable()
 	{
+		// Initialize stores the previous scene state before it sets NOTICE;
+		// Confirm takes the SHOP branch only when that stored state is NOTICE.
 		Initialize();
-		// Read after Initialize, which has already set NOTICE, so this always stores NOTICE;
-		// Confirm therefore takes the SHOP branch when the state is still NOTICE.
-		saveState = cUIPanel.GetSceneState();
 	}
 	void Initialize()
 	{
@@ -55,6 +54,7 @@ public class NetworkNotice : MonoBehaviour {
 			}
 		}
 		GameContext gc = GameContext.GetInstance;
+		saveState = cUIPanel.GetSceneState();
 		cUIPanel.SetSceneState(ControlUIPanel.SceneState.NOTICE,true);
 		confirmBox.text = gc.UIText.GetText(confirmBox.gameObject, UITextData.LIST.COMMON, 1);
 		dialogBox.text = gc.UIText.GetText(dialogBox.gameObject, UITextData.LIST.POPUP, 12);
@@ -123,7 +123,7 @@ public class NetworkNotice : MonoBehaviour {
 		}
 		Debug.Log(saveState);
 		gc.UIButtonController.SetButtonEnabled(false, false, 1.0f);
-		if(cUIPanel.GetSceneState() == ControlUIPanel.SceneState.NOTICE)
+		if(saveState == ControlUIPanel.SceneState.NOTICE)
 		{
 			cUIPanel.SetSceneState(ControlUIPanel.SceneState.SHOP,true);
           
