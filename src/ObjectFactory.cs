@@ -146,15 +146,25 @@ public class ObjectFactory : MonoBehaviour
         return obj;
     }
     /// <summary>
-    /// Does nothing if the figure already wears that costume; the new figure is assigned only to
-    /// the local parameter, so callers get no reference to it.
+    /// Does nothing if the figure already wears that costume; otherwise the figure's parts are
+    /// replaced in place, so the caller's reference stays valid.
     /// </summary>
     public void ChangeHeroCostume(GameObject costume, HeroCostume setCostume)
     {
         if (costume.name == setCostume.ToString()) return;
-        Destroy(costume);
-        // costume.transform is still valid here because Destroy only takes effect at frame end.
-        costume = CreateHeroforCostumeShop(costume.transform.position, setCostume);
+        foreach (Transform child in costume.transform)
+            Destroy(child.gameObject);
+        GameObject newFigure = CreateHeroforCostumeShop(costume.transform.position, setCostume);
+        newFigure.transform.parent = costume.transform;
+        newFigure.transform.localPosition = Vector3.zero;
+        newFigure.transform.localRotation = Quaternion.identity;
+        newFigure.transform.localScale = Vector3.one;
+        while (newFigure.transform.GetChildCount() != 0)
+        {
+            newFigure.transform.GetChild(0).parent = costume.transform;
+        }
+        Destroy(newFigure);
+        costume.name = setCostume.ToString();
     }
 
     /// <summary>
