@@ -7,6 +7,7 @@ public class PoisonGas : RoomObject
 {
 	private ParticleSystem gasEffect1;
 	private ParticleSystem gasEffect2;
+	private bool isPlayerInside = false;
 
 	/// <summary>
 	///  가스 발생
@@ -35,6 +36,11 @@ public class PoisonGas : RoomObject
         // The trigger collider is what makes the gas harmful, so switching it off ends the damage
         // immediately.
         myTransform.collider.enabled = false;
+        if (isPlayerInside)
+        {
+            isPlayerInside = false;
+            GameContext.GetInstance.stage.mainCharacter.EscapePosiongasArea();
+        }
     }
 
 	/// <summary>
@@ -53,6 +59,7 @@ public class PoisonGas : RoomObject
 
 		if (other.tag == "Player")
 		{
+		   isPlayerInside = true;
 		   gc.stage.mainCharacter.EnterPosiongasArea();
 		}
 	}
@@ -71,6 +78,7 @@ public class PoisonGas : RoomObject
 		
         if (other.tag == "Player")
         {
+			isPlayerInside = false;
 			gc.stage.mainCharacter.EscapePosiongasArea();
         }
     }
