@@ -864,7 +864,7 @@ public class Room2Action
 		}
 		
 		// glow 추가
-		HighlightPlane tpHighlight = target.GetComponentInChildren<HighlightPlane>();
+		HighlightPlane tpHighlight = (target != null) ? target.GetComponentInChildren<HighlightPlane>() : null;
 		if(tpHighlight != null)
 		{
 			// Every glow follows the help view. It is hidden while help is open and shown
