@@ -504,13 +504,19 @@ public class RoomInfo : MonoBehaviour
                     }
                     if (cancelSetting)
                     {
-                        map.editRoom.AddDollParts(num + 1);
+                        if (map.editRoom != null)
+                        {
+                            map.editRoom.AddDollParts(num + 1);
+                        }
                         isSetDollParts[num] = true;
                     }
                 }
                 else
                 {
-                    map.editRoom.RemoveDollParts(num + 1);
+                    if (map.editRoom != null)
+                    {
+                        map.editRoom.RemoveDollParts(num + 1);
+                    }
                     isSetDollParts[num] = false;
                 }
             }
@@ -523,7 +529,10 @@ public class RoomInfo : MonoBehaviour
             // Flipping the flag gives the same result as taking the toggle value, since this only
             // runs when the two differ.
             beTied = !beTied;
-            map.editRoom.SetChainLock(beTied);
+            if (map.editRoom != null)
+            {
+                map.editRoom.SetChainLock(beTied);
+            }
         }
 
         GUI.Label(new Rect(130, 410, 100, 20), "Evenr Room ID");
@@ -536,7 +545,10 @@ public class RoomInfo : MonoBehaviour
                 // is sent to the room.
                 if (eventID > 0)
                 {
-                    map.editRoom.SetEventRoomID(eventID);
+                    if (map.editRoom != null)
+                    {
+                        map.editRoom.SetEventRoomID(eventID);
+                    }
                 }
                 else
                 {
