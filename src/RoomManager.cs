@@ -31,8 +31,7 @@ public class RoomManager
 		int id = 0;
 		lock(lockThis)
 		{
-			// Ids are issued in order from 1 and reset by ClearRoom, so GetEventRoom can walk
-			// 1..Count while no room has been unregistered.
+			// Ids are issued in order from 1 and reset by ClearRoom.
 			id = ++next_id;
 			_pool[id] = newRoom;
 		}
@@ -157,15 +156,14 @@ public class RoomManager
 	}
 
 	/// <summary>
-	/// Assumes ids run contiguously from 1; after an Unregister the indexer throws on the missing
-	/// key.
+	/// Checks every registered room in id order, so gaps left by Unregister are skipped.
 	/// </summary>
 	public Room GetEventRoom(int eventid)
 	{
-		for(int i = 1; i <= _pool.Count; ++i)
+		foreach(Room room in _pool.Values)
 		{
-			if(_pool[i].eventID == eventid)
-				return _pool[i];
+			if(room.eventID == eventid)
+				return room;
 		}
 
 		return null;
