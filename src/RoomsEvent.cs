@@ -532,7 +532,7 @@ public class RoomsEvent{
 					fxTime += Time.deltaTime;
 					if (fxTime >= 5.0f) 
 					{
-						guideHandle.MoveNext();
+						if (!guideHandle.MoveNext()) guideHandle = null;
 						fxTime = 0.0f;
 					}
 				}
