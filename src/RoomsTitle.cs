@@ -129,6 +129,7 @@ public class RoomsTitle : MonoBehaviour {
 	private void Start()
 	{
 		GalrarexWrapper.ChartBoostShow();
+		firstRun = false;
 		
 		GameContext _context = GameContext.GetInstance;
 		if(!_context.NextStageProcess)
