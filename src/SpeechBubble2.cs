@@ -27,8 +27,8 @@ public class SpeechBubble2 : MonoBehaviour
 		if(isReversed == true && setReverse == false)
 		{
 			// No Reverse
-			bubbleFrame.transform.rotation = new Quaternion(0, 0, 0, 0);
-			speechText.transform.localRotation = new Quaternion(0, 0, 0, 0);
+			bubbleFrame.transform.rotation = Quaternion.identity;
+			speechText.transform.localRotation = Quaternion.identity;
 			isReversed = false;
 		}
 		else if(isReversed == false && setReverse == true)
