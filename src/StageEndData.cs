@@ -47,9 +47,9 @@ public class StageEndData
 	{
 		if(contents != null)
 		{
-			// Clearing to empty makes FileRead skip its reload later, even when this manual load
+			// Clearing to null lets FileRead reload later when this manual load
 			// fails.
-			contents = string.Empty;
+			contents = null;
 		}
 
 		CFileManager file = CFileManager.GetInstance;
