@@ -63,8 +63,8 @@ public class Subway : RoomObject
 	{
 		base.SetRoom(room);
 
-		// Ids are given out in SetRoom order, and OnDestroy decrements the counter.
-		id = subwayCount;
+		// Ids take the first free slot, and OnDestroy decrements the counter.
+		id = subway[0] == null ? 0 : subwayCount;
 		subway[id] = this;
 		subwayCount++;
 	}
