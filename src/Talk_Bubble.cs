@@ -165,7 +165,7 @@ public class Talk_Bubble : MonoBehaviour {
 			
 			// Resets to full size only while no scale tween is running, so show and hide
 			// animations are not overwritten.
-			if(myTrans.GetComponent<iTween>() == null) {
+			if(myTrans.GetComponent<iTween>() == null && (uiControl == null || !uiControl.GetHideState())) {
 				myTrans.localScale = new Vector3(1.5f, 1.5f, 1.5f);
 			}
 			
