@@ -497,6 +497,7 @@ public class ThemeSelect : MonoBehaviour
             if (touch.phase == TouchPhase.Began)
             {
                 touchOldPosition = touchPosition;
+                totalMoveDistance = 0;
             }
             // 터치한 상태에서 스와이프
             else if (touch.phase == TouchPhase.Moved)
@@ -506,14 +507,14 @@ public class ThemeSelect : MonoBehaviour
                 totalMoveDistance += touchDeltaPosition.x;
 
                 // The strip only follows the finger after the 0.2 dead zone is passed and while
-                // the theme screen is active. The old position is only updated here, so before the
-                // threshold each delta is measured from where the touch began.
+                // the theme screen is active. The old position is updated every frame, so each
+                // delta is the movement since the previous frame.
                 if (Mathf.Abs(totalMoveDistance) > 0.2F && cUIPanel.GetSceneState() == ControlUIPanel.SceneState.THEME)
                 {
                     enableSwipe = true;
                     transform.Translate(touchDeltaPosition.x * themeMoveSpeed, 0, 0);
-                    touchOldPosition = touchPosition;
                 }
+                touchOldPosition = touchPosition;
             }
             else if (touch.phase == TouchPhase.Ended)
             {
