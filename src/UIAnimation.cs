@@ -104,6 +104,9 @@ public class UIAnimation : MonoBehaviour {
         }
         
         myTrans.localPosition = setPosition;
+
+        if (isMove)
+            ArriveAtDestination();
     }
 
     #region UI Feature Methods
@@ -148,10 +151,14 @@ public class UIAnimation : MonoBehaviour {
     public void FadeUI(Fade fadeType) {
         gameObject.SetActive(true);
 
-        if (fadeType == Fade.OUT)
-            StartCoroutine(FadeOut());
-        else
-            StartCoroutine(FadeIn());
+        if (fadeType == Fade.OUT) {
+            StopCoroutine("FadeIn");
+            StartCoroutine("FadeOut");
+        }
+        else {
+            StopCoroutine("FadeOut");
+            StartCoroutine("FadeIn");
+        }
     }
 
     /// <summary>
