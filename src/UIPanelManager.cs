@@ -42,7 +42,7 @@ public class UIPanelManager : MonoBehaviour, IQuitAction
                 {
                     if (setRecursive)
                     {
-                        child.gameObject.SetActive(true);
+                        child.gameObject.SetActiveRecursively(true);
                         if (panelName.Equals("FailedPanel") || panelName.Equals("PauseMenuPanel"))
                         {
                             trans = child;
