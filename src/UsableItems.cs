@@ -42,9 +42,9 @@ public class UsableItems
 		int theme = 0;
 		IAPItem[] Uitems = null;
 
-		// Each theme uses 6 columns after the first one; for 13 columns, (13 - 1) / 6 gives 2
+		// Each theme uses itemCount columns after the first one; for 17 columns, (17 - 1) / 8 gives 2
 		// themes.
-		themeCount = (int)(csvLoader.ValueMaxNum - 1) / 6;
+		themeCount = (int)(csvLoader.ValueMaxNum - 1) / itemCount;
 		do
 		{
 			theme = csvLoader.GetInt();
