@@ -14,7 +14,7 @@ public class WallState : MonoBehaviour {
 		myLayer = gameObject.layer;
 		myTransform = transform;
 	}
-	void FixedUpdate()
+	void Update()
 	{
 		if (GameContext.GetInstance.stage == null) return;
 		// Only gold walls can be armed, through SetActiveTouching, and that happens while a wall
