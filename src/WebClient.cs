@@ -48,17 +48,17 @@ public class WebClient
         string responseData = null;
         try
         {
-            System.Net.WebResponse webResponse =
-                        webRequest.GetResponse();
-
-            System.IO.Stream responseStream =
-                        webResponse.GetResponseStream();
-
-            System.IO.StreamReader streamReader =
+            using (System.Net.WebResponse webResponse =
+                        webRequest.GetResponse())
+            using (System.IO.Stream responseStream =
+                        webResponse.GetResponseStream())
+            using (System.IO.StreamReader streamReader =
                     new System.IO.StreamReader(responseStream,
-                                 System.Text.Encoding.UTF8);
-            //응답 스틀림에서 결과값 읽기                    
-            responseData = streamReader.ReadToEnd();
+                                 System.Text.Encoding.UTF8))
+            {
+                //응답 스틀림에서 결과값 읽기                    
+                responseData = streamReader.ReadToEnd();
+            }
         }
         catch (System.Exception e)
         {
@@ -80,6 +80,7 @@ public class WebClient
         try
         {
             webResponse = webRequest.GetResponse();
+            webResponse.Close();
         }
         catch
         {
