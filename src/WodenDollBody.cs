@@ -63,6 +63,8 @@ public class WodenDollBody : WodenDollParts
 				else
 					break;
 			}
+			else
+				break;
 		}
 
 		// downwards
@@ -81,6 +83,8 @@ public class WodenDollBody : WodenDollParts
 				else
 					break;
 			}
+			else
+				break;
 		}
 
 		// right
@@ -99,6 +103,8 @@ public class WodenDollBody : WodenDollParts
 				else
 					break;
 			}
+			else
+				break;
 		}
 
 		// left
@@ -117,6 +123,8 @@ public class WodenDollBody : WodenDollParts
 				else
 					break;
 			}
+			else
+				break;
 		}
 
 		// partsCount changes only after CheckWodenDollComplete's 2 s delay, so this check sees the
@@ -152,7 +160,7 @@ public class WodenDollBody : WodenDollParts
 		{
 			// resetRoom is set from outside and cleared here after a single search.
 			RoomManager roomManager = RoomManager.GetInstance;
-			if (!roomManager.GetFocusRoom().isMove || !roomManager.GetFocusRoom().isRotate)
+			if (!roomManager.GetFocusRoom().isMove && !roomManager.GetFocusRoom().isRotate)
 			{
 				IdentifyOtherPartsInRoom();
 				resetRoom = false;
@@ -291,6 +299,7 @@ public class WodenDollBody : WodenDollParts
 	{
 		WodenDollParts[] parts = transform.parent.GetComponentsInChildren<WodenDollParts>();
 		int count = parts.Length;
+		int previousCount = partsCount;
 
 		// partsCount only grows here. Only ResetPostion sets it back to 0.
 		if (count > partsCount)
@@ -298,7 +307,10 @@ public class WodenDollBody : WodenDollParts
 
 		// Six parts start the revive sequence, which turns the lamp button back on at its end.
 		if (partsCount == 6)
-			StartCoroutine(PrePareAwake());
+		{
+			if (previousCount < 6)
+				StartCoroutine(PrePareAwake());
+		}
 		else if (!Application.loadedLevelName.StartsWith("MapTest"))
 			GameObject.Find("Gear").GetComponent<InGameUI>().buttonLamp.collider.enabled = true;
 	}
