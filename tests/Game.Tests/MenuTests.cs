@@ -4,7 +4,7 @@ using Xunit;
 using static MenuScene;
 using State = ControlUIPanel.SceneState;
 
-// Issue 6: the main menu, from its handlers as NGUI's buttons call them.
+// The main menu, from its handlers as NGUI's buttons call them.
 public class MenuTests
 {
 	/// <summary>

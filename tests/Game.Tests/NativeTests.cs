@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static MenuScene;
 
-// Issue 10: ads, the news banner, the offer wall and push, answered by the native stand-ins (stubs/Natives).
+// Ads, the news banner, the offer wall and push, answered by the native stand-ins (stubs/Natives).
 public class NativeTests
 {
 	/// <summary>A new game with the natives installed and the boot objects (MenuScene.Factories); the wrapper started as Intro starts it.</summary>

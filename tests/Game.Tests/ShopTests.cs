@@ -6,7 +6,7 @@ using Xunit;
 using static MenuScene;
 using State = ControlUIPanel.SceneState;
 
-// Issue 8: the shops and purchases, through the menu's handlers; real money goes through
+// The shops and purchases, through the menu's handlers; real money goes through
 // GalrarexWrapper and C2SInAppPlugin to the billing stand-in (stubs/Natives/InAppBilling.cs).
 public class ShopTests
 {

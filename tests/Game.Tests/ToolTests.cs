@@ -7,7 +7,7 @@ using Xunit;
 using static MenuScene;
 using static StageScene;
 
-// Issue 9: tutorials, story cut scenes, the map tool and the debug screens.
+// Tutorials, story cut scenes, the map tool and the debug screens.
 public class ToolTests
 {
 	static GameContext NewGame()
