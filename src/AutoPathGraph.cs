@@ -161,9 +161,9 @@ public class AutoPathGraph : RoomGraph
 		}
 		else if(startRoom.positionY > endRoom.positionY)
 		{
-			Room endroom = rms[goalNode.roomID];
+			Room curroom = rms[goalNode.roomID];
 
-			while(endroom.positionX != endRoom.positionX)
+			while(curroom.positionX != endRoom.positionX)
 			{
 				// Going down, the ladder sits in the room below, so it is read from the DOWN link.
 				if(goalNode.linkRoom[(int)RoomLink.LINK_DOWN] != null && ladder == null)
@@ -177,7 +177,7 @@ public class AutoPathGraph : RoomGraph
 
 				if(goalNode != null)
 				{
-					endroom = rms[goalNode.roomID];
+					curroom = rms[goalNode.roomID];
 				}
 				else
 				{

@@ -210,8 +210,8 @@ public class GameContext
         InitCurrentLanguage();
         // This needs a "FontFactory" object with a LocalizeStringData component in the scene. If
         // either is absent, this throws a null reference.
-        GameObject force = GameObject.Find("FontFactory");
-        LocalizeStringData localizeStrings = force.GetComponent<LocalizeStringData>();
+        GameObject fontFactory = GameObject.Find("FontFactory");
+        LocalizeStringData localizeStrings = fontFactory.GetComponent<LocalizeStringData>();
         localizeStrings.SetFont(currentLanguage);
     }
 

@@ -865,19 +865,19 @@ public class InGameItems : MonoBehaviour
         if (context.isGameStart == false)
             return;
 
-        IAPManager aiap = IAPManager.GetInstance;
-        IAPItem costumeItem = aiap.GetCostumeFreeItem(context.WearsCostume);
+        IAPManager iap = IAPManager.GetInstance;
+        IAPItem costumeItem = iap.GetCostumeFreeItem(context.WearsCostume);
 
         // 여기서 핸들링,,
         if (context.FreeCostumeItem && useItem == costumeItem)
         {
             // 코스튬 무료 아이템으로 사용
-            aiap.UseInappItemAtCostume(costumeItem);
+            iap.UseInappItemAtCostume(costumeItem);
         }
         else
         {
             // 사용한다.
-            aiap.UseInappItem(useItem); // 실제 소모
+            iap.UseInappItem(useItem); // 실제 소모
             // Only the spent item's label is refreshed; ItemIconUpdate below resets all counts
             // anyway.
             SetItemCount(useItem);

@@ -33,8 +33,8 @@ public class Intro : MonoBehaviour
 
 	void Awake()
 	{		
-		GameObject betaeventobject = GameObject.Find("ScaleformCamera");
-		scaleCam = betaeventobject.GetComponent<ScaleformCamera>();
+		GameObject scaleformCameraObject = GameObject.Find("ScaleformCamera");
+		scaleCam = scaleformCameraObject.GetComponent<ScaleformCamera>();
 		jalsavelLogo = transform.Find("LogoJalsavel").gameObject;
 	}
 

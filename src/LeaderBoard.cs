@@ -380,12 +380,12 @@ public class LeaderBoard : MonoBehaviour
     {
         GameContext gameContext = GameContext.GetInstance;
         
-        HubUser[] dum = gameContext.totalRanking.GetTotalScoreLanking();
+        HubUser[] rankedUsers = gameContext.totalRanking.GetTotalScoreLanking();
         if(users != null)
         {
             // An unchanged friend count keeps the existing rows; ShowRankings rewrites their
             // contents afterwards.
-            if( users.Length == (dum.Length) )
+            if( users.Length == (rankedUsers.Length) )
             {
                 rankInit = true;
                 return;
@@ -410,9 +410,9 @@ public class LeaderBoard : MonoBehaviour
         Vector3 userStartPosition = userBase.transform.position;
 
 		int num = 1;
-        users = new GameObject[dum.Length];
+        users = new GameObject[rankedUsers.Length];
 
-		foreach(HubUser temp in dum)
+		foreach(HubUser temp in rankedUsers)
 		{
             // Each row is cloned at the current y, and y drops by 24 per row: three friends give
             // rows at 0, -24 and -48 from the template.

@@ -132,10 +132,10 @@ public class MapTool : MonoBehaviour {
 	void Start() {
 		mapSizeText = GetComponent<GUIText>();
 		Transform fBGWalls = BackGroundObj.transform.Find("BGWalls");
-		Transform fBGWall_U = fBGWalls.Find("BGWall_U");
-		bgSideY = fBGWall_U.localPosition.y;
-		fBGWall_U = fBGWalls.Find("BGWall_L");
-		bgSideX = fBGWall_U.localPosition.z;
+		Transform bgWall = fBGWalls.Find("BGWall_U");
+		bgSideY = bgWall.localPosition.y;
+		bgWall = fBGWalls.Find("BGWall_L");
+		bgSideX = bgWall.localPosition.z;
 		BackGroundImage.SetTheme(1);
 
 		mapTemplate = new MapTemplate();
@@ -512,14 +512,14 @@ public class MapTool : MonoBehaviour {
 		float tmpHeight = (float)Room.ROOMHEIGHT / 2f;
 		float tmpWidth = (float)Room.ROOMWIDTH / 2f;
 		Transform fBGWalls = BackGroundObj.transform.Find("BGWalls");
-		Transform fBGWall_U = fBGWalls.Find("BGWall_U");
-		fBGWall_U.localPosition = new Vector3(0, bgSideY + tmpHeight * height, 0);
-		fBGWall_U = fBGWalls.Find("BGWall_D");
-		fBGWall_U.localPosition = new Vector3(0, -bgSideY - tmpHeight * height, 0);
-		fBGWall_U = fBGWalls.Find("BGWall_R");
-		fBGWall_U.localPosition = new Vector3(1, 0, -bgSideX - tmpWidth * width);
-		fBGWall_U = fBGWalls.Find("BGWall_L");
-		fBGWall_U.localPosition = new Vector3(1, 0, +bgSideX + tmpWidth * width);
+		Transform bgWall = fBGWalls.Find("BGWall_U");
+		bgWall.localPosition = new Vector3(0, bgSideY + tmpHeight * height, 0);
+		bgWall = fBGWalls.Find("BGWall_D");
+		bgWall.localPosition = new Vector3(0, -bgSideY - tmpHeight * height, 0);
+		bgWall = fBGWalls.Find("BGWall_R");
+		bgWall.localPosition = new Vector3(1, 0, -bgSideX - tmpWidth * width);
+		bgWall = fBGWalls.Find("BGWall_L");
+		bgWall.localPosition = new Vector3(1, 0, +bgSideX + tmpWidth * width);
 	}
 
 	/// <summary>

@@ -64,8 +64,8 @@ public class ObjectFactory : MonoBehaviour
         }
         // Instantiated only to borrow its renderers; CombineToCharacter then attaches them to the
         // hero's animated rig.
-        GameObject CostumeFactory = Instantiate(costumeObj) as GameObject;
-        CostumeBody costumeBody = CostumeFactory.GetComponent<CostumeBody>();
+        GameObject costumeInstance = Instantiate(costumeObj) as GameObject;
+        CostumeBody costumeBody = costumeInstance.GetComponent<CostumeBody>();
         Transform obj_ani = charScript.transform.Find("ann_ani");
         LODGroup setLODs = obj_ani.GetComponent<LODGroup>();
         // Two detail levels: index 0 is the close-up renderers, index 1 the distant ones, matching
@@ -113,9 +113,9 @@ public class ObjectFactory : MonoBehaviour
             costumeObj = Resources.Load(filePath) as GameObject;
             ShopCostumes.Add(setCostume, costumeObj);
         }
-        GameObject CostumeFactory = Instantiate(costumeObj) as GameObject;
+        GameObject costumeInstance = Instantiate(costumeObj) as GameObject;
 
-        return CostumeFactory;
+        return costumeInstance;
     }
     /// <summary>
     /// Builds a shop display figure named after its costume, so ChangeHeroCostume can tell whether
@@ -131,18 +131,18 @@ public class ObjectFactory : MonoBehaviour
 
         //인스턴스의 이름을 의상 인덱스로 변경해줌.
         obj.name = setCostume.ToString();
-        GameObject CostumeFactory = CreateCostumeShopHeroBody(setCostume);
+        GameObject costumeInstance = CreateCostumeShopHeroBody(setCostume);
 
         //Prefab 으로 만들어진 의상을 Instantiate시켜 인스턴스된 캐릭터 오브젝트의 하위로 넣어줌.
         //우선 Character과 동일한 트랜스폼 값을 넣고, 하위로 연결
-        CostumeFactory.transform.parent = obj.transform;
-        CostumeFactory.transform.localPosition = Vector3.zero;
+        costumeInstance.transform.parent = obj.transform;
+        costumeInstance.transform.localPosition = Vector3.zero;
         //의상에 포함된 자식 트랜스폼을 몸체에 Reparenting 시키고, 의상은 지워줌.
-        while (CostumeFactory.transform.GetChildCount() != 0)
+        while (costumeInstance.transform.GetChildCount() != 0)
         {
-            CostumeFactory.transform.GetChild(0).parent = obj.transform;
+            costumeInstance.transform.GetChild(0).parent = obj.transform;
         }
-        Destroy(CostumeFactory);
+        Destroy(costumeInstance);
         return obj;
     }
     /// <summary>

@@ -27,16 +27,16 @@ public class RecomendItemUI : MonoBehaviour
 		}
 		else
 		{
-			bool flag = false;
+			bool hasItem1 = false;
 			if (item1 != IAPItem.NoItem)
 			{
-				flag = true;
+				hasItem1 = true;
 				Item1.SetItem(item1);
 				Item1.transform.position = item1Pos;
 			}
 			if (item2 != IAPItem.NoItem)
 			{
-				if (flag)
+				if (hasItem1)
 				{
 					Item2.SetItem(item2);
 					Item2.transform.position = item2Pos;

@@ -11,21 +11,21 @@ public class RenderCamera : MonoBehaviour
 	
 	void Awake()
 	{
-		Camera sumtestCamera = GetComponent<Camera>();		
+		Camera renderCamera = GetComponent<Camera>();		
 		if(Shader.globalMaximumLOD == 300)
 		{
 			// On large screens the render target is set to 1024x1024.
 			if(Screen.width >= 1280 || Screen.height > 800)
 			{
-				sumtestCamera.targetTexture.width = 1024;
-				sumtestCamera.targetTexture.height = 1024;
+				renderCamera.targetTexture.width = 1024;
+				renderCamera.targetTexture.height = 1024;
 				Debug.Log("Screen Size width:" + Screen.width + " height: " + Screen.height);
 			}
-			image = sumtestCamera.targetTexture;
+			image = renderCamera.targetTexture;
 		}
 		else
 		{			
-			sumtestCamera.enabled = false;
+			renderCamera.enabled = false;
 			image = transform.Find("themeBackground").renderer.material.mainTexture;
 		}
 	}

@@ -51,11 +51,11 @@ public class RoomManager
 	{
 		get
 		{
-			Room outGameObject = null;
+			Room room = null;
 			
-			_pool.TryGetValue(_id, out outGameObject);
+			_pool.TryGetValue(_id, out room);
 			
-			return outGameObject;
+			return room;
 		}
 	}
 

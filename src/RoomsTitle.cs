@@ -73,19 +73,19 @@ public class RoomsTitle : MonoBehaviour {
 	
 	private IEnumerator TwinkleSprite()
 	{
-		bool flag = true;
+		bool isFadingOut = true;
 		int  delayCnt = 0;
 		int currCnt = 0;
 		while(true)
 		{
 			yield return 0;
-			if(flag)
+			if(isFadingOut)
 			{
 				Color c =  startSprite.color;
 				c.a -= 0.05f;
 				if(c.a <= 0)
 				{
-					flag = false;
+					isFadingOut = false;
 					c.a = 0.0f;
 					currCnt++;
 				}
@@ -98,7 +98,7 @@ public class RoomsTitle : MonoBehaviour {
 				c.a += 0.05f;
 				if(c.a >= 1)
 				{
-					flag = true;
+					isFadingOut = true;
 					c.a = 1;	
 				}
 				startSprite.color = c;

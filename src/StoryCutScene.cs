@@ -8,8 +8,8 @@ public class StoryCutScene : MonoBehaviour
  
  	void Awake()
 	{		
-		GameObject betaeventobject = GameObject.Find("ScaleformCamera");
-		scaleCam = betaeventobject.GetComponent<ScaleformCamera>();
+		GameObject scaleformCameraObject = GameObject.Find("ScaleformCamera");
+		scaleCam = scaleformCameraObject.GetComponent<ScaleformCamera>();
 	}
 	
 	// Use this for initialization

@@ -152,14 +152,14 @@ public class Talk_Bubble : MonoBehaviour {
 			
 			myTrans.rotation = rot;
 			
-			Vector3 x = myTrans.parent.transform.position - camTransform.position;
-			Vector3 y = camTransform.forward;
+			Vector3 direction = myTrans.parent.transform.position - camTransform.position;
+			Vector3 cameraForward = camTransform.forward;
 			
-			float dot = Vector3.Dot(x, y);
+			float dot = Vector3.Dot(direction, cameraForward);
 			// Divides the offset by its depth along the camera view. This puts the parent on the
 			// plane one unit in front. weight (-5 or -6.5 by zoom) then scales that point, and the
 			// fixed x/y offsets and absolute z are applied per side.
-			Vector3 projected = x / dot; 
+			Vector3 projected = direction / dot; 
 			
 			Vector3 newPos = camTransform.position + projected * weight;
 			

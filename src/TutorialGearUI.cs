@@ -286,12 +286,12 @@ public class TutorialGearUI : MonoBehaviour
 
         if (Input.touchCount == 1)
         {
-            var mo = Input.GetTouch(0);
+            var touch = Input.GetTouch(0);
 
-            if (mo.phase == TouchPhase.Began)
+            if (touch.phase == TouchPhase.Began)
             {
                 
-                var ray = uiCamera.ScreenPointToRay(mo.position);
+                var ray = uiCamera.ScreenPointToRay(touch.position);
                 // A new touch clears the previous target; Moved and Ended only act on what Began
                 // hit here.
                 lastHit = null;
@@ -319,7 +319,7 @@ public class TutorialGearUI : MonoBehaviour
 
                 }
             }
-            else if (mo.phase == TouchPhase.Moved)    //mouse move 이벤트에 대응하는 touch phase enum
+            else if (touch.phase == TouchPhase.Moved)    //mouse move 이벤트에 대응하는 touch phase enum
             {
                 
                 if (lastHit != null)
@@ -350,11 +350,11 @@ public class TutorialGearUI : MonoBehaviour
                 }
 
             }
-            else if (mo.phase == TouchPhase.Ended)
+            else if (touch.phase == TouchPhase.Ended)
             {
                 // The finger hint point is set on release for touch, but on press for the mouse in
                 // Input_PC.
-                SetClickedPoint(mo.position);
+                SetClickedPoint(touch.position);
                 if (lastHit != null)
                 {
                     if (lastHit.tag == "UI_Pause")

@@ -61,8 +61,8 @@ public class setMainRenderCamera : MonoBehaviour
 			Shader.SetGlobalMatrix("_LightVPMatrix", lightVPMatrix);
 		}else{
 			depthCam.enabled = false;
-			setMainRenderCamera this2 = camera.GetComponent<setMainRenderCamera>();
-			this2.enabled = false;
+			setMainRenderCamera mainRenderSetup = camera.GetComponent<setMainRenderCamera>();
+			mainRenderSetup.enabled = false;
 		}
 		
 		Shader.SetGlobalVector("_lightInfo", new Vector4(0, 0, 0, 16f));
