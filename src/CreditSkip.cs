@@ -75,7 +75,7 @@ public class CreditSkip : MonoBehaviour {
         while(Camera.mainCamera.transform.position.x < 75)
         {
             Camera.mainCamera.transform.position += new Vector3(10.0f * Time.deltaTime, 0.0f, 0.0f);
-            yield return (int)0;
+            yield return 0;
         }
         AsyncOperation ao = Application.LoadLevelAsync("MainMenu_working");
         while(ao.isDone == false)
@@ -83,6 +83,6 @@ public class CreditSkip : MonoBehaviour {
             yield return ao.progress;
         }
 
-        yield return(int)0;
+        yield return 0;
     }
 }

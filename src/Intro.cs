@@ -109,7 +109,7 @@ public class Intro : MonoBehaviour
 				// hub login.
 				if(PlayerPrefs.HasKey("SkipIntro") && PlayerPrefs.GetInt("SkipIntro") == 1)
 				{					
-					GameObject c2sManager = (GameObject) GameObject.Instantiate(Resources.Load("C2S_HUB_Mgr")) as GameObject;
+					GameObject c2sManager = (GameObject) GameObject.Instantiate(Resources.Load("C2S_HUB_Mgr"));
 					
 					Debug.Log("------------- IntroStep.SKIP.GALRAREX_HUB_LOGIN");	
 					c2sManager.GetComponent<HubManager>().OnLoggedInEvent += SceneLoading;
@@ -126,7 +126,7 @@ public class Intro : MonoBehaviour
 					// cannot start mid-movie.
 					seq.OnEndMovieEvent += delegate {
 						// 로그인 체크
-						GameObject c2sManager = (GameObject) GameObject.Instantiate(Resources.Load("C2S_HUB_Mgr")) as GameObject;
+						GameObject c2sManager = (GameObject) GameObject.Instantiate(Resources.Load("C2S_HUB_Mgr"));
 						Debug.Log("------------- IntroStep.GALRAREX_HUB_LOGIN");						
 						c2sManager.GetComponent<HubManager>().OnLoggedInEvent += SceneLoading;
 					};

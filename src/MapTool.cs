@@ -509,8 +509,8 @@ public class MapTool : MonoBehaviour {
 	void SetBGSize() {
 		ResetLimitedObjectCount();
 		mapSizeText.text = width.ToString() + " X " + height.ToString();
-		float tmpHeight = (float)Room.ROOMHEIGHT / 2f;
-		float tmpWidth = (float)Room.ROOMWIDTH / 2f;
+		float tmpHeight = Room.ROOMHEIGHT / 2f;
+		float tmpWidth = Room.ROOMWIDTH / 2f;
 		Transform fBGWalls = BackGroundObj.transform.Find("BGWalls");
 		Transform bgWall = fBGWalls.Find("BGWall_U");
 		bgWall.localPosition = new Vector3(0, bgSideY + tmpHeight * height, 0);

@@ -34,7 +34,7 @@ public class RecomendItem {
 		IAPItem[] itemArray = null;
 		// Columns are one stage number plus a pair of item ids per theme, hence (columns-1)/2
 		// themes.
-		themeCount = (int)(loader.ValueMaxNum-1)/2;
+		themeCount = (loader.ValueMaxNum-1)/2;
 		do
 		{
 			//stage number 

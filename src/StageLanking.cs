@@ -237,7 +237,7 @@ public class StageLanking
         // 유저넘버를 받을 때 까지
         while (SaveDataManager.GetInstance.UserNumber == "-1")
         {
-            yield return (int)0;
+            yield return 0;
         }
 
         if (int.Parse(SaveDataManager.GetInstance.UserNumber) > 0)
@@ -360,7 +360,7 @@ public class StageLanking
             rankUpdateTime = DateTime.Now;
 		}
 		
-        yield return (int)0;
+        yield return 0;
 	}
 
     public class Ranking

@@ -124,7 +124,7 @@ public class TutorialUI : UIPanelManager
 
 		// Child paths "Item", "DialogBox" and "Confirm/DialogBox" must exist under the reward
 		// popup, or Find returns null and this throws.
-		rewardItemSprite = rewardPopup.transform.Find("Item").GetComponentInChildren<UISprite>() as UISprite;
+		rewardItemSprite = rewardPopup.transform.Find("Item").GetComponentInChildren<UISprite>();
 		dialogBox = rewardPopup.transform.Find("DialogBox").GetComponent<UILabel>();
 		confirmBox = rewardPopup.transform.Find("Confirm/DialogBox").GetComponent<UILabel>();
 		rewardPopup.SetActive(false);

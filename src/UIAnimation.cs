@@ -133,7 +133,7 @@ public class UIAnimation : MonoBehaviour {
         if (myTrans == null)
             return false;
 
-        UISprite logoSprite = (UISprite)myTrans.GetComponentInChildren<UISprite>();
+        UISprite logoSprite = myTrans.GetComponentInChildren<UISprite>();
         if (fadeType == Fade.OUT) {
             if (logoSprite.color.a <= 0)
                 return true;
@@ -289,7 +289,7 @@ public class UIAnimation : MonoBehaviour {
         if(myCollider != null)
             myCollider.enabled = false;
 
-        UISprite logoSprite = (UISprite)myTrans.GetComponentInChildren<UISprite>();
+        UISprite logoSprite = myTrans.GetComponentInChildren<UISprite>();
         while (logoSprite.color.a > 0) {
             logoSprite.color = new Color(logoSprite.color.r, logoSprite.color.g, logoSprite.color.b, logoSprite.color.a - 0.1f);
             yield return 0;
@@ -305,7 +305,7 @@ public class UIAnimation : MonoBehaviour {
         if (myTrans == null) {
             yield break;
         }
-        UISprite logoSprite = (UISprite)myTrans.GetComponentInChildren<UISprite>();
+        UISprite logoSprite = myTrans.GetComponentInChildren<UISprite>();
 
         while (logoSprite.color.a < 1) {
             logoSprite.color = new Color(logoSprite.color.r, logoSprite.color.g, logoSprite.color.b, logoSprite.color.a + 0.1f);

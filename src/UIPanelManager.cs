@@ -133,7 +133,7 @@ public class UIPanelManager : MonoBehaviour, IQuitAction
 
         for (int i = 0; i < myTrans.childCount; i++)
         {
-            Transform trans = myTrans.GetChild(i) as Transform;
+            Transform trans = myTrans.GetChild(i);
             uiPanels.Add(trans.name, trans);
         }
     }

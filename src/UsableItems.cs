@@ -44,7 +44,7 @@ public class UsableItems
 
 		// Each theme uses itemCount columns after the first one; for 17 columns, (17 - 1) / 8 gives 2
 		// themes.
-		themeCount = (int)(csvLoader.ValueMaxNum - 1) / itemCount;
+		themeCount = (csvLoader.ValueMaxNum - 1) / itemCount;
 		do
 		{
 			theme = csvLoader.GetInt();

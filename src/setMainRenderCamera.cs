@@ -37,7 +37,7 @@ public class setMainRenderCamera : MonoBehaviour
 		if(Shader.globalMaximumLOD == 300){
 			// Depth map size is the screen size divided by shadowMapSizeDivider, e.g. 1920x1080
 			// with divider 2 gives 960x540.
-			depthMap = new RenderTexture(Screen.width/shadowMapSizeDivider, Screen.height/shadowMapSizeDivider, 16) as RenderTexture;
+			depthMap = new RenderTexture(Screen.width/shadowMapSizeDivider, Screen.height/shadowMapSizeDivider, 16);
 			depthCam.targetTexture = depthMap;
 			depthCam.SetReplacementShader(depthRenderReplacementShader, string.Empty);
 			Shader.SetGlobalTexture("_depthMap", depthMap);
