@@ -492,8 +492,7 @@ public class EventManager : MonoBehaviour
                         string[] tempText = textContent.Split('=');
                         if (tempText[1] != "null")
                         {
-                            string input = tempText[1];
-                            levelEvent.events[step].targetRoomID = int.Parse(input);
+                            levelEvent.events[step].targetRoomID = int.Parse(tempText[1]);
                         }
                     }
                     else if (textContent.StartsWith("EventPos"))

@@ -449,11 +449,9 @@ public class GMSData
                     JSONObject gift = (JSONObject)Data.list[i];
                     GiftItem gItem;
 
-                    int giftIndex = (int)gift.GetField("GiftIdx").n;
-                    gItem.Index = giftIndex;
+                    gItem.Index = (int)gift.GetField("GiftIdx").n;
                     gItem.comment = gift.GetField("Comment").str;
-                    int giftCount = (int)gift.GetField("Count").n;
-                    gItem.count = giftCount;
+                    gItem.count = (int)gift.GetField("Count").n;
 
                     giftList.Add(gItem);
                 }

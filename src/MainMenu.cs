@@ -172,8 +172,7 @@ public class MainMenu : MonoBehaviour
 		while (isAnimation)
 		{
 			isAnimation = false;
-			UIAnimation[] array = args;
-			foreach (UIAnimation ui in array)
+			foreach (UIAnimation ui in args)
 			{
 				if (ui.IsMove)
 				{

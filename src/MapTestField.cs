@@ -37,7 +37,6 @@ public class MapTestField : Stage
 
 	public bool IsStageClear()
 	{
-		Character mainCharacter = this.mainCharacter;
 		if (mainCharacter.State != CharacterState.Exit)
 		{
 			return false;
@@ -47,7 +46,6 @@ public class MapTestField : Stage
 
 	public bool IsStageOver()
 	{
-		Character mainCharacter = this.mainCharacter;
 		if (mainCharacter.State != CharacterState.Dead)
 		{
 			return false;

@@ -118,9 +118,7 @@ public class TutorialUI : UIPanelManager
     {
         base.Awake();
 
-        Transform t;
-        uiPanels.TryGetValue("PauseMenuPanel", out t);
-        PauseMenuUI = t;
+        uiPanels.TryGetValue("PauseMenuPanel", out PauseMenuUI);
 
 		// Child paths "Item", "DialogBox" and "Confirm/DialogBox" must exist under the reward
 		// popup, or Find returns null and this throws.
