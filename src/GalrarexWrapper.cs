@@ -261,24 +261,24 @@ public void Tapjoy_GetPoints()
 		int localCallbackMsg = System.Convert.ToInt32(callbackMsg);
 		switch(localCallbackMsg)
 		{
-		case 1:
+		case DRATADEXTapjoyPluginInterface.TAPJOY_GETPOINTS:
 			break;
-		case 2:
+		case DRATADEXTapjoyPluginInterface.TAPJOY_FEATUREDAPP:
 			break;
-		case 3:
+		case DRATADEXTapjoyPluginInterface.TAPJOY_SPENDPOINTS:
 			break;
-		case 4:
+		case DRATADEXTapjoyPluginInterface.TAPJOY_AWARDPOINTS:
 			break;
-		case 5:
+		case DRATADEXTapjoyPluginInterface.TAPJOY_CLOSE:
 			tapjoy.getPoints();
 			break;
-		case -1:
+		case DRATADEXTapjoyPluginInterface.TAPJOY_GETPOINTS_FAILED:
 			break;
-		case -2:
+		case DRATADEXTapjoyPluginInterface.TAPJOY_FEATUREDAPP_FAILED:
 			break;
-		case -3:
+		case DRATADEXTapjoyPluginInterface.TAPJOY_SPENDPOINTS_FAILED:
 			break;
-		case -4:
+		case DRATADEXTapjoyPluginInterface.TAPJOY_AWARDPOINTS_FAILED:
 			// didn't subscribe fail call back because we don't use it
 			break;
 		default: // get points success callback
@@ -371,28 +371,28 @@ public void Tapjoy_GetPoints()
 		int localCallbackMsg = System.Convert.ToInt32(callbackMsg);
 		switch(localCallbackMsg)
 		{
-		case 0:
+		case C2SChartboostPluginInterface.CB_REQUEST:
 			UnityEngine.Debug.Log("CB_REQUEST");
 			break;
-		case 1:
+		case C2SChartboostPluginInterface.CB_CANCEL_SUCCESS:
 			UnityEngine.Debug.Log("CB_CANCEL_SUCCESS");
 			break;
-		case 2:
+		case C2SChartboostPluginInterface.CB_CANCEL_FAILED:
 			UnityEngine.Debug.Log("CB_CANCEL_FAILED");
 			break;
-		case 3:
+		case C2SChartboostPluginInterface.CB_LOAD_SUCCESS:
 			UnityEngine.Debug.Log("CB_LOAD_SUCCESS");
 			break;
-		case 4:
+		case C2SChartboostPluginInterface.CB_LOAD_FAILED:
 			UnityEngine.Debug.Log("CB_LOAD_FAILED");
 			break;
-		case 5:
+		case C2SChartboostPluginInterface.CB_CLOSE:
 			UnityEngine.Debug.Log("CB_CLOSE");
 			ChartboostEnable(false);
 			if(ComponentSwitch.c2sNewsbanner2)
 				NewsBanner2Show();
 			break;
-		case 6:
+		case C2SChartboostPluginInterface.CB_CLICK:
 			ChartboostEnable(false);
 			if(ComponentSwitch.c2sNewsbanner2)
 				NewsBanner2Show();
@@ -411,7 +411,7 @@ public void Tapjoy_GetPoints()
 		newsBanner2.setNotifier("galrarexWorker", "NewsBanner2Callback");
 		newsBanner2.setCPINotifier("galrarexWorker", "NewsBanner2CPIRewardCallback");
 
-		newsBanner2.init(3, 1, 0);
+		newsBanner2.init(C2SNewsBanner2PluginInterface.NEWSBANNER_ORIENTATION_90, C2SNewsBanner2PluginInterface.NewsBannerPosition_CeilingCenter, 0);
 	}
 	
 	private void NewsBanner2_Show() 
@@ -461,28 +461,28 @@ public void Tapjoy_GetPoints()
 		string debugText = "NewsBanner2Callback ";
 		switch(localCallbackMsg)
 		{
-		case 0:
+		case C2SNewsBanner2PluginInterface.POST_NEWSBANNER_SUCCESS_READY:
 			debugText += "POST_NEWSBANNER_SUCCESS_READY";
 			break;
-		case 1:
+		case C2SNewsBanner2PluginInterface.POST_NEWSBANNER_OPEN:
 			debugText += "POST_NEWSBANNER_OPEN";
 			break;
-		case 2:
+		case C2SNewsBanner2PluginInterface.POST_NEWSBANNER_CLOSE:
 			debugText += "POST_NEWSBANNER_CLOSE";
 			break;
-		case -1:
+		case C2SNewsBanner2PluginInterface.POST_NEWSBANNER_FAIL_HTTP_ERROR:
 			debugText += "POST_NEWSBANNER_FAIL_HTTP_ERROR";
 			break;
-		case -2:
+		case C2SNewsBanner2PluginInterface.POST_NEWSBANNER_FAIL_CONNECT_ERROR:
 			debugText += "POST_NEWSBANNER_FAIL_CONNECT_ERROR";
 			break;
-		case -3:
+		case C2SNewsBanner2PluginInterface.POST_NEWSBANNER_FAIL_BACKOFFICE:
 			debugText += "POST_NEWSBANNER_FAIL_BACKOFFICE";
 			break;
-		case -4:
+		case C2SNewsBanner2PluginInterface.POST_NEWSBANNER_FAIL_NO_BANNER:
 			debugText += "POST_NEWSBANNER_FAIL_NO_BANNER";
 			break;
-		case -5:
+		case C2SNewsBanner2PluginInterface.POST_NEWSBANNER_FAIL_NO_HUBUID:
 			debugText += "POST_NEWSBANNER_FAIL_NO_BANNER";
 			break;
 		default:

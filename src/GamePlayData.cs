@@ -192,7 +192,7 @@ public class GamePlayData : IData
 		}
 
 		// Unlike the other defaults, this starts at 20000 rather than 0.
-		SetData<int> (DATATYPE.WEAR_COSTUME, 20000); // 구매했는지 0: lock,  10000: unlock, 20000: equipment
+		SetData<int> (DATATYPE.WEAR_COSTUME, (int)HeroCostume.DEFAULT); // 구매했는지 0: lock,  10000: unlock, 20000: equipment
 		SetData<int> (DATATYPE.COIN, 0);
 		SetData<int> (DATATYPE.IAP_MOVE_FREE, 0); //0: lock, 1 unlock
 		

@@ -135,7 +135,7 @@ public class Intro : MonoBehaviour
 					{
 						// Jumps past the first 12.1 seconds of the BGM, matching
 						// jalsavelLogoEndTime, and starts silent so VolumeFadeUP can raise it.
-						gameContext.Audio.JumpBGMPlayTime(12.1f);
+						gameContext.Audio.JumpBGMPlayTime(jalsavelLogoEndTime);
 						introVolume = 0.0f;
 						gameContext.Audio.SetBGMVolume(introVolume);
 					}

@@ -220,7 +220,7 @@ public class ObjectFactory : MonoBehaviour
                 {
                     // Converts door wall types to lock types by subtracting 5, so the first door
                     // type should map to lock type 0.
-                    int lockType = (int)wallType - 4 - 1; //문타입 > 오픈타입으로 변환
+                    int lockType = (int)wallType - (int)RoomWallType.DoorGold; //문타입 > 오픈타입으로 변환
                     Door doorScript = obj.GetComponent<Door>();
                     doorScript.InitLockType(lockType);
                 }

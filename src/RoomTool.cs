@@ -240,14 +240,14 @@ public class RoomTool : MonoBehaviour {
                 {
                     obj.SetActive(false);
                 }
-                if (type < 4)
+                if (type < (int)RoomWallType.Door)
                 {
                     wallObjRight[type].SetActive(true);
                 }
                 else
                 {
                     wallObjRight[3].SetActive(true);
-                    wallObjRight[3].GetComponent<Door>().InitLockTypeForTool(type - 5);
+                    wallObjRight[3].GetComponent<Door>().InitLockTypeForTool(type - (int)RoomWallType.DoorGold);
                 }
                 break;
             case 2:
@@ -262,14 +262,14 @@ public class RoomTool : MonoBehaviour {
                 {
                     obj.SetActive(false);
                 }
-                if (type < 4)
+                if (type < (int)RoomWallType.Door)
                 {
                     wallObjLeft[type].SetActive(true);
                 }
                 else
                 {
                     wallObjLeft[3].SetActive(true);
-                    wallObjLeft[3].GetComponent<Door>().InitLockTypeForTool(type - 5);
+                    wallObjLeft[3].GetComponent<Door>().InitLockTypeForTool(type - (int)RoomWallType.DoorGold);
                 }
                 break;
             default:

@@ -27,7 +27,7 @@ public class UsableItems
 	public IAPItem[] GetRecomendItem(int theme, int stage)
 	{
 		// This array is discarded: TryGetValue sets temp to null when the key is absent.
-		IAPItem[] temp = new IAPItem[8];
+		IAPItem[] temp = new IAPItem[itemCount];
 		// The key is theme * 100 + stage; for theme 2, stage 5 the key is 205.
 		data.TryGetValue(theme * 100 + stage, out temp);
 		return temp;
