@@ -317,7 +317,7 @@ public class GMSData
         list.AddField("GameIndex", ComponentSwitch.GameIndex);
         list.AddField("Pushkey", PushManager.Instance.GetPushKey());
 
-        //(IDC17-013) 유저 인벤토리 로그 
+        //유저 인벤토리 로그 
         SaveDataManager sd = SaveDataManager.GetInstance;
         list.AddField("PuzzleCnt1", sd.GetPuzzlesInTheme(1));
         list.AddField("PuzzleCnt2", sd.GetPuzzlesInTheme(2));
