@@ -317,7 +317,7 @@ public class GMSData
         list.AddField("GameIndex", ComponentSwitch.GameIndex);
         list.AddField("Pushkey", PushManager.Instance.GetPushKey());
 
-        //(IDC17-013) 유저 인벤토리 로그 
+        //유저 인벤토리 로그 
         SaveDataManager sd = SaveDataManager.GetInstance;
         list.AddField("PuzzleCnt1", sd.GetPuzzlesInTheme(1));
         list.AddField("PuzzleCnt2", sd.GetPuzzlesInTheme(2));
@@ -449,11 +449,9 @@ public class GMSData
                     JSONObject gift = (JSONObject)Data.list[i];
                     GiftItem gItem;
 
-                    int giftIndex = (int)gift.GetField("GiftIdx").n;
-                    gItem.Index = giftIndex;
+                    gItem.Index = (int)gift.GetField("GiftIdx").n;
                     gItem.comment = gift.GetField("Comment").str;
-                    int giftCount = (int)gift.GetField("Count").n;
-                    gItem.count = giftCount;
+                    gItem.count = (int)gift.GetField("Count").n;
 
                     giftList.Add(gItem);
                 }

@@ -33,8 +33,8 @@ public class Intro : MonoBehaviour
 
 	void Awake()
 	{		
-		GameObject betaeventobject = GameObject.Find("ScaleformCamera");
-		scaleCam = betaeventobject.GetComponent<ScaleformCamera>();
+		GameObject scaleformCameraObject = GameObject.Find("ScaleformCamera");
+		scaleCam = scaleformCameraObject.GetComponent<ScaleformCamera>();
 		jalsavelLogo = transform.Find("LogoJalsavel").gameObject;
 	}
 
@@ -109,7 +109,7 @@ public class Intro : MonoBehaviour
 				// hub login.
 				if(PlayerPrefs.HasKey("SkipIntro") && PlayerPrefs.GetInt("SkipIntro") == 1)
 				{					
-					GameObject c2sManager = (GameObject) GameObject.Instantiate(Resources.Load("C2S_HUB_Mgr")) as GameObject;
+					GameObject c2sManager = (GameObject) GameObject.Instantiate(Resources.Load("C2S_HUB_Mgr"));
 					
 					Debug.Log("------------- IntroStep.SKIP.GALRAREX_HUB_LOGIN");	
 					c2sManager.GetComponent<HubManager>().OnLoggedInEvent += SceneLoading;
@@ -126,7 +126,7 @@ public class Intro : MonoBehaviour
 					// cannot start mid-movie.
 					seq.OnEndMovieEvent += delegate {
 						// 로그인 체크
-						GameObject c2sManager = (GameObject) GameObject.Instantiate(Resources.Load("C2S_HUB_Mgr")) as GameObject;
+						GameObject c2sManager = (GameObject) GameObject.Instantiate(Resources.Load("C2S_HUB_Mgr"));
 						Debug.Log("------------- IntroStep.GALRAREX_HUB_LOGIN");						
 						c2sManager.GetComponent<HubManager>().OnLoggedInEvent += SceneLoading;
 					};
@@ -135,7 +135,7 @@ public class Intro : MonoBehaviour
 					{
 						// Jumps past the first 12.1 seconds of the BGM, matching
 						// jalsavelLogoEndTime, and starts silent so VolumeFadeUP can raise it.
-						gameContext.Audio.JumpBGMPlayTime(12.1f);
+						gameContext.Audio.JumpBGMPlayTime(jalsavelLogoEndTime);
 						introVolume = 0.0f;
 						gameContext.Audio.SetBGMVolume(introVolume);
 					}

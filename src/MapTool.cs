@@ -132,10 +132,10 @@ public class MapTool : MonoBehaviour {
 	void Start() {
 		mapSizeText = GetComponent<GUIText>();
 		Transform fBGWalls = BackGroundObj.transform.Find("BGWalls");
-		Transform fBGWall_U = fBGWalls.Find("BGWall_U");
-		bgSideY = fBGWall_U.localPosition.y;
-		fBGWall_U = fBGWalls.Find("BGWall_L");
-		bgSideX = fBGWall_U.localPosition.z;
+		Transform bgWall = fBGWalls.Find("BGWall_U");
+		bgSideY = bgWall.localPosition.y;
+		bgWall = fBGWalls.Find("BGWall_L");
+		bgSideX = bgWall.localPosition.z;
 		BackGroundImage.SetTheme(1);
 
 		mapTemplate = new MapTemplate();
@@ -336,7 +336,7 @@ public class MapTool : MonoBehaviour {
 			int gridValue = GUI.SelectionGrid(tutorialRect, 8, new string[8] { "Remote", "Phone", "Key", "Bless", "Bomb", "Magnet", "Compass", "Remover" }, 8);
 			GUI.EndGroup();
 			if(eventType == EventType.MouseDown) {
-				if(gridValue != stageNumber) {
+				if(gridValue != stageNumber && gridValue != 8) {
 					stageNumber = gridValue;
 					Load();
 				}
@@ -509,17 +509,17 @@ public class MapTool : MonoBehaviour {
 	void SetBGSize() {
 		ResetLimitedObjectCount();
 		mapSizeText.text = width.ToString() + " X " + height.ToString();
-		float tmpHeight = (float)Room.ROOMHEIGHT / 2f;
-		float tmpWidth = (float)Room.ROOMWIDTH / 2f;
+		float tmpHeight = Room.ROOMHEIGHT / 2f;
+		float tmpWidth = Room.ROOMWIDTH / 2f;
 		Transform fBGWalls = BackGroundObj.transform.Find("BGWalls");
-		Transform fBGWall_U = fBGWalls.Find("BGWall_U");
-		fBGWall_U.localPosition = new Vector3(0, bgSideY + tmpHeight * height, 0);
-		fBGWall_U = fBGWalls.Find("BGWall_D");
-		fBGWall_U.localPosition = new Vector3(0, -bgSideY - tmpHeight * height, 0);
-		fBGWall_U = fBGWalls.Find("BGWall_R");
-		fBGWall_U.localPosition = new Vector3(1, 0, -bgSideX - tmpWidth * width);
-		fBGWall_U = fBGWalls.Find("BGWall_L");
-		fBGWall_U.localPosition = new Vector3(1, 0, +bgSideX + tmpWidth * width);
+		Transform bgWall = fBGWalls.Find("BGWall_U");
+		bgWall.localPosition = new Vector3(0, bgSideY + tmpHeight * height, 0);
+		bgWall = fBGWalls.Find("BGWall_D");
+		bgWall.localPosition = new Vector3(0, -bgSideY - tmpHeight * height, 0);
+		bgWall = fBGWalls.Find("BGWall_R");
+		bgWall.localPosition = new Vector3(1, 0, -bgSideX - tmpWidth * width);
+		bgWall = fBGWalls.Find("BGWall_L");
+		bgWall.localPosition = new Vector3(1, 0, +bgSideX + tmpWidth * width);
 	}
 
 	/// <summary>

@@ -104,6 +104,9 @@ public class UIAnimation : MonoBehaviour {
         }
         
         myTrans.localPosition = setPosition;
+
+        if (isMove)
+            ArriveAtDestination();
     }
 
     #region UI Feature Methods
@@ -130,7 +133,7 @@ public class UIAnimation : MonoBehaviour {
         if (myTrans == null)
             return false;
 
-        UISprite logoSprite = (UISprite)myTrans.GetComponentInChildren<UISprite>();
+        UISprite logoSprite = myTrans.GetComponentInChildren<UISprite>();
         if (fadeType == Fade.OUT) {
             if (logoSprite.color.a <= 0)
                 return true;
@@ -148,10 +151,14 @@ public class UIAnimation : MonoBehaviour {
     public void FadeUI(Fade fadeType) {
         gameObject.SetActive(true);
 
-        if (fadeType == Fade.OUT)
-            StartCoroutine(FadeOut());
-        else
-            StartCoroutine(FadeIn());
+        if (fadeType == Fade.OUT) {
+            StopCoroutine("FadeIn");
+            StartCoroutine("FadeOut");
+        }
+        else {
+            StopCoroutine("FadeOut");
+            StartCoroutine("FadeIn");
+        }
     }
 
     /// <summary>
@@ -282,7 +289,7 @@ public class UIAnimation : MonoBehaviour {
         if(myCollider != null)
             myCollider.enabled = false;
 
-        UISprite logoSprite = (UISprite)myTrans.GetComponentInChildren<UISprite>();
+        UISprite logoSprite = myTrans.GetComponentInChildren<UISprite>();
         while (logoSprite.color.a > 0) {
             logoSprite.color = new Color(logoSprite.color.r, logoSprite.color.g, logoSprite.color.b, logoSprite.color.a - 0.1f);
             yield return 0;
@@ -298,7 +305,7 @@ public class UIAnimation : MonoBehaviour {
         if (myTrans == null) {
             yield break;
         }
-        UISprite logoSprite = (UISprite)myTrans.GetComponentInChildren<UISprite>();
+        UISprite logoSprite = myTrans.GetComponentInChildren<UISprite>();
 
         while (logoSprite.color.a < 1) {
             logoSprite.color = new Color(logoSprite.color.r, logoSprite.color.g, logoSprite.color.b, logoSprite.color.a + 0.1f);

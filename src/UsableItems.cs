@@ -27,7 +27,7 @@ public class UsableItems
 	public IAPItem[] GetRecomendItem(int theme, int stage)
 	{
 		// This array is discarded: TryGetValue sets temp to null when the key is absent.
-		IAPItem[] temp = new IAPItem[8];
+		IAPItem[] temp = new IAPItem[itemCount];
 		// The key is theme * 100 + stage; for theme 2, stage 5 the key is 205.
 		data.TryGetValue(theme * 100 + stage, out temp);
 		return temp;
@@ -42,9 +42,9 @@ public class UsableItems
 		int theme = 0;
 		IAPItem[] Uitems = null;
 
-		// Each theme uses 6 columns after the first one; for 13 columns, (13 - 1) / 6 gives 2
+		// Each theme uses itemCount columns after the first one; for 17 columns, (17 - 1) / 8 gives 2
 		// themes.
-		themeCount = (int)(csvLoader.ValueMaxNum - 1) / 6;
+		themeCount = (csvLoader.ValueMaxNum - 1) / itemCount;
 		do
 		{
 			theme = csvLoader.GetInt();

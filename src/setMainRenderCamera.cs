@@ -37,7 +37,7 @@ public class setMainRenderCamera : MonoBehaviour
 		if(Shader.globalMaximumLOD == 300){
 			// Depth map size is the screen size divided by shadowMapSizeDivider, e.g. 1920x1080
 			// with divider 2 gives 960x540.
-			depthMap = new RenderTexture(Screen.width/shadowMapSizeDivider, Screen.height/shadowMapSizeDivider, 16) as RenderTexture;
+			depthMap = new RenderTexture(Screen.width/shadowMapSizeDivider, Screen.height/shadowMapSizeDivider, 16);
 			depthCam.targetTexture = depthMap;
 			depthCam.SetReplacementShader(depthRenderReplacementShader, string.Empty);
 			Shader.SetGlobalTexture("_depthMap", depthMap);
@@ -61,8 +61,8 @@ public class setMainRenderCamera : MonoBehaviour
 			Shader.SetGlobalMatrix("_LightVPMatrix", lightVPMatrix);
 		}else{
 			depthCam.enabled = false;
-			setMainRenderCamera this2 = camera.GetComponent<setMainRenderCamera>();
-			this2.enabled = false;
+			setMainRenderCamera mainRenderSetup = camera.GetComponent<setMainRenderCamera>();
+			mainRenderSetup.enabled = false;
 		}
 		
 		Shader.SetGlobalVector("_lightInfo", new Vector4(0, 0, 0, 16f));
