@@ -137,7 +137,6 @@ public class RoomsTitle : MonoBehaviour {
 			if(!_context.NotFirstPlayed)
 			{
 				MoveIn();
-				firstRun = false;
 			}
 			else if(_context.NotFirstPlayed)
 			{
