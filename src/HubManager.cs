@@ -683,13 +683,9 @@ public class HubManager : MonoBehaviour {
             this.GuestBindEndEvent += addAction;
         }
 
-        // The guest uid and candidate uid are cleared as soon as the request is accepted, before
-        // the callback reports success. If the bind then fails on the server, the saved guest id
-        // is already gone.
+        // The guest uid and candidate uid are cleared by GuestBindCallback once the bind succeeds.
         if(C2SHub2Plugin.C2SHub.plugin.GuestBind(this.GetGuestuid(), this.Candidate_UID, this.gameObject, "GuestBindCallback") == 0) {
             Debug.Log("GuestBind  in  Acquire!!!");
-            this.SaveGuestuid(string.Empty);
-            this.Candidate_UID = string.Empty;
         }
     }
 
@@ -717,9 +713,6 @@ public class HubManager : MonoBehaviour {
                     if(this.Candidate_UID != string.Empty) {
                         if(C2SHub2Plugin.C2SHub.plugin.GuestBind(this.GetGuestuid(), this.Candidate_UID, this.gameObject, "GuestBindCallback") == 0) {
                             Debug.Log("GuestBind    in   Guest Auth");
-
-                            this.SaveGuestuid(string.Empty);
-                            this.Candidate_UID = string.Empty;
                         }
                     }
                 }
@@ -758,6 +751,8 @@ public class HubManager : MonoBehaviour {
         JSONObject jsonData = new JSONObject(strJSON, false);
         JSONObject jsonErrCode = jsonData.GetField("error_code");
         if(jsonErrCode != null && (int)jsonErrCode.n == 0) {
+            this.SaveGuestuid(string.Empty);
+            this.Candidate_UID = string.Empty;
             this.SetStateBinded();
             this.loggedin = true;
             this.hubuid = jsonData.GetField("uid").str;

@@ -318,7 +318,16 @@ public class HubTests
 		EngineHost.RunFrames(2);
 		Assert.True(hub.IsGuest());   // the player closed the join dialog
 
-		C2SHub.SignInMember(MemberUid, "Alice");   // this time the player signs up in it
+		// The player signs up, but the hub refuses the bind (another account signed in meanwhile): the guest id stays.
+		string guest = PlayerPrefs.GetString("guestuid");
+		C2SHub.SignInMember(MemberUid, "Alice");
+		connect.SendMessage("Connect");
+		C2SHub.SignInMember("700000002", "Bob");
+		EngineHost.RunFrames(2);
+		Assert.True(hub.IsGuest());
+		Assert.Equal(guest, PlayerPrefs.GetString("guestuid"));
+
+		C2SHub.SignInMember(MemberUid, "Alice");   // this time the bind goes through
 		connect.SendMessage("Connect");
 		Assert.True(EngineHost.RunUntil(() => !hub.IsGuest(), 10));
 		Assert.Equal(MemberUid, hub.hubuid);
