@@ -36,12 +36,11 @@ public class HubFriendsPicture
         return retVal;
     }
 
-    public void SetUserPicture(Texture tex, string id, string url)
+    public void SetUserPicture(ref Texture tex, string id, string url)
     {
         Texture2D texture = GetUserPicture(id);
 
         if (texture != null) {
-            // This only reassigns the local parameter. The caller's reference is never changed.
             tex = texture;
         }
         else {
