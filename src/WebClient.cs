@@ -131,6 +131,7 @@ public class WebClientWorker : MonoBehaviour
         byte[] postData = System.Text.Encoding.UTF8.GetBytes(post);
         WWW www = new WWW(url, postData);
         StartCoroutine(WaitForRequest(www));
+        while (!www.isDone) { }
         return www.text;
     }
 
